@@ -1,0 +1,13 @@
+namespace GameAnalyticsSDK
+{
+    public enum GAPlatform {
+        None,
+        iOS,
+        Android
+    }
+    public enum GAPlatformSignUp
+    {
+        iOS,
+        Android
+    }
+}
