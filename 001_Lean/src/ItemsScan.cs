@@ -103,7 +103,7 @@ public class ItemsScan : MonoBehaviour
 				itemsAround [lNames].DoActionWithPlayer (lPlayerControll, false, 0, string.Empty, false);
 			}
 
-			if (itemsAround [lNames].IteamType == IteamManager.TypeOfIteam.Empty) {
+			if (itemsAround [lNames].IteamType == IteamManager.TypeOfIteam.Nothing) {
 				freeSpaceAround++;
 			}
 		}

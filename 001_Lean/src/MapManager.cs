@@ -362,9 +362,9 @@ public class MapManager : MonoBehaviour
         CityPoint targetPointForPursue = null;
 
         BackGroundScript.FromColor = ((BackGroudSpace.BackgroundColors)(((Color)BackGroundScript.BackGroundMaterial.material.GetColor("_Base") == Color.black ?
-            (int)BackGroudSpace.BackgroundColors.Night : (int)BackGroudSpace.BackgroundColors.Day)));
+            (int)BackGroudSpace.BackgroundColors.black : (int)BackGroudSpace.BackgroundColors.blue)));
         BackGroundScript.ToColor = ((BackGroudSpace.BackgroundColors)(MapPointsStack2.activeInHierarchy ?
-            (int)BackGroudSpace.BackgroundColors.Night : (int)BackGroudSpace.BackgroundColors.Day));
+            (int)BackGroudSpace.BackgroundColors.black : (int)BackGroudSpace.BackgroundColors.blue));
         BackGroundScript.StartChangeColor();
 
 

@@ -47,7 +47,7 @@ public class ModificatorUI : MonoBehaviour {
             GameObject TmpParticle1 = Instantiate(PrefabFXSuperRare) as GameObject;
             TmpParticle1.transform.position = WeaponType.transform.position - Vector3.forward * 10;
         }
-        ModsType.text = legendaryName[mod1.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Standart ? mod1.ModsEffect == IteamManager.ModificatorStruct.Effect.Normal ? 0:1 : mod1.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Legendary? 2:3];
+        ModsType.text = legendaryName[mod1.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Base ? mod1.ModsEffect == IteamManager.ModificatorStruct.Effect.Null ? 0:1 : mod1.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Legendary? 2:3];
         if (mod1.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Legendary)
         {
             Boss.UnlockAnAchievement("ACHIEVEMENT_ID_IM_A_CHEATER", "ImACheater", Boss.LocalAchievmentsData.ImACheater, true);
@@ -58,7 +58,7 @@ public class ModificatorUI : MonoBehaviour {
         }
         Cost.text = "<color=\"#00ff00\">+" + Boss.StrGrid[8, mod1.Level] + (Boss.Language == SystemLanguage.Russian ? " КР" : " CR") + "</color> ";
         NewMod = true;
-        if (mod1.LegendaryStat != IteamManager.ModificatorStruct.TypeOfLegendary.Standart)
+        if (mod1.LegendaryStat != IteamManager.ModificatorStruct.TypeOfLegendary.Base)
         {
             ButtonChange.SetActive(false);
             ButtonUpgrade.SetActive(true);
@@ -149,7 +149,7 @@ public class ModificatorUI : MonoBehaviour {
 
         int index = 0;
 
-        if (mod1.ModsEffect == IteamManager.ModificatorStruct.Effect.Normal)
+        if (mod1.ModsEffect == IteamManager.ModificatorStruct.Effect.Null)
         {
             Stats[7].text = string.Empty;
             Stats[8].text = Boss.Language == SystemLanguage.Russian ? mod1.ModsKind == IteamManager.ModificatorStruct.Kind.Hard ? "Базовая версия атакующей программы." : "Базовая версия защитной программы." : mod1.ModsKind == IteamManager.ModificatorStruct.Kind.Hard ? "The basic version of the attacking program." : "The basic version of the defense program.";
@@ -204,7 +204,7 @@ public class ModificatorUI : MonoBehaviour {
     //Instance info for Inventory slots
     public void ShowMods(int num)
     {
-        ModsType.text = legendaryName[Boss.Player.Modificators[num].LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Standart ? Boss.Player.Modificators[num].ModsEffect == IteamManager.ModificatorStruct.Effect.Normal ? 0 : 1 : Boss.Player.Modificators[num].LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Legendary ? 2 : 3];
+        ModsType.text = legendaryName[Boss.Player.Modificators[num].LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Base ? Boss.Player.Modificators[num].ModsEffect == IteamManager.ModificatorStruct.Effect.Null ? 0 : 1 : Boss.Player.Modificators[num].LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Legendary ? 2 : 3];
 
 
         NewMod = false;
@@ -275,7 +275,7 @@ public class ModificatorUI : MonoBehaviour {
 
         int index = 0;
 
-        if (mod1.ModsEffect == IteamManager.ModificatorStruct.Effect.Normal)
+        if (mod1.ModsEffect == IteamManager.ModificatorStruct.Effect.Null)
         {
             Stats[7].text = string.Empty;
             Stats[8].text = Boss.Language == SystemLanguage.Russian ? "Базовая версия атакующей программы." : "The basic version of the attacking program.";
@@ -323,10 +323,10 @@ public class ModificatorUI : MonoBehaviour {
     public void ReplaceMod()
     {
 
-        if (GrabbedMod.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Standart)
+        if (GrabbedMod.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Base)
         {
             NewMod = false;
-            if (GrabbedMod.ModsKind != IteamManager.ModificatorStruct.Kind.Normal)
+            if (GrabbedMod.ModsKind != IteamManager.ModificatorStruct.Kind.NaN)
             {
                 Boss.Player.Modificators[(int)GrabbedMod.ModsKind - 1] = GrabbedMod;
                 GrabbedMod--;
@@ -357,7 +357,7 @@ public class ModificatorUI : MonoBehaviour {
         Boss.Player.TotalGold = Boss.Player.TotalGold + int.Parse(Boss.StrGrid[8, GrabbedMod.Level]);
         Boss.Player.UpdateStats();
         Boss.SaveProgress();
-        if (GrabbedMod.ModsEffect != IteamManager.ModificatorStruct.Effect.Normal && Boss.LocalAchievmentsData.Garbage < TheBoss.IncrementBoundaryAchievment)
+        if (GrabbedMod.ModsEffect != IteamManager.ModificatorStruct.Effect.Null && Boss.LocalAchievmentsData.Garbage < TheBoss.IncrementBoundaryAchievment)
         {
             Boss.LocalIncrementAnAchievment("Garbage", int.Parse(Boss.StrGrid[8, GrabbedMod.Level]));
             if (Boss.LocalAchievmentsData.Garbage > 1000)

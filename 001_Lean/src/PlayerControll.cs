@@ -905,7 +905,7 @@ public class PlayerControll : MonoBehaviour {
 			Combo = 0;
 		}
 
-		PopUp.PopUpIMG("+" + AmountOfCoins, Color.yellow);
+		PopUp.PopUpIMG("+" + AmountOfCoins, Color.yellow, null);
 
 		Coins += AmountOfCoins;
 		CheckCondition("coin", AmountOfCoins);
@@ -942,7 +942,7 @@ public class PlayerControll : MonoBehaviour {
 			Combo = 0;
 		}
 
-		PopUp.PopUpIMG("+" + val, Color.yellow);
+		PopUp.PopUpIMG("+" + val, Color.yellow, null);
 
 		Energy += val;
 		CheckCondition("energy", val);
@@ -1485,7 +1485,7 @@ public class PlayerControll : MonoBehaviour {
 			if(Item.IteamType == IteamManager.TypeOfIteam.Nothing)
 			{
 				Item.IteamType = IteamManager.TypeOfIteam.Blocked;
-				Item.SetIteamByIteamType();
+				Item.SetIteamByIteamType(false);
 			}
 		}
 	}
@@ -1678,7 +1678,7 @@ public class PlayerControll : MonoBehaviour {
 
 		if(Abilities[num].TypeOfAbilities == IteamManager.TypeOfAbilitiesEnum.IncreaseEnergy)
 		{
-			PopUp.PopUpIMG("+" + Mathf.RoundToInt(Energy * 0.2f).ToString(), Color.yellow);
+			PopUp.PopUpIMG("+" + Mathf.RoundToInt(Energy * 0.2f).ToString(), Color.yellow, null);
 			Energy = Mathf.RoundToInt(Energy * 1.2f);
 		}
 

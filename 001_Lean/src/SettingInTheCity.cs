@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SelvaVex.Core;
 using Boomlagoon.JSON;
 using TalvoVo.Protocol;
 

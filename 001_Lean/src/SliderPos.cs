@@ -17,7 +17,7 @@ public class SliderPOS : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     
     void OnEnable()
     {
-      POSSlider2.value = (POSMap.POSPointCoordinats[((int)TheBoss.MyInstance.PathOfSamuraProgress - 1) % 35] + 360 * (((int)TheBoss.MyInstance.PathOfSamuraProgress - 1) / 35) + 1) / Divider;
+      POSSlider2.value = (float)((POSMap.POSPointCoordinats[((int)TheBoss.MyInstance.PathOfSamuraProgress - 1) % 35] + 360 * (((int)TheBoss.MyInstance.PathOfSamuraProgress - 1) / 35) + 1) / Divider);
         LastLevelNumber.text = TheBoss.MyInstance.PathOfSamuraProgress.ToString();
         GoToLastComletedLevel();
 

@@ -9,6 +9,8 @@ using UnityEngine.UI;
 public class TalvoVoProtocol : MonoBehaviour
 {
     public static GameClient Client = null;
+    public static string ServerHost = "game-backend.example";
+    public static string PingAddress = "203.0.113.10";
 
 
     public static IEnumerator Init(string userID)
@@ -19,7 +21,7 @@ public class TalvoVoProtocol : MonoBehaviour
         {
             SelvaVex.Globals.Print = UnityEngine.MonoBehaviour.print;
             TheBoss.MyInstance.Player.HPImg.DebugTextUI.text += "\nTrying to start TalvoVo.protocol";
-            Client = new GameClient("game-backend.example", 31001, userID);
+            Client = new GameClient(ServerHost, 31001, userID);
             Client.SetErrorHandler(ErrorHandler);
             Client.IOTimeout = 20000;
             Client.EncryptionKey = new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
@@ -31,7 +33,7 @@ public class TalvoVoProtocol : MonoBehaviour
             TheBoss.MyInstance.Player.HPImg.DebugTextUI.text += Msg;
             Msg = string.Empty;
             TheBoss.MyInstance.Player.HPImg.DebugTextUI.text += "\nCheck ping ";
-            var testPing = new Ping("203.0.113.10");
+            var testPing = new Ping(PingAddress);
             while (!testPing.isDone)
             {
                 yield return 0;
@@ -151,7 +153,7 @@ public class TalvoVoProtocol : MonoBehaviour
         }
     }
 
-    public static void ErrorHandler(ErrorInfo<NetworkClient.NetworkErrorType> e, object state)
+    public static void ErrorHandler(ErrorInfo<NetworkErrorType> e, object state)
     {
         UnityEngine.MonoBehaviour.print(e.Description);
         UnsuccessTriger = true;
