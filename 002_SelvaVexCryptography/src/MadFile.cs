@@ -76,11 +76,13 @@ namespace SelvaVex.Cryptography
             if (Content == null)
             {
                 TriggerError(MadFileErrorType.InvalidOperation, "Content field is null.");
+                return null;
             }
 
             if (Keys.PrivateKeyXml == null)
             {
                 TriggerError(MadFileErrorType.InvalidOperation, "Private key is not set.");
+                return null;
             }
 
             // Materials
@@ -187,6 +189,7 @@ namespace SelvaVex.Cryptography
             if (Keys.PublicKeyXml == null)
             {
                 TriggerError(MadFileErrorType.InvalidOperation, "Public key is not set.");
+                return false;
             }
 
             // Validate header first.
