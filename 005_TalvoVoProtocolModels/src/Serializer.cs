@@ -2861,17 +2861,17 @@ namespace TalvoVo.Protocol.Models
             ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, writer);
             PlayerStateData.Modificator.Kind kind = modsKind;
             // Kind accepts three members, and the readers map them back from wire 0 to 2.
-            if ((kind == PlayerStateData.Modificator.Kind.truth))
+            if ((kind == PlayerStateData.Modificator.Kind.NaN))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Kind.truth)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Kind.NaN)), writer);
             }
-            else if ((kind == PlayerStateData.Modificator.Kind.falsify))
+            else if ((kind == PlayerStateData.Modificator.Kind.Hard))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Kind.falsify)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Kind.Hard)), writer);
             }
-            else if ((kind == PlayerStateData.Modificator.Kind.deny))
+            else if ((kind == PlayerStateData.Modificator.Kind.Soft))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Kind.deny)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Kind.Soft)), writer);
             }
             else
             {
@@ -2881,69 +2881,69 @@ namespace TalvoVo.Protocol.Models
             ProtoBuf.ProtoWriter.WriteFieldHeader(10, ProtoBuf.WireType.Variant, writer);
             PlayerStateData.Modificator.TypeOfMod typeOfMod = modsType;
             // TypeOfMod has sixteen accepted members, read back from wire 0 to 15 in this order.
-            if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.cursed_supremacy))
+            if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.LogicBomb))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_supremacy)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.LogicBomb)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.enhancing_effect))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.Virus))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.enhancing_effect)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Virus)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.nerves))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.RootKit))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.nerves)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.RootKit)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.certain_victory))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.Exploit))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.certain_victory)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Exploit)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.restored_conscience))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.Trojan))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.restored_conscience)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Trojan)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.balanced_mind))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.Networm))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.balanced_mind)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Networm)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.cursed_attack))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.BackDoor))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_attack)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.BackDoor)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.cursed_defense))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.Dropper))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_defense)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Dropper)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.no_limits))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.Antivirus))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.no_limits)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Antivirus)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.cursed_preservation))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.FireWall))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_preservation)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.FireWall)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.cursed_speed))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.Heuristic))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_speed)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Heuristic)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.cursed_concentration))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.SandBox))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_concentration)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.SandBox)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.cursed_opening))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.Emulated))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_opening)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Emulated)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.cursed_protection))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.Signature))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_protection)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Signature)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.no_punishment))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.Proactive))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.no_punishment)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Proactive)), writer);
             }
-            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.cursed_unpredictability))
+            else if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.Virtual))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_unpredictability)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Virtual)), writer);
             }
             else
             {
@@ -2953,73 +2953,73 @@ namespace TalvoVo.Protocol.Models
             ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.Variant, writer);
             PlayerStateData.Modificator.Effect effect = modsEffect;
             // Effect has seventeen accepted members, read back from wire 0 to 16 in this order.
-            if ((effect == PlayerStateData.Modificator.Effect.Poison))
+            if ((effect == PlayerStateData.Modificator.Effect.Null))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Poison)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Null)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Weakness))
+            else if ((effect == PlayerStateData.Modificator.Effect.Leech))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Weakness)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Leech)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Pain))
+            else if ((effect == PlayerStateData.Modificator.Effect.Copy))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Pain)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Copy)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Fire))
+            else if ((effect == PlayerStateData.Modificator.Effect.Piercer))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Fire)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Piercer)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Fury))
+            else if ((effect == PlayerStateData.Modificator.Effect.Hypertread))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Fury)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Hypertread)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Healing))
+            else if ((effect == PlayerStateData.Modificator.Effect.Chain))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Healing)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Chain)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Mind))
+            else if ((effect == PlayerStateData.Modificator.Effect.TSR))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Mind)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.TSR)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Hunger))
+            else if ((effect == PlayerStateData.Modificator.Effect.Recharge))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Hunger)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Recharge)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Blindness))
+            else if ((effect == PlayerStateData.Modificator.Effect.Enrage))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Blindness)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Enrage)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Confusion))
+            else if ((effect == PlayerStateData.Modificator.Effect.Backup))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Confusion)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Backup)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Recovery))
+            else if ((effect == PlayerStateData.Modificator.Effect.Capacitor))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Recovery)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Capacitor)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Fullness))
+            else if ((effect == PlayerStateData.Modificator.Effect.Bias))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Fullness)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Bias)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Vision))
+            else if ((effect == PlayerStateData.Modificator.Effect.Cumulative))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Vision)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Cumulative)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Calmness))
+            else if ((effect == PlayerStateData.Modificator.Effect.Conduction))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Calmness)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Conduction)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Agility))
+            else if ((effect == PlayerStateData.Modificator.Effect.Cloud))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Agility)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Cloud)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Skill))
+            else if ((effect == PlayerStateData.Modificator.Effect.Reserve))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Skill)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Reserve)), writer);
             }
-            else if ((effect == PlayerStateData.Modificator.Effect.Reflexes))
+            else if ((effect == PlayerStateData.Modificator.Effect.DoS))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Reflexes)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.DoS)), writer);
             }
             else
             {
@@ -3029,17 +3029,17 @@ namespace TalvoVo.Protocol.Models
             ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.Variant, writer);
             PlayerStateData.Modificator.TypeOfLegendary legendary = legendaryStat;
             // TypeOfLegendary accepts three members, read back from wire 0 to 2.
-            if ((legendary == PlayerStateData.Modificator.TypeOfLegendary.sapphire))
+            if ((legendary == PlayerStateData.Modificator.TypeOfLegendary.Base))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfLegendary.sapphire)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfLegendary.Base)), writer);
             }
-            else if ((legendary == PlayerStateData.Modificator.TypeOfLegendary.ruby))
+            else if ((legendary == PlayerStateData.Modificator.TypeOfLegendary.Legendary))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfLegendary.ruby)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfLegendary.Legendary)), writer);
             }
-            else if ((legendary == PlayerStateData.Modificator.TypeOfLegendary.emerald))
+            else if ((legendary == PlayerStateData.Modificator.TypeOfLegendary.SuperLegendary))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfLegendary.emerald)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfLegendary.SuperLegendary)), writer);
             }
             else
             {
@@ -3100,20 +3100,20 @@ namespace TalvoVo.Protocol.Models
                                                             }
                                                             else
                                                             {
-                                                                // Example: wire 1 becomes ruby, and any value of 3
+                                                                // Example: wire 1 becomes Legendary, and any value of 3
                                                                 // or more throws.
                                                                 int value = reader.ReadInt32();
                                                                 if ((value == 0))
                                                                 {
-                                                                    result3 = PlayerStateData.Modificator.TypeOfLegendary.sapphire;
+                                                                    result3 = PlayerStateData.Modificator.TypeOfLegendary.Base;
                                                                 }
                                                                 else if ((value == 1))
                                                                 {
-                                                                    result3 = PlayerStateData.Modificator.TypeOfLegendary.ruby;
+                                                                    result3 = PlayerStateData.Modificator.TypeOfLegendary.Legendary;
                                                                 }
                                                                 else if ((value == 2))
                                                                 {
-                                                                    result3 = PlayerStateData.Modificator.TypeOfLegendary.emerald;
+                                                                    result3 = PlayerStateData.Modificator.TypeOfLegendary.SuperLegendary;
                                                                 }
                                                                 else
                                                                 {
@@ -3124,76 +3124,76 @@ namespace TalvoVo.Protocol.Models
                                                         }
                                                         else
                                                         {
-                                                            // Effect spans wire 0 (Poison) to 16 (Reflexes). 17
+                                                            // Effect spans wire 0 (Null) to 16 (DoS). 17
                                                             // and above throw.
                                                             int value = reader.ReadInt32();
                                                             if ((value == 0))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Poison;
+                                                                result2 = PlayerStateData.Modificator.Effect.Null;
                                                             }
                                                             else if ((value == 1))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Weakness;
+                                                                result2 = PlayerStateData.Modificator.Effect.Leech;
                                                             }
                                                             else if ((value == 2))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Pain;
+                                                                result2 = PlayerStateData.Modificator.Effect.Copy;
                                                             }
                                                             else if ((value == 3))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Fire;
+                                                                result2 = PlayerStateData.Modificator.Effect.Piercer;
                                                             }
                                                             else if ((value == 4))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Fury;
+                                                                result2 = PlayerStateData.Modificator.Effect.Hypertread;
                                                             }
                                                             else if ((value == 5))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Healing;
+                                                                result2 = PlayerStateData.Modificator.Effect.Chain;
                                                             }
                                                             else if ((value == 6))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Mind;
+                                                                result2 = PlayerStateData.Modificator.Effect.TSR;
                                                             }
                                                             else if ((value == 7))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Hunger;
+                                                                result2 = PlayerStateData.Modificator.Effect.Recharge;
                                                             }
                                                             else if ((value == 8))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Blindness;
+                                                                result2 = PlayerStateData.Modificator.Effect.Enrage;
                                                             }
                                                             else if ((value == 9))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Confusion;
+                                                                result2 = PlayerStateData.Modificator.Effect.Backup;
                                                             }
                                                             else if ((value == 10))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Recovery;
+                                                                result2 = PlayerStateData.Modificator.Effect.Capacitor;
                                                             }
                                                             else if ((value == 11))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Fullness;
+                                                                result2 = PlayerStateData.Modificator.Effect.Bias;
                                                             }
                                                             else if ((value == 12))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Vision;
+                                                                result2 = PlayerStateData.Modificator.Effect.Cumulative;
                                                             }
                                                             else if ((value == 13))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Calmness;
+                                                                result2 = PlayerStateData.Modificator.Effect.Conduction;
                                                             }
                                                             else if ((value == 14))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Agility;
+                                                                result2 = PlayerStateData.Modificator.Effect.Cloud;
                                                             }
                                                             else if ((value == 15))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Skill;
+                                                                result2 = PlayerStateData.Modificator.Effect.Reserve;
                                                             }
                                                             else if ((value == 16))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Reflexes;
+                                                                result2 = PlayerStateData.Modificator.Effect.DoS;
                                                             }
                                                             else
                                                             {
@@ -3204,72 +3204,72 @@ namespace TalvoVo.Protocol.Models
                                                     }
                                                     else
                                                     {
-                                                        // TypeOfMod spans wire 0 (cursed_supremacy) to 15
-                                                        // (cursed_unpredictability).
+                                                        // TypeOfMod spans wire 0 (LogicBomb) to 15
+                                                        // (Virtual).
                                                         int value = reader.ReadInt32();
                                                         if ((value == 0))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.cursed_supremacy;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.LogicBomb;
                                                         }
                                                         else if ((value == 1))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.enhancing_effect;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Virus;
                                                         }
                                                         else if ((value == 2))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.nerves;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.RootKit;
                                                         }
                                                         else if ((value == 3))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.certain_victory;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Exploit;
                                                         }
                                                         else if ((value == 4))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.restored_conscience;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Trojan;
                                                         }
                                                         else if ((value == 5))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.balanced_mind;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Networm;
                                                         }
                                                         else if ((value == 6))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.cursed_attack;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.BackDoor;
                                                         }
                                                         else if ((value == 7))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.cursed_defense;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Dropper;
                                                         }
                                                         else if ((value == 8))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.no_limits;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Antivirus;
                                                         }
                                                         else if ((value == 9))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.cursed_preservation;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.FireWall;
                                                         }
                                                         else if ((value == 10))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.cursed_speed;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Heuristic;
                                                         }
                                                         else if ((value == 11))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.cursed_concentration;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.SandBox;
                                                         }
                                                         else if ((value == 12))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.cursed_opening;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Emulated;
                                                         }
                                                         else if ((value == 13))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.cursed_protection;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Signature;
                                                         }
                                                         else if ((value == 14))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.no_punishment;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Proactive;
                                                         }
                                                         else if ((value == 15))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.cursed_unpredictability;
+                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Virtual;
                                                         }
                                                         else
                                                         {
@@ -3280,20 +3280,20 @@ namespace TalvoVo.Protocol.Models
                                                 }
                                                 else
                                                 {
-                                                    // Kind maps wire 0 to truth, 1 to falsify and 2 to
-                                                    // deny.
+                                                    // Kind maps wire 0 to NaN, 1 to Hard and 2 to
+                                                    // Soft.
                                                     int value = reader.ReadInt32();
                                                     if ((value == 0))
                                                     {
-                                                        result = PlayerStateData.Modificator.Kind.truth;
+                                                        result = PlayerStateData.Modificator.Kind.NaN;
                                                     }
                                                     else if ((value == 1))
                                                     {
-                                                        result = PlayerStateData.Modificator.Kind.falsify;
+                                                        result = PlayerStateData.Modificator.Kind.Hard;
                                                     }
                                                     else if ((value == 2))
                                                     {
-                                                        result = PlayerStateData.Modificator.Kind.deny;
+                                                        result = PlayerStateData.Modificator.Kind.Soft;
                                                     }
                                                     else
                                                     {
@@ -3411,17 +3411,17 @@ namespace TalvoVo.Protocol.Models
         private static void Write(PlayerStateData.Modificator.Kind value, ProtoBuf.ProtoWriter writer)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-            if ((value == PlayerStateData.Modificator.Kind.truth))
+            if ((value == PlayerStateData.Modificator.Kind.NaN))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Kind.truth)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Kind.NaN)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Kind.falsify))
+            else if ((value == PlayerStateData.Modificator.Kind.Hard))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Kind.falsify)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Kind.Hard)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Kind.deny))
+            else if ((value == PlayerStateData.Modificator.Kind.Soft))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Kind.deny)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Kind.Soft)), writer);
             }
             else
             {
@@ -3439,15 +3439,15 @@ namespace TalvoVo.Protocol.Models
             int num = reader.ReadInt32();
             if ((num == 0))
             {
-                result = PlayerStateData.Modificator.Kind.truth;
+                result = PlayerStateData.Modificator.Kind.NaN;
             }
             else if ((num == 1))
             {
-                result = PlayerStateData.Modificator.Kind.falsify;
+                result = PlayerStateData.Modificator.Kind.Hard;
             }
             else if ((num == 2))
             {
-                result = PlayerStateData.Modificator.Kind.deny;
+                result = PlayerStateData.Modificator.Kind.Soft;
             }
             else
             {
@@ -3463,69 +3463,69 @@ namespace TalvoVo.Protocol.Models
         private static void Write(PlayerStateData.Modificator.TypeOfMod value, ProtoBuf.ProtoWriter writer)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-            if ((value == PlayerStateData.Modificator.TypeOfMod.cursed_supremacy))
+            if ((value == PlayerStateData.Modificator.TypeOfMod.LogicBomb))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_supremacy)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.LogicBomb)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.enhancing_effect))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.Virus))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.enhancing_effect)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Virus)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.nerves))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.RootKit))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.nerves)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.RootKit)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.certain_victory))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.Exploit))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.certain_victory)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Exploit)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.restored_conscience))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.Trojan))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.restored_conscience)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Trojan)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.balanced_mind))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.Networm))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.balanced_mind)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Networm)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.cursed_attack))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.BackDoor))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_attack)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.BackDoor)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.cursed_defense))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.Dropper))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_defense)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Dropper)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.no_limits))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.Antivirus))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.no_limits)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Antivirus)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.cursed_preservation))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.FireWall))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_preservation)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.FireWall)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.cursed_speed))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.Heuristic))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_speed)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Heuristic)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.cursed_concentration))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.SandBox))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_concentration)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.SandBox)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.cursed_opening))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.Emulated))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_opening)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Emulated)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.cursed_protection))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.Signature))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_protection)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Signature)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.no_punishment))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.Proactive))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.no_punishment)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Proactive)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfMod.cursed_unpredictability))
+            else if ((value == PlayerStateData.Modificator.TypeOfMod.Virtual))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.cursed_unpredictability)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfMod.Virtual)), writer);
             }
             else
             {
@@ -3542,67 +3542,67 @@ namespace TalvoVo.Protocol.Models
             int num = reader.ReadInt32();
             if ((num == 0))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.cursed_supremacy;
+                result = PlayerStateData.Modificator.TypeOfMod.LogicBomb;
             }
             else if ((num == 1))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.enhancing_effect;
+                result = PlayerStateData.Modificator.TypeOfMod.Virus;
             }
             else if ((num == 2))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.nerves;
+                result = PlayerStateData.Modificator.TypeOfMod.RootKit;
             }
             else if ((num == 3))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.certain_victory;
+                result = PlayerStateData.Modificator.TypeOfMod.Exploit;
             }
             else if ((num == 4))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.restored_conscience;
+                result = PlayerStateData.Modificator.TypeOfMod.Trojan;
             }
             else if ((num == 5))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.balanced_mind;
+                result = PlayerStateData.Modificator.TypeOfMod.Networm;
             }
             else if ((num == 6))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.cursed_attack;
+                result = PlayerStateData.Modificator.TypeOfMod.BackDoor;
             }
             else if ((num == 7))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.cursed_defense;
+                result = PlayerStateData.Modificator.TypeOfMod.Dropper;
             }
             else if ((num == 8))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.no_limits;
+                result = PlayerStateData.Modificator.TypeOfMod.Antivirus;
             }
             else if ((num == 9))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.cursed_preservation;
+                result = PlayerStateData.Modificator.TypeOfMod.FireWall;
             }
             else if ((num == 10))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.cursed_speed;
+                result = PlayerStateData.Modificator.TypeOfMod.Heuristic;
             }
             else if ((num == 11))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.cursed_concentration;
+                result = PlayerStateData.Modificator.TypeOfMod.SandBox;
             }
             else if ((num == 12))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.cursed_opening;
+                result = PlayerStateData.Modificator.TypeOfMod.Emulated;
             }
             else if ((num == 13))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.cursed_protection;
+                result = PlayerStateData.Modificator.TypeOfMod.Signature;
             }
             else if ((num == 14))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.no_punishment;
+                result = PlayerStateData.Modificator.TypeOfMod.Proactive;
             }
             else if ((num == 15))
             {
-                result = PlayerStateData.Modificator.TypeOfMod.cursed_unpredictability;
+                result = PlayerStateData.Modificator.TypeOfMod.Virtual;
             }
             else
             {
@@ -3617,73 +3617,73 @@ namespace TalvoVo.Protocol.Models
         private static void Write(PlayerStateData.Modificator.Effect value, ProtoBuf.ProtoWriter writer)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-            if ((value == PlayerStateData.Modificator.Effect.Poison))
+            if ((value == PlayerStateData.Modificator.Effect.Null))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Poison)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Null)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Weakness))
+            else if ((value == PlayerStateData.Modificator.Effect.Leech))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Weakness)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Leech)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Pain))
+            else if ((value == PlayerStateData.Modificator.Effect.Copy))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Pain)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Copy)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Fire))
+            else if ((value == PlayerStateData.Modificator.Effect.Piercer))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Fire)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Piercer)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Fury))
+            else if ((value == PlayerStateData.Modificator.Effect.Hypertread))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Fury)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Hypertread)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Healing))
+            else if ((value == PlayerStateData.Modificator.Effect.Chain))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Healing)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Chain)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Mind))
+            else if ((value == PlayerStateData.Modificator.Effect.TSR))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Mind)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.TSR)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Hunger))
+            else if ((value == PlayerStateData.Modificator.Effect.Recharge))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Hunger)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Recharge)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Blindness))
+            else if ((value == PlayerStateData.Modificator.Effect.Enrage))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Blindness)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Enrage)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Confusion))
+            else if ((value == PlayerStateData.Modificator.Effect.Backup))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Confusion)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Backup)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Recovery))
+            else if ((value == PlayerStateData.Modificator.Effect.Capacitor))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Recovery)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Capacitor)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Fullness))
+            else if ((value == PlayerStateData.Modificator.Effect.Bias))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Fullness)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Bias)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Vision))
+            else if ((value == PlayerStateData.Modificator.Effect.Cumulative))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Vision)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Cumulative)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Calmness))
+            else if ((value == PlayerStateData.Modificator.Effect.Conduction))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Calmness)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Conduction)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Agility))
+            else if ((value == PlayerStateData.Modificator.Effect.Cloud))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Agility)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Cloud)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Skill))
+            else if ((value == PlayerStateData.Modificator.Effect.Reserve))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Skill)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Reserve)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.Effect.Reflexes))
+            else if ((value == PlayerStateData.Modificator.Effect.DoS))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.Reflexes)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.Effect.DoS)), writer);
             }
             else
             {
@@ -3700,71 +3700,71 @@ namespace TalvoVo.Protocol.Models
             int num = reader.ReadInt32();
             if ((num == 0))
             {
-                result = PlayerStateData.Modificator.Effect.Poison;
+                result = PlayerStateData.Modificator.Effect.Null;
             }
             else if ((num == 1))
             {
-                result = PlayerStateData.Modificator.Effect.Weakness;
+                result = PlayerStateData.Modificator.Effect.Leech;
             }
             else if ((num == 2))
             {
-                result = PlayerStateData.Modificator.Effect.Pain;
+                result = PlayerStateData.Modificator.Effect.Copy;
             }
             else if ((num == 3))
             {
-                result = PlayerStateData.Modificator.Effect.Fire;
+                result = PlayerStateData.Modificator.Effect.Piercer;
             }
             else if ((num == 4))
             {
-                result = PlayerStateData.Modificator.Effect.Fury;
+                result = PlayerStateData.Modificator.Effect.Hypertread;
             }
             else if ((num == 5))
             {
-                result = PlayerStateData.Modificator.Effect.Healing;
+                result = PlayerStateData.Modificator.Effect.Chain;
             }
             else if ((num == 6))
             {
-                result = PlayerStateData.Modificator.Effect.Mind;
+                result = PlayerStateData.Modificator.Effect.TSR;
             }
             else if ((num == 7))
             {
-                result = PlayerStateData.Modificator.Effect.Hunger;
+                result = PlayerStateData.Modificator.Effect.Recharge;
             }
             else if ((num == 8))
             {
-                result = PlayerStateData.Modificator.Effect.Blindness;
+                result = PlayerStateData.Modificator.Effect.Enrage;
             }
             else if ((num == 9))
             {
-                result = PlayerStateData.Modificator.Effect.Confusion;
+                result = PlayerStateData.Modificator.Effect.Backup;
             }
             else if ((num == 10))
             {
-                result = PlayerStateData.Modificator.Effect.Recovery;
+                result = PlayerStateData.Modificator.Effect.Capacitor;
             }
             else if ((num == 11))
             {
-                result = PlayerStateData.Modificator.Effect.Fullness;
+                result = PlayerStateData.Modificator.Effect.Bias;
             }
             else if ((num == 12))
             {
-                result = PlayerStateData.Modificator.Effect.Vision;
+                result = PlayerStateData.Modificator.Effect.Cumulative;
             }
             else if ((num == 13))
             {
-                result = PlayerStateData.Modificator.Effect.Calmness;
+                result = PlayerStateData.Modificator.Effect.Conduction;
             }
             else if ((num == 14))
             {
-                result = PlayerStateData.Modificator.Effect.Agility;
+                result = PlayerStateData.Modificator.Effect.Cloud;
             }
             else if ((num == 15))
             {
-                result = PlayerStateData.Modificator.Effect.Skill;
+                result = PlayerStateData.Modificator.Effect.Reserve;
             }
             else if ((num == 16))
             {
-                result = PlayerStateData.Modificator.Effect.Reflexes;
+                result = PlayerStateData.Modificator.Effect.DoS;
             }
             else
             {
@@ -3779,17 +3779,17 @@ namespace TalvoVo.Protocol.Models
         private static void Write(PlayerStateData.Modificator.TypeOfLegendary value, ProtoBuf.ProtoWriter writer)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-            if ((value == PlayerStateData.Modificator.TypeOfLegendary.sapphire))
+            if ((value == PlayerStateData.Modificator.TypeOfLegendary.Base))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfLegendary.sapphire)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfLegendary.Base)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfLegendary.ruby))
+            else if ((value == PlayerStateData.Modificator.TypeOfLegendary.Legendary))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfLegendary.ruby)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfLegendary.Legendary)), writer);
             }
-            else if ((value == PlayerStateData.Modificator.TypeOfLegendary.emerald))
+            else if ((value == PlayerStateData.Modificator.TypeOfLegendary.SuperLegendary))
             {
-                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfLegendary.emerald)), writer);
+                ProtoBuf.ProtoWriter.WriteInt32(((int)(PlayerStateData.Modificator.TypeOfLegendary.SuperLegendary)), writer);
             }
             else
             {
@@ -3806,15 +3806,15 @@ namespace TalvoVo.Protocol.Models
             int num = reader.ReadInt32();
             if ((num == 0))
             {
-                result = PlayerStateData.Modificator.TypeOfLegendary.sapphire;
+                result = PlayerStateData.Modificator.TypeOfLegendary.Base;
             }
             else if ((num == 1))
             {
-                result = PlayerStateData.Modificator.TypeOfLegendary.ruby;
+                result = PlayerStateData.Modificator.TypeOfLegendary.Legendary;
             }
             else if ((num == 2))
             {
-                result = PlayerStateData.Modificator.TypeOfLegendary.emerald;
+                result = PlayerStateData.Modificator.TypeOfLegendary.SuperLegendary;
             }
             else
             {
@@ -3843,7 +3843,7 @@ namespace TalvoVo.Protocol.Models
         /// raises InvalidCastException, and an unlisted key writes nothing. Because message types
         /// resolve to 13, a request reaches Write(MessageBase), which produces the outer wrapper.
         /// </summary>
-        protected internal override void Serialize(int key, object value, ProtoBuf.ProtoWriter dest)
+        protected override void Serialize(int key, object value, ProtoBuf.ProtoWriter dest)
         {
             switch (key)
             {
@@ -3933,7 +3933,7 @@ namespace TalvoVo.Protocol.Models
         /// default when value is null, because unboxing null to a value type such as an enum or
         /// KeyValuePair throws NullReferenceException. Unknown keys return null.
         /// </summary>
-        protected internal override object Deserialize(int key, object value, ProtoBuf.ProtoReader source)
+        protected override object Deserialize(int key, object value, ProtoBuf.ProtoReader source)
         {
             switch (key)
             {
