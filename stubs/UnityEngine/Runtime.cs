@@ -1,0 +1,229 @@
+// A stand-in for the Unity engine, written for this project: time, screen and input (set by the host through
+// EngineHost), the log, the system language, saved preferences, resources, ping and the social platform.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		/// <summary>Seconds since the host's Reset, advanced by the frame loop.</summary>
+		public static float time { get; internal set; }
+
+		/// <summary>Length of the current frame in seconds.</summary>
+		public static float deltaTime { get; internal set; }
+	}
+
+	public static class Screen
+	{
+		public static int width { get; internal set; } = 1280;
+		public static int height { get; internal set; } = 720;
+	}
+
+	/// <summary>The pointer as the host set it; the "Mouse X/Y" axes are its movement since the last frame.</summary>
+	public static class Input
+	{
+		// The engine's default sensitivity of the mouse axes: 0.1 per pixel moved.
+		const float AxisSensitivity = 0.1f;
+
+		internal static Vector3 s_Position;
+		internal static bool s_Down;
+		internal static int s_Touches;
+		static Vector3 s_LastFramePosition;
+		static Vector3 s_Delta;
+
+		public static Vector3 mousePosition => s_Position;
+
+		public static int touchCount => s_Touches;
+
+		public static bool GetMouseButton(int button) => button == 0 && s_Down;
+
+		public static float GetAxisRaw(string axisName)
+		{
+			switch (axisName)
+			{
+				case "Mouse X": return s_Delta.x * AxisSensitivity;
+				case "Mouse Y": return s_Delta.y * AxisSensitivity;
+				default: throw new ArgumentException($"Input Axis {axisName} is not setup.");
+			}
+		}
+
+		public static float GetAxis(string axisName) => GetAxisRaw(axisName);
+
+		internal static void BeginFrame()
+		{
+			s_Delta = s_Position - s_LastFramePosition;
+			s_LastFramePosition = s_Position;
+		}
+
+		internal static void Reset()
+		{
+			s_Position = s_LastFramePosition = s_Delta = Vector3.zero;
+			s_Down = false;
+			s_Touches = 0;
+		}
+	}
+
+	public static class Debug
+	{
+		/// <summary>Writes the message to the error stream and keeps it for EngineHost.Log.</summary>
+		public static void Log(object message)
+		{
+			string text = message?.ToString() ?? "Null";
+			Engine.Log.Add(text);
+			Console.Error.WriteLine(text);
+		}
+	}
+
+	public enum SystemLanguage { English = 10, Russian = 30, Unknown = 42 }
+
+	public static class Application
+	{
+		internal static SystemLanguage? s_Language;
+
+		/// <summary>The language of the user's system (Russian or English, else Unknown), unless the host set one.</summary>
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				if (s_Language.HasValue) return s_Language.Value;
+				switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+				{
+					case "ru": return SystemLanguage.Russian;
+					case "en": return SystemLanguage.English;
+					default: return SystemLanguage.Unknown;
+				}
+			}
+		}
+	}
+
+	/// <summary>Saved key/value preferences, written to a JSON file on each change so they outlive the process.</summary>
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, JsonElement> s_Values;
+
+		/// <summary>The file: EngineHost.PrefsPath if set, else $TALVOVO_PREFS, else playerprefs.json in the current directory.</summary>
+		internal static string s_Path;
+
+		static string FilePath => s_Path ?? Environment.GetEnvironmentVariable("TALVOVO_PREFS") ?? "playerprefs.json";
+
+		static Dictionary<string, JsonElement> Values
+		{
+			get
+			{
+				if (s_Values == null)
+				{
+					s_Values = File.Exists(FilePath)
+						? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath))
+						: new Dictionary<string, JsonElement>();
+				}
+				return s_Values;
+			}
+		}
+
+		internal static void Forget() => s_Values = null;
+
+		static void Set(string key, JsonElement value)
+		{
+			Values[key] = value;
+			Save();
+		}
+
+		public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+
+		public static bool HasKey(string key) => Values.ContainsKey(key);
+
+		public static void DeleteKey(string key)
+		{
+			if (Values.Remove(key)) Save();
+		}
+
+		public static void DeleteAll()
+		{
+			Values.Clear();
+			Save();
+		}
+
+		public static void SetInt(string key, int value) => Set(key, JsonSerializer.SerializeToElement(value));
+		public static void SetFloat(string key, float value) => Set(key, JsonSerializer.SerializeToElement(value));
+		public static void SetString(string key, string value) => Set(key, JsonSerializer.SerializeToElement(value));
+
+		public static int GetInt(string key, int defaultValue = 0) =>
+			Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int i) ? i : defaultValue;
+
+		public static float GetFloat(string key, float defaultValue = 0) =>
+			Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
+
+		public static string GetString(string key, string defaultValue = "") =>
+			Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
+	}
+
+	public class TextAsset : Object
+	{
+		public string text { get; }
+		public byte[] bytes { get; }
+
+		internal TextAsset(string name, byte[] bytes)
+		{
+			this.name = name;
+			this.bytes = bytes;
+			text = System.Text.Encoding.UTF8.GetString(bytes);
+		}
+	}
+
+	public static class Resources
+	{
+		/// <summary>
+		/// Loads Resources/&lt;path&gt;.* under the application's directory. Only text assets are shipped, so any
+		/// other type gives null, as does a missing file.
+		/// </summary>
+		public static T Load<T>(string path) where T : Object
+		{
+			if (typeof(T) != typeof(TextAsset) && typeof(T) != typeof(Object)) return null;
+			string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+			string dir = Path.GetDirectoryName(full);
+			if (!Directory.Exists(dir)) return null;
+			foreach (string file in Directory.GetFiles(dir, Path.GetFileName(full) + ".*"))
+			{
+				if (Path.GetFileNameWithoutExtension(file) == Path.GetFileName(full))
+				{
+					return new TextAsset(Path.GetFileName(full), File.ReadAllBytes(file)) as T;
+				}
+			}
+			return null;
+		}
+	}
+
+	/// <summary>Pings the address (an IP) in the background; time is the round trip in ms, -1 when it failed.</summary>
+	public sealed class Ping
+	{
+		volatile bool m_Done;
+		volatile int m_Time = -1;
+
+		public Ping(string address)
+		{
+			Task.Run(() =>
+			{
+				try
+				{
+					using var ping = new System.Net.NetworkInformation.Ping();
+					var reply = ping.Send(address, 2000);
+					if (reply.Status == System.Net.NetworkInformation.IPStatus.Success) m_Time = (int)reply.RoundtripTime;
+				}
+				catch (Exception)
+				{
+					// Unreachable or not allowed: time stays -1.
+				}
+				m_Done = true;
+			});
+		}
+
+		public bool isDone => m_Done;
+
+		public int time => m_Time;
+	}
+}
