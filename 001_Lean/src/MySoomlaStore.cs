@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Soomla.Store;
 using UnityEngine.UI;
-using Soomla.Achievements;
 
 [RequireComponent(typeof(Button))]
 public class MySoomlaStore : MonoBehaviour

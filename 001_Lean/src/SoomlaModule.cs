@@ -1,6 +1,5 @@
 using UnityEngine;
 using Soomla.Store;
-using Soomla.Achievements;
 
 public class SoomlaModule : IStoreAssets
 {
