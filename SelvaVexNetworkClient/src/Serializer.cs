@@ -31,7 +31,7 @@ namespace SelvaVex.NetworkClient
         /// </summary>
         /// <param name="message">Message.</param>
         /// <returns>Encoded message.</returns>
-        public static byte[] Serialize(MessageBase message)
+        internal static byte[] Serialize(MessageBase message)
         {
             using (MemoryStream stream = new MemoryStream())
             {
@@ -45,7 +45,7 @@ namespace SelvaVex.NetworkClient
         /// </summary>
         /// <param name="data">Encoded message.</param>
         /// <returns>The message, as its concrete type.</returns>
-        public static MessageBase Deserialize(byte[] data)
+        internal static MessageBase Deserialize(byte[] data)
         {
             using (MemoryStream stream = new MemoryStream(data))
             {
