@@ -200,7 +200,7 @@ namespace UnityEngine
 				bool engine = IsEngineType(t);
 				foreach (FieldInfo f in t.GetFields(flags))
 				{
-					if (f.IsNotSerialized || f.IsLiteral) continue;
+					if (f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					if (!engine && (f.IsInitOnly || !(f.IsPublic || IsSerializeField(f)))) continue;
 					object value = DeepCopy(f.GetValue(from), map, engine);
 					if (value != Skip) f.SetValue(to, value);
@@ -241,7 +241,7 @@ namespace UnityEngine
 				}
 			}
 			Type type = v.GetType();
-			if (type.IsPrimitive || type.IsEnum) return v;
+			if (type.IsPrimitive || type.IsEnum || type.IsValueType && IsEngineType(type)) return v;
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				var list = (IList)Activator.CreateInstance(type);
@@ -252,7 +252,7 @@ namespace UnityEngine
 				}
 				return list;
 			}
-			if (IsEngineType(type) || type.IsSerializable && type.Assembly != typeof(object).Assembly)
+			if (IsEngineType(type) || type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly)
 			{
 				object c = type.IsValueType ? RuntimeHelpers.GetObjectValue(v) : MemberwiseCopy(v);
 				CopyFields(v, c, type, map);

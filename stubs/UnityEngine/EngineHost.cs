@@ -81,6 +81,8 @@ namespace UnityEngine
 		/// defaults to 1 while pressed and 0 when not.</summary>
 		public static void SetPointer(Vector3 screenPosition, bool down, int touches = -1)
 		{
+			// A new press starts without movement, as a touch does.
+			if (down && !Input.s_Down) Input.s_LastFramePosition = screenPosition;
 			Input.s_Position = screenPosition;
 			Input.s_Down = down;
 			Input.s_Touches = touches >= 0 ? touches : down ? 1 : 0;

@@ -214,7 +214,7 @@ namespace UnityEngine
 		{
 			float d = (float)(radians * Mathf.Rad2Deg) % 360f;
 			if (d < 0) d += 360f;
-			return d >= 360f ? 0 : d;
+			return d >= 360f || d == 0 ? 0 : d;
 		}
 
 		static void Normalized(Quaternion q, out float x, out float y, out float z, out float w)

@@ -169,12 +169,11 @@ namespace UnityEngine
 		/// <summary>Separating-axis test of two oriented boxes; boxes that only touch (within 1e-4) don't overlap.</summary>
 		static bool Overlap(Vector3 ca, Quaternion ra, Vector3 ea, Vector3 cb, Quaternion rb, Vector3 eb)
 		{
+			Vector3 d = cb - ca;
+			if (d.magnitude >= ea.magnitude + eb.magnitude) return false;
 			Vector3[] a = { ra * Vector3.right, ra * Vector3.up, ra * Vector3.forward };
 			Vector3[] b = { rb * Vector3.right, rb * Vector3.up, rb * Vector3.forward };
 			float[] ae = { ea.x, ea.y, ea.z }, be = { eb.x, eb.y, eb.z };
-			Vector3 d = cb - ca;
-			float reach = ea.magnitude + eb.magnitude;
-			if (d.magnitude >= reach) return false;
 			var axes = new List<Vector3>(15);
 			axes.AddRange(a);
 			axes.AddRange(b);

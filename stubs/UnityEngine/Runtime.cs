@@ -33,7 +33,7 @@ namespace UnityEngine
 		internal static Vector3 s_Position;
 		internal static bool s_Down;
 		internal static int s_Touches;
-		static Vector3 s_LastFramePosition;
+		internal static Vector3 s_LastFramePosition;
 		static Vector3 s_Delta;
 
 		public static Vector3 mousePosition => s_Position;
