@@ -64,7 +64,7 @@ public class HPControll : MonoBehaviour
 	public Text[] ModificateStats; // 0 = атака, 1 = защита, 2 = здоровье, как в PlayerControll.Modificate
 
 	[Header("Город")]
-	public GameObject MainCityPanel;
+	public Transform MainCityPanel;
 	public UpgradeModUI PanelUpgrade;
 	public SkillsModificate PanelSkillsModificate;
 	public SettingInTheCity PanelSettingInTheCity;
