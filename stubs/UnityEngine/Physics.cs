@@ -131,11 +131,12 @@ namespace UnityEngine
 			var now = new Dictionary<(long, long), (Collider, Collider)>();
 			for (int i = 0; i < boxes.Count; i++)
 			{
-				for (int j = i + 1; j < boxes.Count; j++)
+				var a = boxes[i];
+				if (!a.c.isTrigger) continue;
+				for (int j = 0; j < boxes.Count; j++)
 				{
-					var a = boxes[i];
 					var b = boxes[j];
-					if (!a.c.isTrigger && !b.c.isTrigger) continue;
+					if (j == i || b.c.isTrigger && j < i) continue;
 					if (!Overlap(a.center, a.rot, a.e, b.center, b.rot, b.e)) continue;
 					now[Key(a.c, b.c)] = a.c.m_Id < b.c.m_Id ? (a.c, b.c) : (b.c, a.c);
 				}
