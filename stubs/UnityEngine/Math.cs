@@ -363,6 +363,7 @@ namespace UnityEngine
 		public static int RoundToInt(float f) => (int)Math.Round(f);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0, 1);
+		public static int Min(int a, int b) => a < b ? a : b;
 		// At t >= 1 the result is b exactly (callers loop until it is reached).
 		public static float Lerp(float a, float b, float t) => t >= 1 ? b : a + (b - a) * Clamp01(t);
 	}

@@ -85,6 +85,9 @@ namespace UnityEngine
 
 		public Transform transform => (Transform)m_Components[0];
 
+		/// <summary>The object itself.</summary>
+		public GameObject gameObject => this;
+
 		public bool activeSelf => m_ActiveSelf;
 
 		public bool activeInHierarchy
