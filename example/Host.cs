@@ -1,0 +1,199 @@
+// The host's input and output: one typed line is one action of the player (press a button, tap an object, drag,
+// answer a native dialog, wait), after which the frame loop runs on and the host prints what the screen shows.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace TalvoVo.Example
+{
+	public class Host
+	{
+		/// <summary>How long the game runs on after an action before the screen is read.</summary>
+		public float SettleSeconds = 1f;
+
+		public readonly Scene Scene;
+
+		public Host(Scene scene)
+		{
+			Scene = scene;
+		}
+
+		/// <summary>Applies the settings (a fresh engine), builds the scene and lets it load.</summary>
+		public static Host Start(Settings settings)
+		{
+			settings.Apply();
+			var host = new Host(Scene.Build());
+			EngineHost.RunSeconds(0.5f);
+			return host;
+		}
+
+		public const string Help =
+			"commands: press <button> | tap <object> | drag <dx> <dy> | answer <yes|no|rated|remind|declined> | " +
+			"wait <seconds> | screen | help | quit";
+
+		/// <summary>Runs one typed line; returns what to print (an error line, or the screen).</summary>
+		public string Execute(string line)
+		{
+			string[] parts = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length == 0)
+				return Screen();
+			string arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+			switch (parts[0].ToLowerInvariant())
+			{
+				case "press":
+					{
+						Button b = FindButton(arg);
+						if (b == null)
+							return "no button \"" + arg + "\" on the screen\n" + Screen();
+						if (!b.interactable)
+							return "button \"" + arg + "\" is not active now\n" + Screen();
+						EngineHost.Click(b);
+						EngineHost.RunSeconds(SettleSeconds);
+						return Screen();
+					}
+				case "tap":
+					{
+						GameObject go = GameObject.Find(arg);
+						if (go == null)
+							return "no object \"" + arg + "\" in sight\n" + Screen();
+						Tap(go.transform.position);
+						EngineHost.RunSeconds(SettleSeconds);
+						return Screen();
+					}
+				case "drag":
+					{
+						string[] d = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+						float dx, dy;
+						if (d.Length != 2 || !float.TryParse(d[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+							|| !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
+							return "usage: drag <dx> <dy> (pixels)";
+						Drag(dx, dy);
+						EngineHost.RunSeconds(SettleSeconds);
+						return Screen();
+					}
+				case "answer":
+					{
+						MNDialogResult r;
+						if (!Enum.TryParse(arg, true, out r))
+							return "usage: answer yes|no|rated|remind|declined";
+						MobileNativeDialog.HostAnswers.Enqueue(r);
+						EngineHost.RunSeconds(SettleSeconds);
+						return Screen();
+					}
+				case "wait":
+					{
+						float s;
+						if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out s) || s < 0)
+							return "usage: wait <seconds>";
+						EngineHost.RunSeconds(s);
+						return Screen();
+					}
+				case "screen":
+					return Screen();
+				case "help":
+					return Help;
+				default:
+					return "unknown command; " + Help;
+			}
+		}
+
+		/// <summary>The active button of that name, preferring one that can be pressed.</summary>
+		public Button FindButton(string name)
+		{
+			Button found = null;
+			foreach (Button b in Scene.Buttons)
+			{
+				if (b != null && b.gameObject.name == name && b.gameObject.activeInHierarchy)
+				{
+					if (b.interactable)
+						return b;
+					found = b;
+				}
+			}
+			return found;
+		}
+
+		/// <summary>A pointer press over the world point (through the main camera) and its release a frame later.</summary>
+		public void Tap(Vector3 world)
+		{
+			Vector3 p = Camera.main.WorldToScreenPoint(world);
+			EngineHost.Tap(new Vector3(p.x, p.y, 0));
+		}
+
+		/// <summary>A press at the screen's centre moved by (dx, dy) pixels over a third of a second, then released.</summary>
+		public void Drag(float dx, float dy)
+		{
+			var start = new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0);
+			EngineHost.SetPointer(start, true);
+			EngineHost.RunFrames(1);
+			const int steps = 20;
+			for (int i = 1; i <= steps; i++)
+			{
+				EngineHost.SetPointer(start + new Vector3(dx, dy, 0) * i / steps, true);
+				EngineHost.RunFrames(1);
+			}
+			EngineHost.SetPointer(start + new Vector3(dx, dy, 0), false);
+			EngineHost.RunFrames(1);
+		}
+
+		/// <summary>What the screen shows: the active panels with their texts, the buttons, the tappable menu.</summary>
+		public string Screen()
+		{
+			var sb = new StringBuilder();
+			if (Scene.Menu != null && Scene.Menu.gameObject.activeInHierarchy)
+				sb.Append("main menu: tap Start | tap Reset\n");
+			var buttons = new List<string>();
+			foreach (GameObject root in new[] { Scene.CityCanvas, SceneCanvas })
+				if (root != null && root.activeInHierarchy)
+					Walk(root, string.Empty, sb, buttons);
+			if (Scene.Player != null && Scene.Player.gameObject.activeInHierarchy && Scene.Hud.gameObject.activeInHierarchy)
+			{
+				var p = Scene.Player;
+				sb.Append("player: HP " + p.HealthPoints + "/" + p.MaxHP + ", energy " + p.Energy + ", bytes " + p.Coins +
+					", credits " + p.Gold + ", level " + p.PlayersLevel + ", exp " + p.Experience + "\n");
+			}
+			if (Scene.Lives != null && Scene.Lives.gameObject.activeInHierarchy)
+			{
+				int n = 0;
+				foreach (LiveState l in Scene.Lives.Lives)
+					if (l.StateValue == LiveState.LiveStatesEnum.Available)
+						n++;
+				sb.Append("lives: " + n + "/" + Scene.Lives.Lives.Length + "\n");
+			}
+			if (buttons.Count > 0)
+				sb.Append("buttons: " + string.Join(" | ", buttons) + "\n");
+			return sb.ToString();
+		}
+
+		GameObject SceneCanvas => Scene.Hud != null ? Scene.Hud.transform.parent.gameObject : null;
+
+		static void Walk(GameObject go, string path, StringBuilder sb, List<string> buttons)
+		{
+			if (go == null || !go.activeSelf)
+				return;
+			if (go.name == "Debug")
+				return;
+			var button = go.GetComponent<Button>();
+			if (button != null)
+			{
+				var label = go.GetComponentInChildren<Text>();
+				string shown = label != null && label.text.Length > 0 && label.text != go.name ? " (" + label.text + ")" : string.Empty;
+				buttons.Add(go.name + shown + (button.interactable ? string.Empty : " [off]"));
+				return;
+			}
+			string here = path.Length == 0 ? go.name : path + "/" + go.name;
+			var text = go.GetComponent<Text>();
+			if (text != null && !string.IsNullOrEmpty(text.text))
+			{
+				string plain = System.Text.RegularExpressions.Regex.Replace(text.text, "</?color[^>]*>", string.Empty).Trim();
+				if (plain.Length > 0)
+					sb.Append(here + ": " + plain.Replace("\n", " / ") + "\n");
+			}
+			foreach (Transform child in EngineHost.Children(go.transform))
+				Walk(child.gameObject, here, sb, buttons);
+		}
+	}
+}
