@@ -12,11 +12,11 @@ namespace Boomlagoon.JSON
 	public class JSONValue
 	{
 		public JSONValueType Type { get; private set; }
-		public string Str { get; set; }
-		public double Number { get; set; }
-		public JSONObject Obj { get; set; }
-		public JSONArray Array { get; set; }
-		public bool Boolean { get; set; }
+		public string Str { get; private set; }
+		public double Number { get; private set; }
+		public JSONObject Obj { get; private set; }
+		public JSONArray Array { get; private set; }
+		public bool Boolean { get; private set; }
 
 		public JSONValue(JSONValueType type)
 		{
@@ -143,8 +143,8 @@ namespace Boomlagoon.JSON
 		}
 	}
 
-	/// <summary>A JSON object: named values. A missing key reads as NaN (number), null (array, string,
-	/// object) or false (boolean).</summary>
+	/// <summary>A JSON object: named values. A missing key reads as NaN (number), null (array, string)
+	/// or false (boolean).</summary>
 	public class JSONObject
 	{
 		private readonly Dictionary<string, JSONValue> values = new Dictionary<string, JSONValue>();
@@ -193,12 +193,6 @@ namespace Boomlagoon.JSON
 		{
 			var value = this[key];
 			return value != null && value.Type == JSONValueType.Array ? value.Array : null;
-		}
-
-		public JSONObject GetObject(string key)
-		{
-			var value = this[key];
-			return value != null && value.Type == JSONValueType.Object ? value.Obj : null;
 		}
 
 		public override string ToString()
