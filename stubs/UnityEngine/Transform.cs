@@ -58,9 +58,10 @@ namespace UnityEngine
 		public void SetParent(Transform newParent)
 		{
 			if (newParent == m_Parent) return;
+			// Parenting under itself or its own child is refused; nothing changes.
 			for (Transform t = newParent; t != null; t = t.m_Parent)
 			{
-				if (t == this) throw new InvalidOperationException("A transform can't be parented under itself.");
+				if (t == this) return;
 			}
 			bool was = gameObject.IsLive;
 			Vector3 pos = position;
