@@ -82,6 +82,14 @@ public class HPControll : MonoBehaviour
 
 	static readonly string[] Directions = { "Up", "Down", "Left", "Right" };
 
+	// Leaving the level stops the coroutines that would hide these.
+	void OnDisable()
+	{
+		ShortMsg.gameObject.SetActive(false);
+		ShortMsgIcon.gameObject.SetActive(false);
+		PanelMissiontext.SetActive(false);
+	}
+
 	public void StartAnimationShowShortMsg(string msg, bool important = false, Sprite icon = null)
 	{
 		MsgText = msg;
