@@ -14,6 +14,29 @@ namespace TalvoVo.Example
 		/// <summary>How long the game runs on after an action before the screen is read.</summary>
 		public float SettleSeconds = 1f;
 
+		/// <summary>Whether the frames keep pace with the clock, as on a device (the program); otherwise they run
+		/// as fast as they can (the tests). Work done outside the frames, such as the network, needs the clock.</summary>
+		public bool RealTime;
+
+		/// <summary>Runs the frame loop for that many seconds of game time.</summary>
+		public void Run(float seconds)
+		{
+			if (!RealTime)
+			{
+				EngineHost.RunSeconds(seconds);
+				return;
+			}
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			int frames = Math.Max(1, (int)Math.Ceiling(seconds / EngineHost.FrameTime - 1E-4f));
+			for (int i = 1; i <= frames; i++)
+			{
+				EngineHost.RunFrames(1);
+				int ahead = (int)(i * EngineHost.FrameTime * 1000 - clock.ElapsedMilliseconds);
+				if (ahead > 0)
+					System.Threading.Thread.Sleep(ahead);
+			}
+		}
+
 		public readonly Scene Scene;
 
 		public Host(Scene scene)
@@ -22,11 +45,11 @@ namespace TalvoVo.Example
 		}
 
 		/// <summary>Applies the settings (a fresh engine), builds the scene and lets it load.</summary>
-		public static Host Start(Settings settings)
+		public static Host Start(Settings settings, bool realTime = false)
 		{
 			settings.Apply();
-			var host = new Host(Scene.Build());
-			EngineHost.RunSeconds(0.5f);
+			var host = new Host(Scene.Build()) { RealTime = realTime };
+			host.Run(0.5f);
 			return host;
 		}
 
@@ -51,7 +74,7 @@ namespace TalvoVo.Example
 						if (!b.interactable)
 							return "button \"" + arg + "\" is not active now\n" + Screen();
 						EngineHost.Click(b);
-						EngineHost.RunSeconds(SettleSeconds);
+						Run(SettleSeconds);
 						return Screen();
 					}
 				case "tap":
@@ -60,7 +83,7 @@ namespace TalvoVo.Example
 						if (go == null)
 							return "no object \"" + arg + "\" in sight\n" + Screen();
 						Tap(go.transform.position);
-						EngineHost.RunSeconds(SettleSeconds);
+						Run(SettleSeconds);
 						return Screen();
 					}
 				case "drag":
@@ -71,7 +94,7 @@ namespace TalvoVo.Example
 							|| !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
 							return "usage: drag <dx> <dy> (pixels)";
 						Drag(dx, dy);
-						EngineHost.RunSeconds(SettleSeconds);
+						Run(SettleSeconds);
 						return Screen();
 					}
 				case "answer":
@@ -80,7 +103,7 @@ namespace TalvoVo.Example
 						if (!Enum.TryParse(arg, true, out r))
 							return "usage: answer yes|no|rated|remind|declined";
 						MobileNativeDialog.HostAnswers.Enqueue(r);
-						EngineHost.RunSeconds(SettleSeconds);
+						Run(SettleSeconds);
 						return Screen();
 					}
 				case "wait":
@@ -88,7 +111,7 @@ namespace TalvoVo.Example
 						float s;
 						if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out s) || s < 0)
 							return "usage: wait <seconds>";
-						EngineHost.RunSeconds(s);
+						Run(s);
 						return Screen();
 					}
 				case "screen":
@@ -132,7 +155,7 @@ namespace TalvoVo.Example
 			const int steps = 20;
 			for (int i = 1; i <= steps; i++)
 			{
-				EngineHost.SetPointer(start + new Vector3(dx, dy, 0) * i / steps, true);
+				EngineHost.SetPointer(start + new Vector3(dx, dy, 0) * ((float)i / steps), true);
 				EngineHost.RunFrames(1);
 			}
 			EngineHost.SetPointer(start + new Vector3(dx, dy, 0), false);
@@ -146,7 +169,9 @@ namespace TalvoVo.Example
 			if (Scene.Menu != null && Scene.Menu.gameObject.activeInHierarchy)
 				sb.Append("main menu: tap Start | tap Reset\n");
 			var buttons = new List<string>();
-			foreach (GameObject root in new[] { Scene.CityCanvas, SceneCanvas })
+			// The city's UI flies away with the map when a level starts; it is on the screen while the map is.
+			GameObject city = Scene.Boss.ShowMap ? Scene.CityCanvas : null;
+			foreach (GameObject root in new[] { city, SceneCanvas })
 				if (root != null && root.activeInHierarchy)
 					Walk(root, string.Empty, sb, buttons);
 			if (Scene.Player != null && Scene.Player.gameObject.activeInHierarchy && Scene.Hud.gameObject.activeInHierarchy)
@@ -155,7 +180,7 @@ namespace TalvoVo.Example
 				sb.Append("player: HP " + p.HealthPoints + "/" + p.MaxHP + ", energy " + p.Energy + ", bytes " + p.Coins +
 					", credits " + p.Gold + ", level " + p.PlayersLevel + ", exp " + p.Experience + "\n");
 			}
-			if (Scene.Lives != null && Scene.Lives.gameObject.activeInHierarchy)
+			if (city != null && Scene.Lives.gameObject.activeInHierarchy)
 			{
 				int n = 0;
 				foreach (LiveState l in Scene.Lives.Lives)

@@ -9,7 +9,7 @@ namespace TalvoVo.Example
 	{
 		public static int Main(string[] args)
 		{
-			var host = Host.Start(Settings.FromEnvironment());
+			var host = Host.Start(Settings.FromEnvironment(), true);
 			Console.WriteLine(Host.Help);
 			Console.Write(host.Screen());
 			string line;

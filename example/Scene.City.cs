@@ -31,7 +31,7 @@ namespace TalvoVo.Example
 		{
 			var root = new GameObject("MapRoot");
 			var mapGo = Obj("Map", root);
-			mapGo.transform.rotation = Quaternion.Euler(0, 270, 0);
+			mapGo.transform.rotation = Quaternion.Euler(new Vector3(0, 270, 0));
 			Map = mapGo.AddComponent<MapManager>();
 			Map.Boss = Boss;
 			Map.Cam = Camera;
@@ -71,10 +71,10 @@ namespace TalvoVo.Example
 			Map.PrefabLine = line;
 			Fill(Map);
 
-			// The city points: the four campaign levels of the first district (level lines 1, 3, 5, 7 of the
-			// level table), one after another on the globe; completing one opens the next.
+			// The city points: the campaign levels 1-6 (their first lines in the level table), one after another on
+			// the globe; completing one opens the next. Levels above 5 need the "all levels" purchase.
 			var group = Obj("District1", Map.MapPointsStack);
-			int[] lines = { 1, 3, 5, 7 };
+			int[] lines = { 1, 3, 5, 7, 9, 12 };
 			CityPoints = new CityPoint[lines.Length];
 			for (int i = 0; i < lines.Length; i++)
 			{
@@ -87,7 +87,7 @@ namespace TalvoVo.Example
 				p.MissionImage = Spr("Mission" + (i + 1));
 				p.LevelPrizes = new IteamManager.ModificatorStruct[0];
 				// Around the globe's top along the map's turning axis, 30 degrees apart.
-				go.transform.position = Quaternion.Euler(-30 * i, 0, 0) * new Vector3(0, CityRadius, 0);
+				go.transform.position = Quaternion.Euler(new Vector3(-30 * i, 0, 0)) * new Vector3(0, CityRadius, 0);
 				CityPoints[i] = p;
 			}
 			for (int i = 0; i < lines.Length; i++)
@@ -207,8 +207,8 @@ namespace TalvoVo.Example
 				PathOfSamurai._Instance.enabled = true;
 			}).gameObject;
 
-			// The lives, and the rewarded ad that regenerates one.
-			var livesGo = Obj("Lives", canvas);
+			// The lives (shown in the city, re-sorted each time it shows), and the rewarded ad that regenerates one.
+			var livesGo = Obj("Lives", CityCanvas);
 			Lives = livesGo.AddComponent<LiveManager>();
 			Lives.Lives = new LiveState[5];
 			for (int i = 0; i < Lives.Lives.Length; i++)
@@ -248,6 +248,8 @@ namespace TalvoVo.Example
 		void BuildPos()
 		{
 			var go = new GameObject("PathOfSamurai");
+			// It flies in from its hiding place when shown, so the activator meets a point only once it is there.
+			go.transform.position = new Vector3(0, 0, -600);
 			Pos = go.AddComponent<PathOfSamurai>();
 			Pos.TimeAnimation = 0.5f;
 			Pos.ShowPosition = Vector3.zero;
@@ -261,7 +263,7 @@ namespace TalvoVo.Example
 			for (int i = 0; i < 35; i++)
 			{
 				Pos.POSPointCoordinats[i] = i * 360.0 / 35;
-				var p = Obj("POSPoint" + (i + 1), go, Quaternion.Euler(i * 360f / 35, 0, 0) * new Vector3(0, 0, -80));
+				var p = Obj("POSPoint" + (i + 1), go, Quaternion.Euler(new Vector3(i * 360f / 35, 0, 0)) * new Vector3(0, 0, -80));
 				Box(p, new Vector3(8, 8, 8), true);
 				Rendered(p);
 				var shadow = Obj("Shadow", p);
@@ -272,7 +274,7 @@ namespace TalvoVo.Example
 			Pos.PointActivator = Obj("PointActivator", new GameObject("POSActivatorRoot"), new Vector3(0, 0, -80));
 			Box(Pos.PointActivator, new Vector3(4, 4, 4), true);
 
-			var panel = Panel("PanelPathOfSamurai", canvas, false);
+			var panel = Panel("PanelPathOfSamurai", CityCanvas, false);
 			var sliderGo = Obj("POSSlider", panel);
 			var slider = sliderGo.AddComponent<SliderPOS>();
 			slider.POSMap = Pos;

@@ -164,17 +164,19 @@ namespace TalvoVo.Example
 			Hud.DieRecomendation = Label("DieRecomendation", Hud.DialogWindow);
 			var dialogButtons = Obj("DialogButtons", Hud.DialogWindow);
 			Hud.RebirthButton = B("Rebirth", dialogButtons, () => Player.RebirthPlayer()).gameObject;
-			Hud.ButtonsText = Hud.RebirthButton.GetComponentInChildren<Text>();
+			Hud.ButtonsText = Hud.RebirthButton.GetComponentsInChildren<Text>(true)[0];
 			Hud.RestartButtonWhenPlayerDie = B("Restart", dialogButtons, () =>
 			{
 				Hud.DialogWindow.SetActive(false);
 				Boss.RestartLevel();
 			}).gameObject;
-			Hud.ButtonBackLevel = B("BackToCity", dialogButtons, () =>
+			Hud.ButtonBackLevel = B("BackLevel", dialogButtons, () =>
 			{
 				Hud.DialogWindow.SetActive(false);
 				Boss.BackToCity(false);
 			}).gameObject;
+			// The dialog's own way out, always there: back to the city.
+			B("GiveUp", Hud.DialogWindow, () => Boss.BackToCity(false));
 
 			Hud.PanelModificate = Panel("PanelModificate", ui, false);
 			Hud.ModificateStats = Labels("Stat", Hud.PanelModificate, 3);
@@ -226,6 +228,9 @@ namespace TalvoVo.Example
 				Complete.PanelAnimator.SetTrigger("Close");
 			}).gameObject;
 			B("Share", Complete.Window, () => Complete.ShareResult());
+			// A Path-of-Samurai stage's way on: the next or the previous level of the path.
+			B("NextPOS", Complete.Window, () => PosButton.StartNextPOSLevel());
+			B("PreviousPOS", Complete.Window, () => PosButton.StartPreviouslyPOSLevel());
 			Hud.PanelComplete = Complete;
 			Hud.CompleteStage = go;
 		}
@@ -272,7 +277,8 @@ namespace TalvoVo.Example
 				var pool = Obj(name, go);
 				manager.Pools[i] = pool.AddComponent<PoolCreater>();
 				manager.Pools[i].FakeInstance = new System.Collections.Generic.List<MeshRenderer>();
-				int copies = i < 17 ? 40 : 16;
+				// Medkits fill every free tile of a Path-of-Samurai cube.
+				int copies = i == 2 ? 150 : i < 17 ? 40 : 16;
 				manager.Pools[i].Copies = copies;
 				for (int c = 0; c < copies; c++)
 				{
@@ -389,7 +395,7 @@ namespace TalvoVo.Example
 			Box(horizontal, new Vector3(n * Tile + 20, 10, n * Tile + 20), true).enabled = false;
 			var pivot = Obj("VerticalPivot", root);
 			var vertical = Obj("VerticalRotate", pivot);
-			vertical.transform.localRotation = Quaternion.Euler(0, 0, 90);
+			vertical.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
 			cube.VerticalRotate = vertical.AddComponent<RotationManager>();
 			Box(vertical, new Vector3(n * Tile + 20, 10, n * Tile + 20), true).enabled = false;
 			cube.HorizontRotate.TheTime = cube.VerticalRotate.TheTime = 0.3f;

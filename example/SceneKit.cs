@@ -128,9 +128,18 @@ namespace TalvoVo.Example
 					value = Btn(f.Name, script.gameObject, null);
 				else if (t == typeof(Slider))
 					value = BlankSlider(f.Name, script.gameObject);
-				else if (t == typeof(Image) || t == typeof(Toggle) || t == typeof(AudioSource) || t == typeof(Animator)
-					|| t == typeof(TextMesh) || t == typeof(MeshRenderer))
-					value = Obj(f.Name, script.gameObject).AddComponent(t);
+				else if (t == typeof(Image))
+					value = Child<Image>(f.Name, script.gameObject);
+				else if (t == typeof(Toggle))
+					value = Child<Toggle>(f.Name, script.gameObject);
+				else if (t == typeof(AudioSource))
+					value = Child<AudioSource>(f.Name, script.gameObject);
+				else if (t == typeof(Animator))
+					value = Child<Animator>(f.Name, script.gameObject);
+				else if (t == typeof(TextMesh))
+					value = Child<TextMesh>(f.Name, script.gameObject);
+				else if (t == typeof(MeshRenderer))
+					value = Rendered(Obj(f.Name, script.gameObject));
 				else if (t == typeof(Material))
 					value = Mat(f.Name);
 				else if (t == typeof(Sprite))
