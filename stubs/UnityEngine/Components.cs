@@ -85,7 +85,7 @@ namespace UnityEngine
 			name = shader?.name ?? "";
 		}
 
-		public Material(Material source)
+		internal Material(Material source)
 		{
 			name = source.name;
 			shader = source.shader;
@@ -98,7 +98,6 @@ namespace UnityEngine
 		public Color GetColor(string name) => m_Vectors.TryGetValue(name, out Vector4 v) ? Color.FromVector(v) : default;
 		public void SetColor(string name, Color value) => m_Vectors[name] = value.ToVector();
 		public void SetVector(string name, Vector4 value) => m_Vectors[name] = value;
-		public float GetFloat(string name) => m_Floats.TryGetValue(name, out float f) ? f : 0;
 		public void SetFloat(string name, float value) => m_Floats[name] = value;
 		public Vector2 GetTextureOffset(string name) => m_Offsets.TryGetValue(name, out Vector2 v) ? v : default;
 		public void SetTextureOffset(string name, Vector2 value) => m_Offsets[name] = value;
@@ -180,7 +179,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public float pitch = 1;
-		public bool loop;
 		[NonSerialized] bool m_Playing;
 		[NonSerialized] float m_StartedAt;
 		[NonSerialized] internal readonly List<string> m_Record = new List<string>();
@@ -198,9 +196,8 @@ namespace UnityEngine
 			m_Record.Add("Stop");
 		}
 
-		/// <summary>True from Play until Stop or until the clip's length has passed at this pitch (or forever on loop).</summary>
-		public bool isPlaying =>
-			m_Playing && clip != null && (loop || (Time.time - m_StartedAt) * Math.Abs(pitch) < clip.length);
+		/// <summary>True from Play until Stop or until the clip's length has passed at this pitch.</summary>
+		public bool isPlaying => m_Playing && clip != null && (Time.time - m_StartedAt) * Math.Abs(pitch) < clip.length;
 	}
 
 	public struct AnimatorStateInfo

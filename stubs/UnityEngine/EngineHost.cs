@@ -108,7 +108,7 @@ namespace UnityEngine
 		/// <summary>Sends OnPointerDown (or OnPointerUp) to the object's pointer handlers.</summary>
 		public static void Press(GameObject target, bool down)
 		{
-			var data = new PointerEventData { position = Input.s_Position };
+			var data = new PointerEventData();
 			foreach (Component c in target.m_Components.ToArray())
 			{
 				if (down && c is IPointerDownHandler d) d.OnPointerDown(data);

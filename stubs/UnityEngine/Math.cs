@@ -42,7 +42,7 @@ namespace UnityEngine
 			get
 			{
 				float m = magnitude;
-				return m > 1E-05f ? this / m : zero;
+				return m > 1E-05f ? this * (1 / m) : zero;
 			}
 		}
 
@@ -50,7 +50,6 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => a * d;
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
 		// Equal when closer than 1e-5, as the engine compares vectors.
@@ -63,10 +62,10 @@ namespace UnityEngine
 
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 
-		public static Vector3 Cross(Vector3 a, Vector3 b) =>
+		internal static Vector3 Cross(Vector3 a, Vector3 b) =>
 			new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
-		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
@@ -90,7 +89,7 @@ namespace UnityEngine
 			Vector3 d = target - current;
 			float m = d.magnitude;
 			if (m <= maxDistanceDelta || m == 0) return target;
-			return current + d / m * maxDistanceDelta;
+			return current + d * (maxDistanceDelta / m);
 		}
 
 		/// <summary>Turns direction a toward b by the fraction t of the angle between them; the length is lerped.</summary>
@@ -99,7 +98,7 @@ namespace UnityEngine
 			t = Mathf.Clamp01(t);
 			float la = a.magnitude, lb = b.magnitude;
 			if (la < 1E-06f || lb < 1E-06f) return Lerp(a, b, t);
-			Vector3 na = a / la, nb = b / lb;
+			Vector3 na = a * (1 / la), nb = b * (1 / lb);
 			float angle = Angle(na, nb);
 			if (angle < 1E-04f) return Lerp(a, b, t);
 			Vector3 axis = Cross(na, nb);
@@ -156,16 +155,16 @@ namespace UnityEngine
 			return v + t * q.w + Vector3.Cross(u, t);
 		}
 
-		public static Quaternion Inverse(Quaternion q)
+		internal static Quaternion Inverse(Quaternion q)
 		{
 			float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
 			if (n < 1E-12f) return identity;
 			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
 
-		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+		static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		internal static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
 			Vector3 n = axis.normalized;
 			if (n == Vector3.zero) return identity;
@@ -315,7 +314,6 @@ namespace UnityEngine
 		public float a;
 
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 
 		public static Color black => new Color(0, 0, 0, 1);
 		public static Color blue => new Color(0, 0, 1, 1);
@@ -349,10 +347,9 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
 		public const float Infinity = float.PositiveInfinity;
-		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
+		internal const float Deg2Rad = (float)Math.PI / 180f;
+		internal const float Rad2Deg = 180f / (float)Math.PI;
 
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Sin(float f) => (float)Math.Sin(f);
@@ -362,7 +359,7 @@ namespace UnityEngine
 		public static float Round(float f) => (float)Math.Round(f);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static float Clamp01(float v) => Clamp(v, 0, 1);
+		internal static float Clamp01(float v) => Clamp(v, 0, 1);
 		public static int Min(int a, int b) => a < b ? a : b;
 		// At t >= 1 the result is b exactly (callers loop until it is reached).
 		public static float Lerp(float a, float b, float t) => t >= 1 ? b : a + (b - a) * Clamp01(t);
@@ -383,20 +380,18 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>A key of a curve, with flat tangents.</summary>
 	public struct Keyframe
 	{
-		public float time;
-		public float value;
-		public float inTangent;
-		public float outTangent;
+		internal float time;
+		internal float value;
 
-		/// <summary>A key with flat tangents.</summary>
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0; outTangent = 0; }
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	public class AnimationCurve
 	{
-		public Keyframe[] keys;
+		internal Keyframe[] keys;
 
 		public AnimationCurve(params Keyframe[] keys)
 		{
@@ -404,7 +399,7 @@ namespace UnityEngine
 			Array.Sort(this.keys, (p, q) => p.time.CompareTo(q.time));
 		}
 
-		/// <summary>The curve's value at time t: cubic Hermite between keys, held flat outside them.</summary>
+		/// <summary>The curve's value at time t: eased (cubic with flat tangents) between keys, held outside them.</summary>
 		public float Evaluate(float t)
 		{
 			if (keys.Length == 0) return 0;
@@ -416,9 +411,8 @@ namespace UnityEngine
 			Keyframe k0 = keys[i - 1], k1 = keys[i];
 			float dt = k1.time - k0.time;
 			if (dt <= 0) return k1.value;
-			float s = (t - k0.time) / dt, s2 = s * s, s3 = s2 * s;
-			return (2 * s3 - 3 * s2 + 1) * k0.value + (s3 - 2 * s2 + s) * k0.outTangent * dt
-				+ (-2 * s3 + 3 * s2) * k1.value + (s3 - s2) * k1.inTangent * dt;
+			float s = (t - k0.time) / dt, h = s * s * (3 - 2 * s);
+			return k0.value + (k1.value - k0.value) * h;
 		}
 	}
 

@@ -101,25 +101,25 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Saved key/value preferences, written to a JSON file on each change so they outlive the process.</summary>
+	/// <summary>Saved preferences, written to a JSON file on each change so they outlive the process.</summary>
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, JsonElement> s_Values;
+		static Dictionary<string, string> s_Values;
 
 		/// <summary>The file: EngineHost.PrefsPath if set, else $TALVOVO_PREFS, else playerprefs.json in the current directory.</summary>
 		internal static string s_Path;
 
 		static string FilePath => s_Path ?? Environment.GetEnvironmentVariable("TALVOVO_PREFS") ?? "playerprefs.json";
 
-		static Dictionary<string, JsonElement> Values
+		static Dictionary<string, string> Values
 		{
 			get
 			{
 				if (s_Values == null)
 				{
 					s_Values = File.Exists(FilePath)
-						? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath))
-						: new Dictionary<string, JsonElement>();
+						? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))
+						: new Dictionary<string, string>();
 				}
 				return s_Values;
 			}
@@ -127,51 +127,26 @@ namespace UnityEngine
 
 		internal static void Forget() => s_Values = null;
 
-		static void Set(string key, JsonElement value)
+		public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+
+		public static void SetString(string key, string value)
 		{
 			Values[key] = value;
 			Save();
 		}
 
-		public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
-
-		public static bool HasKey(string key) => Values.ContainsKey(key);
-
-		public static void DeleteKey(string key)
-		{
-			if (Values.Remove(key)) Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
-
-		public static void SetInt(string key, int value) => Set(key, JsonSerializer.SerializeToElement(value));
-		public static void SetFloat(string key, float value) => Set(key, JsonSerializer.SerializeToElement(value));
-		public static void SetString(string key, string value) => Set(key, JsonSerializer.SerializeToElement(value));
-
-		public static int GetInt(string key, int defaultValue = 0) =>
-			Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int i) ? i : defaultValue;
-
-		public static float GetFloat(string key, float defaultValue = 0) =>
-			Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
-
-		public static string GetString(string key, string defaultValue = "") =>
-			Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
+		public static string GetString(string key, string defaultValue) =>
+			Values.TryGetValue(key, out string value) ? value : defaultValue;
 	}
 
 	public class TextAsset : Object
 	{
 		public string text { get; }
-		public byte[] bytes { get; }
 
-		internal TextAsset(string name, byte[] bytes)
+		internal TextAsset(string name, string text)
 		{
 			this.name = name;
-			this.bytes = bytes;
-			text = System.Text.Encoding.UTF8.GetString(bytes);
+			this.text = text;
 		}
 	}
 
@@ -191,7 +166,7 @@ namespace UnityEngine
 			{
 				if (Path.GetFileNameWithoutExtension(file) == Path.GetFileName(full))
 				{
-					return new TextAsset(Path.GetFileName(full), File.ReadAllBytes(file)) as T;
+					return new TextAsset(Path.GetFileName(full), File.ReadAllText(file)) as T;
 				}
 			}
 			return null;

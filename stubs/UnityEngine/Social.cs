@@ -9,7 +9,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		string id { get; }
-		string userName { get; }
 		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}
@@ -22,14 +21,12 @@ namespace UnityEngine
 		sealed class LocalUser : ILocalUser
 		{
 			public string id { get; private set; } = "";
-			public string userName { get; private set; } = "";
 			public bool authenticated { get; private set; }
 
 			/// <summary>Signs in as the local user: id from $TALVOVO_USER_ID, else "local-player".</summary>
 			public void Authenticate(Action<bool> callback)
 			{
 				id = Environment.GetEnvironmentVariable("TALVOVO_USER_ID") ?? "local-player";
-				userName = Environment.UserName;
 				authenticated = true;
 				callback?.Invoke(true);
 			}

@@ -12,8 +12,6 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction call) => m_Listeners.Add(call);
 
-		public void RemoveListener(UnityAction call) => m_Listeners.Remove(call);
-
 		/// <summary>Calls the listeners in the order they were added.</summary>
 		public void Invoke()
 		{
@@ -24,10 +22,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-	public class PointerEventData
-	{
-		public Vector2 position;
-	}
+	public class PointerEventData { }
 
 	public interface IPointerDownHandler
 	{
