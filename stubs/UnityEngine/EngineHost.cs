@@ -4,7 +4,7 @@
 //   Reset(seed)              clear the scene, coroutines, time, input, log, prefs cache; seed Random
 //   Load(build)              build a scene: objects made inside get Awake/OnEnable when build returns
 //   Prefab(go)               make an object an asset: outside the scene, only copied by Instantiate
-//   RunFrames(n) / RunSeconds(s)   run the frame loop with FrameTime per frame (Time.time advances)
+//   RunFrames(n) / RunSeconds(s)   run the frame loop, FrameTime (1/30 s) per frame; Time.time advances
 //   SetScreen(w, h), SetPointer(pos, down[, touches]), Tap(pos), Click(button), Press(go, down)
 //   Roots, Children(t)       the scene's root objects and a transform's children, in order
 //   PrefsPath, Language      where PlayerPrefs is saved; the system language
