@@ -174,12 +174,6 @@ namespace TalvoVo.Example
 			foreach (GameObject root in new[] { city, SceneCanvas })
 				if (root != null && root.activeInHierarchy)
 					Walk(root, string.Empty, sb, buttons);
-			if (Scene.Player != null && Scene.Player.gameObject.activeInHierarchy && Scene.Hud.gameObject.activeInHierarchy)
-			{
-				var p = Scene.Player;
-				sb.Append("player: HP " + p.HealthPoints + "/" + p.MaxHP + ", energy " + p.Energy + ", bytes " + p.Coins +
-					", credits " + p.Gold + ", level " + p.PlayersLevel + ", exp " + p.Experience + "\n");
-			}
 			if (city != null && Scene.Lives.gameObject.activeInHierarchy)
 			{
 				int n = 0;

@@ -38,7 +38,7 @@ namespace TalvoVo.Example
 			Player.Sound = go.AddComponent<AudioSource>();
 			Player.Scan = go.AddComponent<ItemsScan>();
 			Player.PopUp = go.AddComponent<PopUpInfo>();
-			Player.PopUp.Delay = 0.8f;
+			Player.PopUp.Delay = 2f;
 			Player.PopUp.Speed = 1f;
 			var img = Obj("PopUpMsg", Prefabs);
 			img.AddComponent<Text>();

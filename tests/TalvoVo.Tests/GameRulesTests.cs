@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using Soomla.Store;
+using TalvoVo.Example;
+using UnityEngine;
+using Xunit;
+using static TalvoVo.Tests.GameSession;
+using Type = IteamManager.TypeOfIteam;
+
+namespace TalvoVo.Tests
+{
+    /// <summary>The rules the game's jobs rest on: combat, experience and levels, lives, the save, the purchase.</summary>
+    [Collection("Game")]
+    public class GameRulesTests
+    {
+        // A program below the player's level: the player never misses it.
+        static Action<IteamManager> Weak(int health, int atack)
+        {
+            return t =>
+            {
+                Mob(health, atack)(t);
+                t.Enemy.Level = 0;
+            };
+        }
+
+        [Fact]
+        public void CombatHurtsBothSidesCritsDoubleDodgesAvoidAndHitsInARowCombo()
+        {
+            Host host = InLevel();
+            PlayerControll p = host.Scene.Player;
+            p.Crit = 0;
+            p.Dodge = 0;
+
+            IteamManager mob = host.Put("Up", Type.Enemy, Weak(1000, 40));
+            host.Do("press Up");
+            int plainHit = 1000 - mob.Enemy.Health;
+            Assert.True(plainHit > 0);
+            Assert.True(p.HealthPoints < 30);
+            Assert.Equal(0, p.Combo);
+
+            p.Crit = 1;
+            p.Dodge = 1;
+            p.HealthPoints = 30;
+            mob = host.Put("Down", Type.Enemy, Weak(1000, 40));
+            string screen = host.Do("press Down");
+            Assert.Contains("CRIT!", screen);
+            Assert.Contains("MISS!", screen);
+            Assert.Equal(30, p.HealthPoints);
+            Assert.Equal(1, p.Combo);
+            Assert.True(1000 - mob.Enemy.Health > plainHit);
+        }
+
+        [Fact]
+        public void ExperienceOverTheThresholdRaisesTheLevelAndTheChosenStat()
+        {
+            Host host = InLevel();
+            PlayerControll p = host.Scene.Player;
+            int[] thresholds = host.Scene.Boss.CreateArrExpLvl();
+            p.Experience = thresholds[0] - 1;
+            Assert.False(p.CheckLvl());
+            Assert.Equal(1, p.PlayersLevel);
+
+            p.Experience = thresholds[0];
+            Assert.True(p.CheckLvl());
+            Assert.Equal(2, p.PlayersLevel);
+            int atack = p.Atack;
+            Assert.Contains("Attack " + atack, host.Do("wait 0.1"));
+            host.Do("press Attack");
+            Assert.Equal(atack + host.Scene.Boss.CreatePTSArrForPlayer()[0], p.Atack);
+            Assert.False(host.Scene.Hud.PanelModificate.activeSelf);
+        }
+
+        [Fact]
+        public void AUsedLifeRegeneratesAfterItsTimeAndIsSaved()
+        {
+            Host host = InCity();
+            LiveManager lives = host.Scene.Lives;
+            DateTime before = DateTime.Now;
+            lives.UseLive();
+            LiveState used = Array.Find(lives.Lives, l => l.StateValue == LiveState.LiveStatesEnum.Regeneration);
+            Assert.InRange(used.TimeRegeneration, before.AddMinutes(20), DateTime.Now.AddMinutes(20));
+            Assert.Equal(used.TimeRegeneration.ToString(), host.Scene.Boss.ProgressInfo.GetArray("PlayerLifes")[used.Index].Str);
+
+            used.TimeRegeneration = DateTime.Now.AddSeconds(-1);
+            host.Do("wait 0.1");
+            Assert.Equal(LiveState.LiveStatesEnum.Available, used.StateValue);
+            Assert.Contains("lives: 5/5", host.Screen());
+        }
+
+        [Fact]
+        public void AFreshSaveHoldsTheDefaultsTheScriptsRead()
+        {
+            string prefs = NewPrefs();
+            Host host = Start(prefs);
+            var save = host.Scene.Boss.ProgressInfo;
+            Assert.Equal(0, save.GetNumber("PlayerSkin"));
+            Assert.Equal(0, save.GetNumber("OpenLevels"));
+            Assert.Equal(0, save.GetNumber("Progress"));
+            var lifes = save.GetArray("PlayerLifes");
+            Assert.Equal(5, lifes.Length);
+            for (int i = 0; i < lifes.Length; i++)
+                Assert.True(DateTime.Parse(lifes[i].Str) < DateTime.Now);
+            Assert.Equal(DateTime.Now.DayOfYear, (int)save.GetArray("RateUsArr")[0].Number);
+            Assert.Contains("ProgressInfo", File.ReadAllText(prefs));
+        }
+
+        [Fact]
+        public void APaidStoreOpensTheLevelsAboveFive()
+        {
+            Host host = InCity();
+            Scene s = host.Scene;
+            s.Map.PanelLvlInfo.CurrentLevel = s.CityPoints[5];
+            host.Do("press Play");
+            try
+            {
+                StoreInventory.SetBalanceForTests("alllevels", 1);
+                host.Do("press BuyAllLevels");
+            }
+            finally
+            {
+                StoreInventory.SetBalanceForTests("alllevels", 0);
+            }
+            Assert.True(MySoomlaStore.IsBought(HideByMarket.Purchases.OpenLevels));
+            Assert.False(s.Hud.PanelStore.activeSelf);
+
+            s.Map.PanelLvlInfo.CurrentLevel = s.CityPoints[5];
+            host.Do("press Play");
+            host.Do("wait 8");
+            Assert.Equal(12, s.Boss.CurrLine);
+        }
+    }
+}
