@@ -60,6 +60,11 @@ namespace TalvoVo.Example
 			Map.BackGroundScript.BackGroundMaterial = Rendered(Obj("Sky", background));
 			Map.BackGroundScript.BackGroundMaterial.material.SetColor("_Base", Color.blue);
 			Map.BackGroundScript.TargetColors = new[] { Color.blue, Color.black };
+			// The sky's scrolling texture and its pulsing glow.
+			Map.BackGroundScript.BackGroundMaterial.gameObject.AddComponent<ShaderAnimation>().SpeedAnimation = 0.001f;
+			var glow = Obj("Glow", background);
+			Rendered(glow);
+			glow.AddComponent<ShaderAnimation2>();
 
 			var point = Obj("Point", Prefabs);
 			var pointMesh = Obj("PointMesh", point);

@@ -100,6 +100,10 @@ namespace TalvoVo.Example
 			camGo.tag = "MainCamera";
 			Camera = camGo.AddComponent<Camera>();
 			Camera.fieldOfView = 60;
+			camGo.AddComponent<EnableCameraDepthInForward>();
+			var lod = camGo.AddComponent<LODManager>();
+			lod.HighLOD = 0;
+			lod.LowLOD = 1;
 			CameraManager = camGo.AddComponent<CameraManager>();
 			CameraManager.Music = camGo.AddComponent<AudioSource>();
 			CameraManager.HelpObject = new GameObject("CameraHelp");

@@ -151,6 +151,8 @@ namespace TalvoVo.Tests
         {
             Host host = InLevel();
             Scene s = host.Scene;
+            RateUsUI.CanSuggestRateUs = true;
+            MobileNativeDialog.HostAnswers.Enqueue(MNDialogResult.RATED);
             // A port into the next level's cube is this level's exit.
             host.Put("Up", Type.NewPortal, t => { t.NewPortal.NumberOfCube = 3; t.NewPortal.Open = true; });
             host.Do("press Up");
@@ -161,6 +163,9 @@ namespace TalvoVo.Tests
             Assert.Contains("PanelComplete/Window/Moves: 1", stats);
             Assert.Contains("FromEnergyToExp", stats);
             Assert.True(s.Player.Experience > 0);
+
+            Assert.Contains(EngineHost.Log, l => l.Contains("Like this game?"));
+            Assert.Equal(5000, s.Boss.ProgressInfo.GetArray("RateUsArr")[0].Number);
 
             host.Do("press OK");
             host.Do("wait 3");
@@ -286,6 +291,7 @@ namespace TalvoVo.Tests
         {
             Host host = InLevel();
             Scene s = host.Scene;
+            Assert.Equal(DepthTextureMode.Depth, s.Camera.depthTextureMode);
             Quaternion before = s.Camera.transform.parent.rotation;
             host.Do("drag 200 0");
             Assert.NotEqual(before, s.Camera.transform.parent.rotation);
