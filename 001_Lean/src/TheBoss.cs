@@ -408,7 +408,7 @@ public partial class TheBoss : MonoBehaviour
 					AccessKeys.Add(keys[i]);
 				}
 			}
-			if (ProgressInfo.GetNumber("Progress") == TotalLVL)
+			if (ProgressInfo.GetNumber("Progress") <= TotalLVL)
 			{
 				ProgressInfo.Add("Progress", TotalLVL + 1);
 			}
@@ -488,7 +488,7 @@ public partial class TheBoss : MonoBehaviour
 		}
 	}
 
-	// Removes the cube in play (its hackers go back to the pool, the player stays) and the level graph.
+	// Removes the cube in play (its items and hackers go back to the pool, the player stays) and the level graph.
 	void TearDownLevel()
 	{
 		if (CubeDidLoaded)
@@ -496,6 +496,11 @@ public partial class TheBoss : MonoBehaviour
 			if (Player.TheCube)
 			{
 				Player.TheCube.DeleteAllMovingEnemy();
+			}
+			IteamManager[] items = CubeDidLoaded.GetComponentsInChildren<IteamManager>(true);
+			for (int i = 0; i < items.Length; i++)
+			{
+				items[i].DeleteIteam();
 			}
 			Player.transform.SetParent(null);
 			DestroyImmediate(CubeDidLoaded);
@@ -523,6 +528,7 @@ public partial class TheBoss : MonoBehaviour
 		}
 
 		Player.HPImg.ShowMissionText(ru ? "Шагните на программу, чтобы атаковать её." : "Step onto a program to attack it.");
+		ClearFaces(cube);
 		cube.ActivationOfFacesTutorial(Player, true);
 		RefreshButtons();
 		while (cube && Player.AmountOfGetedKeys < int.Parse(LevelInfo.Condition[1]))
@@ -535,6 +541,7 @@ public partial class TheBoss : MonoBehaviour
 		}
 
 		Player.HPImg.ShowMissionText(ru ? "Соберите байты из модулей памяти." : "Collect the bytes from the memory modules.");
+		ClearFaces(cube);
 		cube.ActivationOfFacesTutorial(Player, true, true, true);
 		RefreshButtons();
 		yield return WaitForPickUps(cube, IteamManager.TypeOfIteam.Сoin, TutorialPickUps);
@@ -544,6 +551,7 @@ public partial class TheBoss : MonoBehaviour
 		}
 
 		Player.HPImg.ShowMissionText(ru ? "Активируйте файлы по порядку номеров." : "Activate the files in the order of their numbers.");
+		ClearFaces(cube);
 		cube.ActivationOfFacesTutorial(Player, true, true, true, true);
 		RefreshButtons();
 		yield return WaitForPickUps(cube, IteamManager.TypeOfIteam.File, LevelInfo.AmountOfFiles);
@@ -564,6 +572,19 @@ public partial class TheBoss : MonoBehaviour
 		while (cube && CountItems(cube, type) > left)
 		{
 			yield return 0;
+		}
+	}
+
+	// Each stage starts on empty tiles (an item is only set on a tile that holds none).
+	static void ClearFaces(CubeInfo cube)
+	{
+		IteamManager[] items = cube.GetComponentsInChildren<IteamManager>();
+		for (int i = 0; i < items.Length; i++)
+		{
+			if (items[i].IteamType != IteamManager.TypeOfIteam.Player)
+			{
+				items[i].DeleteIteam();
+			}
 		}
 	}
 
