@@ -71,7 +71,7 @@ namespace TalvoVo.Example
 			Vector3[] at = { new Vector3(0, 0, -15), new Vector3(0, 0, 15), new Vector3(15, 0, 0), new Vector3(-15, 0, 0) };
 			for (int i = 0; i < 4; i++)
 			{
-				var pc = Obj(dirs[i], go, at[i]).AddComponent<ParentChecker>();
+				var pc = Obj(dirs[i], go, at[i] * 0.5f).AddComponent<ParentChecker>();
 				Vector3 side = at[i].x == 0 ? new Vector3(8, 0, 0) : new Vector3(0, 0, 8);
 				pc.First = Obj("First", pc.gameObject, side).AddComponent<MyPathChecker>();
 				pc.Second = Obj("Second", pc.gameObject, -side).AddComponent<MyPathChecker>();
@@ -351,10 +351,26 @@ namespace TalvoVo.Example
 			var number = Obj("NumberOfFile", Prefabs);
 			Child<TextMesh>("Number", number);
 			Rendered(Obj("NumberMesh", number));
+			// A tile's wall: a segment on each edge (layer 2, seen only by the wall probes), each looking across
+			// its edge; it closes the way when the neighbouring tile's "Plane" is there, i.e. on the same face.
 			var wall = Obj("Wall", Prefabs);
 			var ws = wall.AddComponent<WallScript>();
-			ws.RightWall = Obj("RightWall", wall);
-			ws.LeftWall = Obj("LeftWall", wall);
+			string[] sides = { "RightWall", "LeftWall", "FrontWall", "BackWall" };
+			Vector3[] outward = { new Vector3(1, 0, 0), new Vector3(-1, 0, 0), new Vector3(0, 0, 1), new Vector3(0, 0, -1) };
+			var segments = new GameObject[4];
+			for (int i = 0; i < 4; i++)
+			{
+				var segment = segments[i] = Obj(sides[i], wall, outward[i] * (Tile / 2f) + new Vector3(0, 3, 0));
+				segment.transform.localRotation = Quaternion.LookRotation(outward[i], Vector3.up);
+				segment.layer = 2;
+				Box(segment, new Vector3(Tile - 2, 6, 1));
+				Rendered(segment);
+				var activator = segment.AddComponent<CubeWallActivator>();
+				activator.EnabledCorner = Obj("EnabledCorner", segment);
+				activator.DisabledCorner = Obj("DisabledCorner", segment);
+			}
+			ws.RightWall = segments[0];
+			ws.LeftWall = segments[1];
 			var healthMats = new[] { Mat("Health100"), Mat("Health70"), Mat("Health50"), Mat("Health25") };
 
 			for (int x = 0; x < n; x++)
@@ -377,6 +393,9 @@ namespace TalvoVo.Example
 								tile.transform.localRotation = Quaternion.LookRotation(axis == 1 ? Vector3.forward : Vector3.up, normal);
 								Box(tile, new Vector3(Tile - 2, 0.2f, Tile - 2));
 								Rendered(tile);
+								var mark = Obj("Plane", tile);
+								mark.layer = 2;
+								Box(mark, new Vector3(Tile - 4, 6, Tile - 4)).center = new Vector3(0, 3, 0);
 								Obj("Face", tile).AddComponent<FaceData>();
 								var item = tile.AddComponent<IteamManager>();
 								item.Sound = tile.AddComponent<AudioSource>();

@@ -17,7 +17,10 @@ namespace TalvoVo.Example
 			var go = new GameObject(name);
 			if (parent != null)
 				go.transform.SetParent(parent);
+			// Placed in the parent's frame, as an object authored under it.
 			go.transform.localPosition = localPosition;
+			go.transform.localRotation = Quaternion.identity;
+			go.transform.localScale = Vector3.one;
 			return go;
 		}
 

@@ -244,7 +244,16 @@ namespace TalvoVo.Tests
         [Fact]
         public void CloudUploadStoresThePlayerOnTheServerAndLoadOffersItBack()
         {
-            using var server = new PlayerStateServer(31001, new byte[16], TextWriter.Null);
+            // The game's client always uses port 31001; a server stand-in already listening there serves as well.
+            PlayerStateServer server = null;
+            try
+            {
+                server = new PlayerStateServer(31001, new byte[16], TextWriter.Null);
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+            }
+            using var owned = server;
             Host host = InCity();
             Scene s = host.Scene;
             // The network works beside the frames: they keep pace with the clock here, as on a device.

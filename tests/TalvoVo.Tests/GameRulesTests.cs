@@ -51,6 +51,30 @@ namespace TalvoVo.Tests
         }
 
         [Fact]
+        public void AClosedWallForbidsItsWayUntilTheNoWallsAbilityBreaksTheWalls()
+        {
+            Host host = InCity();
+            Scene s = host.Scene;
+            // Level 3's cubes have walls.
+            s.Boss.AccessKeys.Add(3);
+            s.Map.RegenereateAllPoints();
+            s.Map.PanelLvlInfo.CurrentLevel = s.CityPoints[2];
+            host.Do("press Play");
+            host.Do("wait 8");
+            PlayerControll p = s.Player;
+            string blocked = p.PosiblePath();
+            Assert.NotEqual(string.Empty, blocked);
+            foreach (UnityEngine.UI.Button b in s.Hud.ButtonsControll.GetComponentsInChildren<UnityEngine.UI.Button>())
+                Assert.Equal(!blocked.Contains(b.name), b.interactable);
+
+            p.Abilities[0].TypeOfAbilities = IteamManager.TypeOfAbilitiesEnum.NoWalls;
+            s.Hud.Abilities[0].gameObject.SetActive(true);
+            host.Do("press Ability1");
+            Assert.Equal(string.Empty, p.PosiblePath());
+            Assert.False(s.Hud.Abilities[0].gameObject.activeSelf);
+        }
+
+        [Fact]
         public void ExperienceOverTheThresholdRaisesTheLevelAndTheChosenStat()
         {
             Host host = InLevel();
