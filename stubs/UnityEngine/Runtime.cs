@@ -186,8 +186,10 @@ namespace UnityEngine
 				try
 				{
 					using var ping = new System.Net.NetworkInformation.Ping();
+					var watch = System.Diagnostics.Stopwatch.StartNew();
 					var reply = ping.Send(address, 2000);
-					if (reply.Status == System.Net.NetworkInformation.IPStatus.Success) m_Time = (int)reply.RoundtripTime;
+					// Whole milliseconds, rounded up: an answer, however quick, takes some time.
+					if (reply.Status == System.Net.NetworkInformation.IPStatus.Success) m_Time = (int)Math.Ceiling(watch.Elapsed.TotalMilliseconds);
 				}
 				catch (Exception)
 				{
