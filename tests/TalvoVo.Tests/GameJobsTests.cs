@@ -135,6 +135,22 @@ namespace TalvoVo.Tests
             host.Do("press Take");
             Assert.Equal(found.Name, p.Modificators[(int)found.ModsKind - 1].Name);
 
+            // A legendary one comes without its effect: the gamble rolls it.
+            IteamManager next = host.Put("Down", Type.Nothing);
+            next.Enemy.Level = 1;
+            host.Scene.Boss.RatesOfLegendaryWeapons = new[] { 0f, 1f, 0f };
+            next.DropSomeModificator();
+            IteamManager.ModificatorStruct legendary = next.Modificator;
+            Assert.Contains("TakeUnknown", host.Do("press Down"));
+            host.Do("press TakeUnknown");
+            host.Do("press Gamble");
+            host.Do("press TakeModule");
+            IteamManager.ModificatorStruct taken = p.Modificators[(int)legendary.ModsKind - 1];
+            Assert.Equal(IteamManager.ModificatorStruct.TypeOfLegendary.Legendary, taken.LegendaryStat);
+            Assert.NotEqual(IteamManager.ModificatorStruct.Effect.Null, taken.ModsEffect);
+            if (legendary.ModsKind != found.ModsKind)
+                Assert.Equal(found.Name, p.Modificators[(int)found.ModsKind - 1].Name);
+
             host.Do("press Menu");
             host.Do("press ToCity");
             host.Do("wait 3");
