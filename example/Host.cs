@@ -54,7 +54,7 @@ namespace TalvoVo.Example
 		}
 
 		public const string Help =
-			"commands: press <button> | tap <object> | drag <dx> <dy> | answer <yes|no|rated|remind|declined> | " +
+			"commands: press <button> | tap <object, or Up/Down/Left/Right for a tile in a level> | drag <dx> <dy> | answer <yes|no|rated|remind|declined> | " +
 			"wait <seconds> | screen | help | quit";
 
 		/// <summary>Runs one typed line; returns what to print (an error line, or the screen).</summary>
@@ -79,10 +79,18 @@ namespace TalvoVo.Example
 					}
 				case "tap":
 					{
-						GameObject go = GameObject.Find(arg);
-						if (go == null)
+						// The cube's tiles have no names of their own: in a level, a direction names the tile there.
+						Vector3? at = null;
+						IteamManager tile;
+						if (Scene.Player.gameObject.activeInHierarchy && Scene.Player.TheCube != null
+							&& Scene.Player.Scan.ScanNearestItems().TryGetValue(arg, out tile))
+							at = tile.transform.position;
+						GameObject go = at.HasValue ? null : GameObject.Find(arg);
+						if (go != null)
+							at = go.transform.position;
+						if (!at.HasValue)
 							return "no object \"" + arg + "\" in sight\n" + Screen();
-						Tap(go.transform.position);
+						Tap(at.Value);
 						Run(SettleSeconds);
 						return Screen();
 					}
@@ -174,6 +182,9 @@ namespace TalvoVo.Example
 			foreach (GameObject root in new[] { city, SceneCanvas })
 				if (root != null && root.activeInHierarchy)
 					Walk(root, string.Empty, sb, buttons);
+			GaloInfo info = Scene.CameraManager.CashInfo;
+			if (info != null && info.gameObject.activeInHierarchy && info.InfoText != null)
+				sb.Append("tile info: " + System.Text.RegularExpressions.Regex.Replace(info.InfoText.text ?? string.Empty, "</?color[^>]*>", string.Empty).Replace("\n", " / ") + "\n");
 			if (city != null && Scene.Lives.gameObject.activeInHierarchy)
 			{
 				int n = 0;

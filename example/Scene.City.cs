@@ -257,7 +257,8 @@ namespace TalvoVo.Example
 			go.transform.position = new Vector3(0, 0, -600);
 			Pos = go.AddComponent<PathOfSamurai>();
 			Pos.TimeAnimation = 0.5f;
-			Pos.ShowPosition = Vector3.zero;
+			// Shown behind the cube's place, so its colliders never come between the camera and a cube.
+			Pos.ShowPosition = new Vector3(0, 0, 400);
 			Pos.HidePosition = new Vector3(0, 0, -600);
 			Pos.SpeedRotation = 200;
 			Pos.FactorAttenuationRotation = 0.9f;
@@ -276,7 +277,7 @@ namespace TalvoVo.Example
 				Rendered(Obj("Build", shadow));
 				p.AddComponent<POSPoint>();
 			}
-			Pos.PointActivator = Obj("PointActivator", new GameObject("POSActivatorRoot"), new Vector3(0, 0, -80));
+			Pos.PointActivator = Obj("PointActivator", new GameObject("POSActivatorRoot"), new Vector3(0, 0, 400 - 80));
 			Box(Pos.PointActivator, new Vector3(4, 4, 4), true);
 
 			var panel = Panel("PanelPathOfSamurai", CityCanvas, false);

@@ -321,10 +321,9 @@ namespace TalvoVo.Tests
             host.Do("drag 200 0");
             Assert.NotEqual(before, s.Camera.transform.parent.rotation);
 
-            IteamManager mob = host.Put("Right", Type.Enemy, Mob(50));
+            host.Put("Right", Type.Enemy, Mob(50));
             host.Scene.Camera.transform.parent.rotation = Quaternion.identity;
-            new Host(s).Tap(mob.transform.position);
-            host.Do("wait 0.5");
+            host.Do("tap Right");
             Assert.NotNull(s.CameraManager.CashInfo);
             Assert.Contains("1", s.CameraManager.CashInfo.InfoText.text);
 
