@@ -76,10 +76,17 @@ namespace TalvoVo.Example
 			Map.PrefabLine = line;
 			Fill(Map);
 
-			// The city points: the campaign levels 1-6 (their first lines in the level table), one after another on
-			// the globe; completing one opens the next. Levels above 5 need the "all levels" purchase.
+			// The city points: the campaign levels 1-6, each at its first line of the level table, one after another
+			// on the globe; completing one opens the next. Levels above 5 need the "all levels" purchase.
 			var group = Obj("District1", Map.MapPointsStack);
-			int[] lines = { 1, 3, 5, 7, 9, 12 };
+			Boss.LoadTables();
+			int[] lines = new int[6];
+			for (int row = Boss.StrGridLevels.GetLength(1) - 1; row >= 0; row--)
+			{
+				int level = int.Parse(Boss.StrGridLevels[TheBoss.LevelsCol.Level, row]);
+				if (level >= 1 && level <= lines.Length)
+					lines[level - 1] = row;
+			}
 			CityPoints = new CityPoint[lines.Length];
 			for (int i = 0; i < lines.Length; i++)
 			{

@@ -55,6 +55,9 @@ namespace TalvoVo.Tests
             Scene s = host.Scene;
             Assert.Same(s.CityPoints[0], s.Map.PanelLvlInfo.CurrentLevel);
             Assert.False(s.CityPoints[1].LevelIsOpen);
+            Quaternion turned = s.Map.transform.rotation;
+            host.Do("drag 0 300");
+            Assert.NotEqual(turned, s.Map.transform.rotation);
 
             // Turning the map so that a closed level is under the target does not select it.
             s.CityPoints[1].transform.position = s.Map.TargetObject.transform.position;
@@ -63,7 +66,7 @@ namespace TalvoVo.Tests
 
             Assert.Contains("lives: 4/5", host.Do("press Play"));
             host.Do("wait 8");
-            Assert.Equal(1, s.Boss.CurrLine);
+            Assert.Equal(s.CityPoints[0].NumberOfLine, s.Boss.CurrLine);
             Assert.True(s.Hud.ButtonsControll.activeInHierarchy);
             Assert.False(s.Map.gameObject.activeSelf);
         }
@@ -92,7 +95,7 @@ namespace TalvoVo.Tests
 
             host.Put("Right", Type.NewPortal, t => { t.NewPortal.NumberOfCube = 2; t.NewPortal.Open = false; });
             Assert.Contains("Needs access key", host.Do("press Right"));
-            Assert.Equal(1, host.Scene.Boss.CurrLine);
+            Assert.Equal(host.Scene.CityPoints[0].NumberOfLine, host.Scene.Boss.CurrLine);
         }
 
         [Fact]
@@ -170,7 +173,7 @@ namespace TalvoVo.Tests
             RateUsUI.CanSuggestRateUs = true;
             MobileNativeDialog.HostAnswers.Enqueue(MNDialogResult.RATED);
             // A port into the next level's cube is this level's exit.
-            host.Put("Up", Type.NewPortal, t => { t.NewPortal.NumberOfCube = 3; t.NewPortal.Open = true; });
+            host.Put("Up", Type.NewPortal, t => { t.NewPortal.NumberOfCube = s.CityPoints[1].NumberOfLine; t.NewPortal.Open = true; });
             host.Do("press Up");
             host.Do("wait 4");
             Assert.Contains("Take", host.Screen());
@@ -185,7 +188,7 @@ namespace TalvoVo.Tests
 
             host.Do("press OK");
             host.Do("wait 3");
-            Assert.Contains(1, s.Player.CompletedLevels);
+            Assert.Contains(s.CityPoints[0].NumberOfLine, s.Player.CompletedLevels);
             Assert.True(s.CityPoints[1].LevelIsOpen);
             Assert.Equal("Logic Bomb", s.Player.Modificators[0].Name);
         }

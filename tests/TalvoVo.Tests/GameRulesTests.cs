@@ -150,7 +150,7 @@ namespace TalvoVo.Tests
             s.Map.PanelLvlInfo.CurrentLevel = s.CityPoints[5];
             host.Do("press Play");
             host.Do("wait 8");
-            Assert.Equal(12, s.Boss.CurrLine);
+            Assert.Equal(s.CityPoints[5].NumberOfLine, s.Boss.CurrLine);
         }
     }
 }
