@@ -273,15 +273,12 @@ namespace TalvoVo.Tests
             {
             }
             using var owned = server;
-            Host host = InCity();
+            Host host = InCity(null, "127.0.0.1");
             Scene s = host.Scene;
             // The network works beside the frames: they keep pace with the clock here, as on a device.
             host.RealTime = true;
             host.Do("wait 1");
-            Assert.Contains("Check ping", s.Hud.DebugTextUI.text);
-            // The engine stand-in's Ping gives the real round trip, 0 ms on the loopback, which the game reads as
-            // no connection (it wants more than 0 ms); the reply did come, so the test takes it as connected.
-            TalvoVoProtocol.Connected = true;
+            Assert.True(TalvoVoProtocol.Connected, s.Hud.DebugTextUI.text);
             s.Player.Experience = 500;
             host.Do("press Settings");
             host.Do("wait 1");

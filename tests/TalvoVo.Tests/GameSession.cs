@@ -22,14 +22,18 @@ namespace TalvoVo.Tests
             return Path.Combine(Path.GetTempPath(), "talvovo-test-" + Guid.NewGuid().ToString("N") + ".json");
         }
 
-        public static Host Start(string prefs = null, SystemLanguage language = SystemLanguage.English)
+        /// <summary>A loopback address no server stand-in listens on (they bind 127.0.0.1): the game's cloud sync
+        /// finds no server, whatever else runs on this machine.</summary>
+        public const string NoServer = "127.0.0.2";
+
+        public static Host Start(string prefs = null, string serverHost = NoServer)
         {
             var settings = new Settings
             {
-                ServerHost = "127.0.0.1",
+                ServerHost = serverHost,
                 PingAddress = "127.0.0.1",
                 SaveFile = prefs ?? NewPrefs(),
-                Language = language
+                Language = SystemLanguage.English
             };
             return Host.Start(settings);
         }
@@ -45,9 +49,9 @@ namespace TalvoVo.Tests
         }
 
         /// <summary>A fresh game from the main menu to the city with the skin chosen.</summary>
-        public static Host InCity(string prefs = null)
+        public static Host InCity(string prefs = null, string serverHost = NoServer)
         {
-            Host host = Start(prefs);
+            Host host = Start(prefs, serverHost);
             host.Do("tap Start");
             if (host.Scene.Boss.SkinChosePanel.gameObject.activeSelf)
                 host.Do("press Jack");
