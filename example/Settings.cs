@@ -1,5 +1,6 @@
-// The host's settings, from the environment: the game server's host and the address the game pings (defaults:
-// the game's own values), where PlayerPrefs keeps the save, and the language.
+// The host's settings, from the environment: the game server's host and the address the game pings (both
+// default to this machine, 127.0.0.1, so that no run reaches the addresses the game names), where PlayerPrefs
+// keeps the save, and the language.
 using System;
 using UnityEngine;
 
@@ -7,8 +8,8 @@ namespace TalvoVo.Example
 {
 	public class Settings
 	{
-		public string ServerHost = TalvoVoProtocol.ServerHost;
-		public string PingAddress = TalvoVoProtocol.PingAddress;
+		public string ServerHost = "127.0.0.1";
+		public string PingAddress = "127.0.0.1";
 		public string SaveFile;
 		public SystemLanguage? Language;
 
