@@ -273,7 +273,18 @@ namespace TalvoVo.Tests
             {
             }
             using var owned = server;
-            Host host = InCity(null, "127.0.0.1");
+            // A player of its own, so a shared server keeps nobody else's save.
+            string user = System.Environment.GetEnvironmentVariable("TALVOVO_USER_ID");
+            System.Environment.SetEnvironmentVariable("TALVOVO_USER_ID", "test-" + System.Guid.NewGuid().ToString("N"));
+            Host host;
+            try
+            {
+                host = InCity(null, "127.0.0.1");
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("TALVOVO_USER_ID", user);
+            }
             Scene s = host.Scene;
             // The network works beside the frames: they keep pace with the clock here, as on a device.
             host.RealTime = true;
