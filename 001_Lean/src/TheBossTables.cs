@@ -50,7 +50,7 @@ public partial class TheBoss
 
 	// Special lines of StrGridLevels: the Path-of-Samurai and dungeon templates, after the campaign's last cube.
 	public const int LinePathOfSamurai = 15;
-	public const int LineDange = 16;
+	public const int LineDange = 17;
 
 	// The highest player level: CreateArrExpLvl ends with a threshold nobody reaches.
 	public const int MaxPlayerLevel = 1000;
