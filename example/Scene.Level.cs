@@ -277,8 +277,8 @@ namespace TalvoVo.Example
 				var pool = Obj(name, go);
 				manager.Pools[i] = pool.AddComponent<PoolCreater>();
 				manager.Pools[i].FakeInstance = new System.Collections.Generic.List<MeshRenderer>();
-				// Medkits fill every free tile of a Path-of-Samurai cube.
-				int copies = i == 2 ? 150 : i < 17 ? 40 : 16;
+				// Medkits fill every free tile of a Path-of-Samurai cube; the cubes of a level are full of items.
+				int copies = i == 2 ? 150 : 100;
 				manager.Pools[i].Copies = copies;
 				for (int c = 0; c < copies; c++)
 				{
