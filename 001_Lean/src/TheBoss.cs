@@ -520,6 +520,7 @@ public partial class TheBoss : MonoBehaviour
 		Player.HPImg.TutorialPanel.SetActive(true);
 
 		Player.HPImg.ShowMissionText(ru ? "Каждый шаг стоит энергии. Соберите батарейки." : "Every step costs energy. Collect the batteries.");
+		cube.SetAllItemsToInative(true);
 		cube.ActivationOfFacesTutorial(Player, true, true);
 		yield return WaitForPickUps(cube, IteamManager.TypeOfIteam.Energy, TutorialPickUps);
 		if (!cube)

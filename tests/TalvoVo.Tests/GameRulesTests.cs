@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Soomla.Store;
 using TalvoVo.Example;
 using UnityEngine;
@@ -151,6 +152,19 @@ namespace TalvoVo.Tests
             host.Do("press Play");
             host.Do("wait 8");
             Assert.Equal(s.CityPoints[5].NumberOfLine, s.Boss.CurrLine);
+        }
+
+        [Fact]
+        public void TheTutorialCubeIsWalkableBetweenItsItems()
+        {
+            Host host = InCity();
+            host.Scene.CityPoints[0].NumberOfLine = 0;   // a city point on the tutorial's line
+            host.Do("press Play");
+            host.Do("wait 8");
+            Assert.Equal(0, host.Scene.Boss.TotalLVL);
+            string empty = host.Around().First(kv => kv.Value.IteamType == Type.Nothing).Key;
+            host.Do("press " + empty);
+            Assert.Equal(1, host.Scene.Player.MovementsCounter);
         }
     }
 }
