@@ -95,7 +95,8 @@ public partial class TheBoss : MonoBehaviour
 	{
 		MyInstance = this;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		LoadTables();
+		if (StrGrid == null)
+			LoadTables();
 		Language = Application.systemLanguage;
 
 		playerOnPlane = Player.transform.localRotation;
