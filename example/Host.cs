@@ -39,9 +39,13 @@ namespace TalvoVo.Example
 
 		public readonly Scene Scene;
 
+		/// <summary>The camera's field of view as the scene sets it; the screen shows it once a zoom changes it.</summary>
+		readonly float FieldOfView;
+
 		public Host(Scene scene)
 		{
 			Scene = scene;
+			FieldOfView = scene.Camera.fieldOfView;
 		}
 
 		/// <summary>Applies the settings (a fresh engine), builds the scene and lets it load.</summary>
@@ -54,8 +58,8 @@ namespace TalvoVo.Example
 		}
 
 		public const string Help =
-			"commands: press <button> | tap <object, or Up/Down/Left/Right for a tile in a level> | drag <dx> <dy> | answer <yes|no|rated|remind|declined> | " +
-			"wait <seconds> | screen | help | quit";
+			"commands: press <button> | tap <object, or Up/Down/Left/Right for a tile in a level> | drag <dx> <dy> | slide <slider> <value> | " +
+			"answer <yes|no|rated|remind|declined> | wait <seconds> | screen | help | quit";
 
 		/// <summary>Runs one typed line; returns what to print (an error line, or the screen).</summary>
 		public string Execute(string line)
@@ -102,6 +106,20 @@ namespace TalvoVo.Example
 							|| !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
 							return "usage: drag <dx> <dy> (pixels)";
 						Drag(dx, dy);
+						Run(SettleSeconds);
+						return Screen();
+					}
+				case "slide":
+					{
+						string[] d = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+						float v;
+						if (d.Length != 2 || !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out v))
+							return "usage: slide <slider> <value>";
+						GameObject go = GameObject.Find(d[0]);
+						Slider slider = go != null ? go.GetComponent<Slider>() : null;
+						if (slider == null)
+							return "no slider \"" + d[0] + "\" on the screen\n" + Screen();
+						slider.value = v;
 						Run(SettleSeconds);
 						return Screen();
 					}
@@ -193,6 +211,8 @@ namespace TalvoVo.Example
 						n++;
 				sb.Append("lives: " + n + "/" + Scene.Lives.Lives.Length + "\n");
 			}
+			if (Scene.Camera.fieldOfView != FieldOfView)
+				sb.Append("camera field of view: " + Scene.Camera.fieldOfView.ToString("0.#", CultureInfo.InvariantCulture) + "\n");
 			if (buttons.Count > 0)
 				sb.Append("buttons: " + string.Join(" | ", buttons) + "\n");
 			return sb.ToString();

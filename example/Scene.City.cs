@@ -98,8 +98,9 @@ namespace TalvoVo.Example
 				p.KeyAccessToThisLevel = i + 1;
 				p.MissionImage = Spr("Mission" + (i + 1));
 				p.LevelPrizes = new IteamManager.ModificatorStruct[0];
-				// Around the globe's top along the map's turning axis, 30 degrees apart.
-				go.transform.position = Quaternion.Euler(new Vector3(-30 * i, 0, 0)) * new Vector3(0, CityRadius, 0);
+				// Around the globe's top along the map's turning axis, 12 degrees apart: the last one is 60 degrees from
+				// the top, within the map's turn (BoundaryRotation, 70 degrees).
+				go.transform.position = Quaternion.Euler(new Vector3(-12 * i, 0, 0)) * new Vector3(0, CityRadius, 0);
 				CityPoints[i] = p;
 			}
 			for (int i = 0; i < lines.Length; i++)
@@ -187,7 +188,11 @@ namespace TalvoVo.Example
 
 			Hud.PanelOptions2 = Panel("PanelOptions", city, false);
 			B("Options", city, () => Hud.PanelOptions2.SetActive(true));
-			B("SoundOnOff", Hud.PanelOptions2, () => Boss.PlaySounds = !Boss.PlaySounds);
+			B("SoundOnOff", Hud.PanelOptions2, () =>
+			{
+				Boss.PlaySounds = !Boss.PlaySounds;
+				Boss.SaveProgress();
+			});
 			B("CloseOptions", Hud.PanelOptions2, () => Hud.PanelOptions2.SetActive(false));
 			B("ShareGame", city, () => Complete.SharegameFromCity());
 
@@ -301,12 +306,23 @@ namespace TalvoVo.Example
 			PosButton = Obj("POSService", canvas).AddComponent<POSButtonActivator>();
 			PosButton.LevelText = Label("POSLevel", panel);
 			PosButton.POSlevel = 1;
-			B("StartPOS", panel, () => PosButton.StartPOS());
+			B("StartPOS", panel, () =>
+			{
+				PosButton.StartPOS();
+				// The level has begun (its UI is on): the path's map and panel close.
+				if (Boss.MyUI.activeSelf)
+				{
+					Pos.gameObject.SetActive(false);
+					panel.SetActive(false);
+				}
+			});
 			B("ClosePOS", panel, () =>
 			{
 				Pos.gameObject.SetActive(false);
 				panel.SetActive(false);
 				Map.enabled = true;
+				// The store that the path may have opened hid the level's panel.
+				Hud.PanelLevelActivator.SetActive(true);
 			});
 			// Opened from the city.
 			B("PathOfSamurai", Hud.MainCityPanel.gameObject, () =>

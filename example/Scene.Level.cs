@@ -115,6 +115,12 @@ namespace TalvoVo.Example
 			var combo = Obj("Combo", stats);
 			Hud.ComboSliderUI = combo.AddComponent<ComboSliderUI>();
 			Hud.ComboSliderUI.ComboSlider = BlankSlider("ComboSlider", combo);
+			// The camera's zoom: the slider sets the field of view.
+			var zoom = BlankSlider("Zoom", ui);
+			zoom.minValue = 30;
+			zoom.maxValue = 90;
+			zoom.value = Camera.fieldOfView;
+			zoom.onValueChanged.AddListener(CameraManager.SetZoom);
 			Hud.DebugTextUI = Label("DebugText", Obj("Debug", ui));
 			Hud.DebugTextUI.transform.parent.gameObject.SetActive(false);
 
@@ -147,7 +153,11 @@ namespace TalvoVo.Example
 				Hud.CloseMainMenu();
 				Boss.BackToCity(false);
 			});
-			B("Sound", Hud.PanelMainMenu, () => Boss.PlaySounds = !Boss.PlaySounds);
+			B("Sound", Hud.PanelMainMenu, () =>
+			{
+				Boss.PlaySounds = !Boss.PlaySounds;
+				Boss.SaveProgress();
+			});
 
 			Hud.ShortMsg = Label("ShortMsg", ui);
 			Hud.ShortMsg.gameObject.SetActive(false);
@@ -222,15 +232,17 @@ namespace TalvoVo.Example
 				Complete.CityTrigger = true;
 				Complete.PanelAnimator.SetTrigger("Close");
 			}).gameObject;
-			Complete.AnotherLevelButton = B("NextLevel", Complete.Window, () =>
+			// A Path-of-Samurai stage's ways on, shown by the game only after such a stage: this level again, the next
+			// or the previous level of the path.
+			Complete.AnotherLevelButton = Obj("AnotherLevel", Complete.Window);
+			B("NextLevel", Complete.AnotherLevelButton, () =>
 			{
 				Complete.ResetTrigger = true;
 				Complete.PanelAnimator.SetTrigger("Close");
-			}).gameObject;
+			});
+			B("NextPOS", Complete.AnotherLevelButton, () => PosButton.StartNextPOSLevel());
+			B("PreviousPOS", Complete.AnotherLevelButton, () => PosButton.StartPreviouslyPOSLevel());
 			B("Share", Complete.Window, () => Complete.ShareResult());
-			// A Path-of-Samurai stage's way on: the next or the previous level of the path.
-			B("NextPOS", Complete.Window, () => PosButton.StartNextPOSLevel());
-			B("PreviousPOS", Complete.Window, () => PosButton.StartPreviouslyPOSLevel());
 			Hud.PanelComplete = Complete;
 			Hud.CompleteStage = go;
 		}
@@ -277,8 +289,9 @@ namespace TalvoVo.Example
 				var pool = Obj(name, go);
 				manager.Pools[i] = pool.AddComponent<PoolCreater>();
 				manager.Pools[i].FakeInstance = new System.Collections.Generic.List<MeshRenderer>();
-				// Medkits fill every free tile of a Path-of-Samurai cube; the cubes of a level are full of items.
-				int copies = i == 2 ? 150 : 100;
+				// Medkits fill every free tile of a Path-of-Samurai cube (4x4x4: 96 tiles), and two such cubes stand at
+				// once while the player crosses their port; the cubes of a level are full of items.
+				int copies = i == 2 ? 2 * 96 : 100;
 				manager.Pools[i].Copies = copies;
 				for (int c = 0; c < copies; c++)
 				{

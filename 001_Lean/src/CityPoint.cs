@@ -148,6 +148,8 @@ public class CityPoint : MonoBehaviour
 
 		} else {
 			TheBoss.MyInstance.Player.HPImg.MainCityPanel.gameObject.SetActive (true);
+			TheBoss.MyInstance.Map.enabled = true;
+			TheBoss.MyInstance.Map.StartAnimationShowCity ();
 		}
 
 	}

@@ -306,6 +306,9 @@ public partial class TheBoss : MonoBehaviour
 			cube.ActivationOfFaces(Player);
 		}
 		root.transform.position = Vector3.zero;
+		// The camera's pursuit aims where the player stood when it began: begin it again from the cube's place.
+		TheCamera.StopCoroutine("PursuePlayer");
+		TheCamera.StartAnimationPursuePlayer(0.1f);
 		return cube;
 	}
 
@@ -359,6 +362,7 @@ public partial class TheBoss : MonoBehaviour
 			Player.HPImg.ButtonsControll.SetActive(true);
 			Player.HPImg.ButtonOpenMainMenu.SetActive(true);
 			Player.HPImg.OffForbiddenButton(Player.PosiblePath());
+			Player.UpdateStats();
 		}
 	}
 
@@ -507,6 +511,7 @@ public partial class TheBoss : MonoBehaviour
 			DestroyImmediate(CubeDidLoaded);
 		}
 		CubeDidLoaded = null;
+		BackGroundOfCubes.StopAllCoroutines();
 		BackGroundOfCubes.Reset();
 		Player.HPImg.DialogWindow.SetActive(false);
 		Player.HPImg.TutorialPanel.SetActive(false);

@@ -195,7 +195,8 @@ namespace UnityEngine
 				double m22 = 1 - 2 * (qx * qx + qy * qy);
 				double sx = Math.Clamp(-m12, -1, 1);
 				double ex = Math.Asin(sx), ey, ez;
-				if (Math.Abs(sx) < 0.9999999)
+				// Within a quarter degree of x = ±90° y and z are read as one turn: float noise would give any y and z.
+				if (Math.Abs(sx) < 0.99999)
 				{
 					ey = Math.Atan2(m02, m22);
 					ez = Math.Atan2(m10, m11);

@@ -1,5 +1,6 @@
 // A stand-in for the Unity engine, written for this project: the social platform (sign-in, achievements,
-// scores). Sign-in answers with a local user; reports are recorded (EngineHost.SocialReports) and succeed once signed in.
+// scores). Sign-in answers with a local user; reports are recorded (EngineHost.SocialReports), printed on standard
+// error and succeed once signed in.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
@@ -39,14 +40,20 @@ namespace UnityEngine
 
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			Reports.Add($"progress {achievementID} {progress}");
+			Report($"progress {achievementID} {progress}");
 			callback?.Invoke(s_User.authenticated);
 		}
 
 		public static void ReportScore(long score, string board, Action<bool> callback)
 		{
-			Reports.Add($"score {board} {score}");
+			Report($"score {board} {score}");
 			callback?.Invoke(s_User.authenticated);
+		}
+
+		static void Report(string entry)
+		{
+			Reports.Add(entry);
+			Console.Error.WriteLine("[Social stand-in] " + entry);
 		}
 
 		internal static void Reset()

@@ -6,16 +6,52 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 
+	public delegate void UnityAction<T0>(T0 arg0);
+
 	public class UnityEvent
 	{
 		readonly List<UnityAction> m_Listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) => m_Listeners.Add(call);
 
-		/// <summary>Calls the listeners in the order they were added.</summary>
+		/// <summary>Calls the listeners in the order they were added; a listener's exception is logged and the
+		/// others still run, as the engine does.</summary>
 		public void Invoke()
 		{
-			foreach (UnityAction call in m_Listeners.ToArray()) call();
+			foreach (UnityAction call in m_Listeners.ToArray())
+			{
+				try
+				{
+					call();
+				}
+				catch (System.Exception e)
+				{
+					Engine.Exception(e);
+				}
+			}
+		}
+	}
+
+	public class UnityEvent<T0>
+	{
+		readonly List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call) => m_Listeners.Add(call);
+
+		/// <summary>Calls the listeners with the argument, as UnityEvent.Invoke does.</summary>
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in m_Listeners.ToArray())
+			{
+				try
+				{
+					call(arg0);
+				}
+				catch (System.Exception e)
+				{
+					Engine.Exception(e);
+				}
+			}
 		}
 	}
 }
@@ -73,19 +109,29 @@ namespace UnityEngine.UI
 		public bool isOn;
 	}
 
-	/// <summary>A value kept within [minValue, maxValue].</summary>
+	/// <summary>A value kept within [minValue, maxValue]; a change is sent to onValueChanged.</summary>
 	public class Slider : Selectable
 	{
+		public class SliderEvent : UnityEvent<float> { }
+
 		float m_Value;
 
 		public float minValue;
 		public float maxValue = 1;
 		public RectTransform fillRect;
 
+		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+
 		public float value
 		{
 			get => m_Value;
-			set => m_Value = Mathf.Clamp(value, minValue, maxValue);
+			set
+			{
+				float v = Mathf.Clamp(value, minValue, maxValue);
+				if (v == m_Value) return;
+				m_Value = v;
+				onValueChanged.Invoke(v);
+			}
 		}
 	}
 }

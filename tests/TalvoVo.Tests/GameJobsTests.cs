@@ -121,6 +121,12 @@ namespace TalvoVo.Tests
             host.Do("wait 3");
             Assert.True(host.Scene.Boss.ShowMap);
             Assert.Contains("Play", host.Screen());
+
+            // The level's first screen shows the stats it starts with, not the last run's.
+            host.Do("press Play");
+            string again = host.Do("wait 8");
+            Assert.Contains("Stats/HP: " + p.HealthPoints + "/", again);
+            Assert.Contains("Stats/Bytes: 0", again);
         }
 
         [Fact]
@@ -180,6 +186,7 @@ namespace TalvoVo.Tests
             host.Do("press Take");
             string stats = host.Do("wait 8");
             Assert.Contains("PanelComplete/Window/Moves: 1", stats);
+            Assert.DoesNotContain("NextPOS", stats);
             Assert.Contains("FromEnergyToExp", stats);
             Assert.True(s.Player.Experience > 0);
 
@@ -200,12 +207,23 @@ namespace TalvoVo.Tests
             Scene s = host.Scene;
             Assert.Contains("POSLevel: Level 1", host.Do("press PathOfSamurai"));
             host.Do("press StartPOS");
+            Assert.False(s.PosPanel.activeSelf);
             host.Do("wait 8");
             Assert.Equal(TheBoss.PathOfSamureTotatlLevel, s.Boss.CurrLine);
             Assert.True(s.Hud.ButtonsControll.activeInHierarchy);
 
+            // Its port leads to the level's second cube, full of medkits as the first.
+            host.Put("Up", Type.NewPortal, t => { t.NewPortal.NumberOfCube = TheBoss.PathOfSamureTotatlLevel + 1; t.NewPortal.Open = true; });
+            host.Do("press Up");
+            host.Do("wait 8");
+            Assert.Equal(TheBoss.PathOfSamureTotatlLevel + 1, s.Boss.CurrLine);
+            Assert.True(s.Hud.ButtonsControll.activeInHierarchy);
+
             s.Boss.LoadNextLevel();
             host.Do("wait 12");
+            // The energy of two cubes raises the player's level, a stat chosen for each.
+            for (int i = 0; i < 5 && host.FindButton("Attack") != null; i++)
+                host.Do("press Attack");
             host.Do("press NextPOS");
             host.Do("wait 8");
             Assert.Equal(2, s.PosButton.POSlevel);
@@ -219,13 +237,13 @@ namespace TalvoVo.Tests
             Host host = InCity();
             LiveManager lives = host.Scene.Lives;
             foreach (LiveState l in lives.Lives)
-                l.DeltaTimeRegeneration = 0.02f;
+                l.DeltaTimeRegeneration = 0.1f;
             host.Do("press Play");
             host.Do("wait 8");
             host.Do("press Menu");
             host.Do("press ToCity");
             Assert.Contains("lives: 4/5", host.Do("wait 3"));
-            System.Threading.Thread.Sleep(1300);
+            System.Threading.Thread.Sleep(6100);
             Assert.Contains("lives: 5/5", host.Do("wait 0.1"));
 
             foreach (LiveState l in lives.Lives)
@@ -258,6 +276,14 @@ namespace TalvoVo.Tests
             s.Map.PanelLvlInfo.CurrentLevel = s.CityPoints[5];
             Assert.Contains("lives: 5/5", host.Do("press Play"));
             Assert.True(s.Hud.PanelStore.activeSelf);
+            host.Do("press StoreBack");
+
+            // A Path-of-Samurai level above 19 needs the purchase too; closing the path brings Play back.
+            host.Do("press PathOfSamurai");
+            s.PosButton.POSlevel = 20;
+            Assert.Contains("BuyAllLevels", host.Do("press StartPOS"));
+            host.Do("press StoreBackPOS");
+            Assert.Contains("Play", host.Do("press ClosePOS"));
         }
 
         [Fact]
@@ -302,6 +328,7 @@ namespace TalvoVo.Tests
             host.Do("answer yes");
             host.Do("wait 2");
             Assert.Equal(500, s.Player.Experience);
+            Assert.Contains("Play", host.Do("wait 3"));
         }
 
         [Fact]
@@ -328,6 +355,8 @@ namespace TalvoVo.Tests
             Host host = InLevel();
             Scene s = host.Scene;
             Assert.Equal(DepthTextureMode.Depth, s.Camera.depthTextureMode);
+            // At a cube's start the camera looks at the player's face of the cube.
+            Assert.True(Vector3.Angle(s.Camera.transform.position, s.Player.transform.position) < 30);
             Quaternion before = s.Camera.transform.parent.rotation;
             host.Do("drag 200 0");
             Assert.NotEqual(before, s.Camera.transform.parent.rotation);
