@@ -18,16 +18,18 @@ namespace UnityEngine.Events
 		/// others still run, as the engine does.</summary>
 		public void Invoke()
 		{
-			foreach (UnityAction call in m_Listeners.ToArray())
+			foreach (UnityAction call in m_Listeners.ToArray()) Call(call);
+		}
+
+		internal static void Call(UnityAction call)
+		{
+			try
 			{
-				try
-				{
-					call();
-				}
-				catch (System.Exception e)
-				{
-					Engine.Exception(e);
-				}
+				call();
+			}
+			catch (System.Exception e)
+			{
+				Engine.Exception(e);
 			}
 		}
 	}
@@ -41,17 +43,7 @@ namespace UnityEngine.Events
 		/// <summary>Calls the listeners with the argument, as UnityEvent.Invoke does.</summary>
 		public void Invoke(T0 arg0)
 		{
-			foreach (UnityAction<T0> call in m_Listeners.ToArray())
-			{
-				try
-				{
-					call(arg0);
-				}
-				catch (System.Exception e)
-				{
-					Engine.Exception(e);
-				}
-			}
+			foreach (UnityAction<T0> call in m_Listeners.ToArray()) UnityEvent.Call(() => call(arg0));
 		}
 	}
 }
