@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Security;
+using System.Security.Cryptography;
 using System.Text;
 
 namespace SelvaVex.Cryptography
@@ -13,7 +14,6 @@ namespace SelvaVex.Cryptography
         private const int TotalHeaderLength = 24;
 
         private const int IvLength = 16;
-        private const int SignatureLength = 256;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="MadFile"/> class with the specified cryptographic keys, format version,
@@ -130,8 +130,9 @@ namespace SelvaVex.Cryptography
                 case MadFileFormat.LightRc4:
                     try
                     {
-                        key = Keys.DerivePublicKeyMaterial(128);
-                        iv = new byte[IvLength];
+                        // A random IV salts the key, so no two files share a keystream.
+                        iv = StrongNumberProvider.GetBytes(IvLength);
+                        key = Keys.DerivePublicKeyMaterial(128, iv);
                     }
                     catch (Exception ex)
                     {
@@ -193,7 +194,8 @@ namespace SelvaVex.Cryptography
             }
 
             // Validate header first.
-            if (data[0] != (byte)'M' ||
+            if (data.Length < TotalHeaderLength ||
+                data[0] != (byte)'M' ||
                 data[1] != (byte)'A' ||
                 data[2] != (byte)'D')
             {
@@ -229,10 +231,18 @@ namespace SelvaVex.Cryptography
                 case MadFileFormat.Standard:
                     // Decrypt contents.
                     byte[] decrypted;
+                    int signatureLength;
                     try
                     {
                         byte[] key = Keys.DerivePublicKeyMaterial(128);
                         decrypted = AesHelper.Decrypt(encryptedData, key, iv);
+
+                        // The signature is as long as the key's modulus.
+                        using (RSA rsa = RSA.Create())
+                        {
+                            rsa.FromXmlString(Keys.PublicKeyXml);
+                            signatureLength = rsa.KeySize / 8;
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -241,7 +251,7 @@ namespace SelvaVex.Cryptography
                     }
 
                     // Now, extract signature and content.
-                    byte[] decryptedSignature = new byte[SignatureLength];
+                    byte[] decryptedSignature = new byte[signatureLength];
                     Buffer.BlockCopy(decrypted, 0, decryptedSignature, 0, decryptedSignature.Length);
 
                     Content = new byte[decrypted.Length - decryptedSignature.Length];
@@ -256,7 +266,7 @@ namespace SelvaVex.Cryptography
                 case MadFileFormat.LightRc4:
                     try
                     {
-                        byte[] key = Keys.DerivePublicKeyMaterial(128);
+                        byte[] key = Keys.DerivePublicKeyMaterial(128, iv);
                         Content = Rc4Managed.Transform(encryptedData, key);
                         return true;
                     }
@@ -266,7 +276,7 @@ namespace SelvaVex.Cryptography
                         return false;
                     }
                 default:
-                    TriggerError(MadFileErrorType.InvalidRsaKey, "Exception while decrypting the file.");
+                    TriggerError(MadFileErrorType.InvalidFileFormat, "Unknown MAD format.");
                     return false;
             }
 

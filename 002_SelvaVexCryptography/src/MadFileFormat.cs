@@ -11,7 +11,7 @@ namespace SelvaVex.Cryptography
         Standard,
 
         /// <summary>
-        /// RC4 encrypted content without a signature.
+        /// RC4 encrypted content without a signature; the file's random IV salts the key.
         /// </summary>
         LightRc4
     }

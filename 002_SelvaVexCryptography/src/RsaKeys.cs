@@ -77,11 +77,12 @@ namespace SelvaVex.Cryptography
 
         /// <summary>
         /// Derives key material from the public key alone (HKDF-SHA256 over modulus and exponent),
-        /// so every holder of the public key derives the same bytes.
+        /// so every holder of the public key derives the same bytes for the same salt.
         /// </summary>
         /// <param name="bits">Length of the material in bits.</param>
+        /// <param name="salt">(Optional) HKDF salt; none and all zero bytes derive the same material.</param>
         /// <returns>bits / 8 bytes of key material.</returns>
-        public byte[] DerivePublicKeyMaterial(int bits)
+        public byte[] DerivePublicKeyMaterial(int bits, byte[] salt = null)
         {
             RSAParameters parameters;
             using (RSA rsa = RSA.Create())
@@ -94,7 +95,7 @@ namespace SelvaVex.Cryptography
             Buffer.BlockCopy(parameters.Modulus, 0, input, 0, parameters.Modulus.Length);
             Buffer.BlockCopy(parameters.Exponent, 0, input, parameters.Modulus.Length, parameters.Exponent.Length);
 
-            return HKDF.DeriveKey(HashAlgorithmName.SHA256, input, bits / 8, null, Encoding.ASCII.GetBytes("MadFile"));
+            return HKDF.DeriveKey(HashAlgorithmName.SHA256, input, bits / 8, salt, Encoding.ASCII.GetBytes("MadFile"));
         }
 
         #endregion

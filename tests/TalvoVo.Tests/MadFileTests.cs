@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Security.Cryptography;
+using System.Text;
 using SelvaVex;
 using SelvaVex.Cryptography;
 using Xunit;
@@ -35,6 +36,27 @@ namespace TalvoVo.Tests
             OperationResult<string, MadFileErrorType> loaded = MadFile.LoadStringFromFile(path, publicXml);
             Assert.False(loaded.HasError);
             Assert.Equal("Привет, cube!", loaded.Value);
+        }
+
+        [Fact]
+        public void EachLightRc4FileHasAKeystreamOfItsOwnAndUnsaltedFilesStillLoad()
+        {
+            var (privateXml, publicXml) = NewKeyPair();
+            string first = Path.Combine(dir, "a.mad"), second = Path.Combine(dir, "b.mad");
+            MadFile.StoreStringToFile("level 7", first, privateXml);
+            MadFile.StoreStringToFile("level 7", second, privateXml);
+            Assert.NotEqual(File.ReadAllBytes(first)[24..], File.ReadAllBytes(second)[24..]);
+
+            // A file with a zero IV: its key is the public key's material without a salt.
+            byte[] body = Rc4Managed.Transform(Encoding.UTF8.GetBytes("level 6"),
+                RsaKeys.CreateFromPublicKeyXml(publicXml).DerivePublicKeyMaterial(128));
+            byte[] unsalted = new byte[24 + body.Length];
+            "MAD"u8.CopyTo(unsalted);
+            unsalted[3] = (byte)MadFileFormat.LightRc4;
+            BitConverter.GetBytes(Crc.ComputeCrc32(body)).CopyTo(unsalted, 4);
+            body.CopyTo(unsalted, 24);
+            File.WriteAllBytes(first, unsalted);
+            Assert.Equal("level 6", MadFile.LoadStringFromFile(first, publicXml).Value);
         }
 
         [Fact]
