@@ -381,7 +381,7 @@ public class CubeInfo : MonoBehaviour
 				list.Remove(array10[num18]);
 			}
 		}
-		for (int num20 = 0; num20 < this.Boss.LevelInfo.Tranzistors.Length / 2; num20++)
+		for (int num20 = 0; num20 < this.Boss.LevelInfo.Tranzistors.Length; num20++)
 		{
 			if (int.Parse(this.Boss.LevelInfo.Tranzistors[num20]) != 0)
 			{

@@ -150,7 +150,7 @@ public class CubesBackground : MonoBehaviour
 		cubeInfo.StartAnimationOfConstruct(tutorial);
 		yield return new WaitForSeconds(1.0f);
 		float BeginTime2 = Time.time;
-		while (Time.time-BeginTime2<1.0f)
+		while (node != null && Time.time-BeginTime2<1.0f)
 		{
 			node.material.SetColor("_Diffuse", Color.Lerp(nodeColor, Color.black, Time.time-BeginTime2));
 			yield return 0;

@@ -21,7 +21,7 @@ public class Gambling : MonoBehaviour
 
 	public void OpenGambling(IteamManager.ModificatorStruct mod)
 	{
-		string[] colors = { "#00000", "#ff03f2", "#ff9933" };
+		string[] colors = { "#000000", "#ff03f2", "#ff9933" };
 		Mod = mod;
 		ModName.text = "<color=\"" + colors[(int)mod.LegendaryStat] + "\">" + mod.Name + "</color> ";
 		EffectName.text = string.Empty;

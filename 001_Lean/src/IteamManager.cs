@@ -67,7 +67,9 @@ public class IteamManager : MonoBehaviour {
 
 		Sound.pitch = 1;
 		if (clone != null) {
+			TypeOfIteam type = IteamType;
 			DeleteIteam();
+			IteamType = type;
 		}
 		if (IteamType == TypeOfIteam.Gold) {
 			clone = Player.Boss.PoolManagerScript.FakeInstantiate(7);
@@ -1047,7 +1049,7 @@ public class IteamManager : MonoBehaviour {
                             player.Boss.LocalAchievmentsData.TurnOnTheSystem, true);
                         TheBoss.MyInstance.PlaySoundOnBoss(TheBoss.MyInstance.AudioManager.CubeActivate);
                     }
-                    else if (!player.Keys.Contains(Tranzistor.Key))
+                    else
                     {
                         player.HPImg.StartAnimationShowShortMsg(Player.Boss.Language == SystemLanguage.Russian ? "Недостаточно энергии для активации" :
                             "Not enough energy for activation", false, null);

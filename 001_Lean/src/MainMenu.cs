@@ -19,7 +19,7 @@ public class MainMenu : MonoBehaviour {
 
 	void Update () 
 	{
-		if (Input.GetMouseButton(0) && !Boss.SkinChosePanel.gameObject.activeSelf)
+		if (Input.GetMouseButtonDown(0) && !Boss.SkinChosePanel.gameObject.activeSelf)
 		{
 			RaycastHit hit;
 			Ray ray = StartCam.ScreenPointToRay(Input.mousePosition);

@@ -184,7 +184,7 @@ public class MapManager : MonoBehaviour
                 PanelLvlInfo.CurrentLevel = TargetCityPoint;
                 PanelLvlInfo.MissionDescription.text = TheBoss.MyInstance.StrGridLevels[TheBoss.MyInstance.Language == SystemLanguage.Russian ? 29 : 30, PanelLvlInfo.CurrentLevel.NumberOfLine];
                 PanelLvlInfo.MissionName.text = (TheBoss.MyInstance.Language == SystemLanguage.Russian ? "Уровень " : "Level ") + PanelLvlInfo.CurrentLevel.gameObject.name;
-                if (PanelLvlInfo.MissionImg.sprite != null)
+                if (PanelLvlInfo.CurrentLevel.MissionImage != null)
                 {
                     PanelLvlInfo.MissionImg.sprite = PanelLvlInfo.CurrentLevel.MissionImage;
                     if (TheBoss.MyInstance.PlaySounds)

@@ -36,7 +36,7 @@ public class ModificatorUI : MonoBehaviour {
 
     public void ShowMods(IteamManager.ModificatorStruct mod1,IteamManager.ModificatorStruct mod2)
     {
-        string[] colors = {"#00000","#ff03f2","#ff9933" };
+        string[] colors = {"#000000","#ff03f2","#ff9933" };
         if (mod1.LegendaryStat==IteamManager.ModificatorStruct.TypeOfLegendary.Legendary)
         {
             GameObject TmpParticle1 = Instantiate(PrefabFXRare) as GameObject;
@@ -99,13 +99,13 @@ public class ModificatorUI : MonoBehaviour {
 
             Mod1.text = mod1.Name != string.Empty? "<color=\"" + colors[(int)mod1.LegendaryStat] + "\">" + mod1.Name + "</color> " : "Модификатора нет";
         string[] stats = {
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Уровень " : "Level ") + "</color> " ,
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Атака " : "Attack ") + "</color> ",
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Защита " : "Defense ") + "</color> ",
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Здоровье " : "Health ") + "</color> ",
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Крит " : "Crit ") + "</color> ",
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Уворот " : "Dodge ") + "</color> ",
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Комбо " : "Combo ") + "</color> "};
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Уровень " : "Level ") + "</color> " ,
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Атака " : "Attack ") + "</color> ",
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Защита " : "Defense ") + "</color> ",
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Здоровье " : "Health ") + "</color> ",
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Крит " : "Crit ") + "</color> ",
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Уворот " : "Dodge ") + "</color> ",
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Комбо " : "Combo ") + "</color> "};
 
         string[] statsValue = {
                 mod1.Level - mod2.Level > 0 ? "+"  + (mod1.Level - mod2.Level) : (mod1.Level - mod2.Level) .ToString(),
@@ -118,13 +118,13 @@ public class ModificatorUI : MonoBehaviour {
         };
 
         string[] statsValue2 = {
-                "<color=\"#00000\">" +mod1.Level+ "</color> " ,
-                "<color=\"#00000\">" + mod1.AtackInc+ "</color> ",
-                "<color=\"#00000\">" + mod1.DefInc+ "</color> ",
-                "<color=\"#00000\">" + mod1.HealthInc + "</color> ",
-                "<color=\"#00000\">" + Math.Round(mod1.CritInc,2)+ "</color> ",
-                "<color=\"#00000\">" + Math.Round(mod1.DodgeInc,2)+ "</color> ",
-                "<color=\"#00000\">" + Math.Round(mod1.ComboInc,2) + "</color> "};
+                "<color=\"#000000\">" +mod1.Level+ "</color> " ,
+                "<color=\"#000000\">" + mod1.AtackInc+ "</color> ",
+                "<color=\"#000000\">" + mod1.DefInc+ "</color> ",
+                "<color=\"#000000\">" + mod1.HealthInc + "</color> ",
+                "<color=\"#000000\">" + Math.Round(mod1.CritInc,2)+ "</color> ",
+                "<color=\"#000000\">" + Math.Round(mod1.DodgeInc,2)+ "</color> ",
+                "<color=\"#000000\">" + Math.Round(mod1.ComboInc,2) + "</color> "};
 
         float[] positiveNegative = {
                 mod1.Level - mod2.Level,
@@ -170,6 +170,8 @@ public class ModificatorUI : MonoBehaviour {
                 Stats[index].text = stats[i];
                 StatsValue[index].text = statsValue[i];
                 StatsValue2[index].text = statsValue2[i];
+                Stats[index].color = Color.white;
+                StatsValue2[index].color = Color.white;
 
                 if (positiveNegative[i] > 0)
                 {
@@ -241,16 +243,16 @@ public class ModificatorUI : MonoBehaviour {
 
         GrabbedMod = mod1;
 
-        string[] colors = {"#00000","#ff03f2","#ff9933" };
+        string[] colors = {"#000000","#ff03f2","#ff9933" };
             Mod1.text = mod1.Name != string.Empty? "<color=\"" +colors[(int)mod1.LegendaryStat]+"\">" + mod1.Name + "</color> " : "Модификатора нет";
         string[] stats = {
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Уровень " : "Level ") + mod1.Level + "</color> " ,
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Атака " : "Attack ") + mod1.AtackInc + "</color> ",
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Защита " : "Defense ") + mod1.DefInc + "</color> ",
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Здоровье " : "Health ") + mod1.HealthInc  + "</color> ",
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Крит " : "Crit ") + Math.Round(mod1.CritInc , 2)+ "</color> ",
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Уворот " : "Dodge ")+ Math.Round(mod1.DodgeInc , 2) + "</color> ",
-                "<color=\"#00000\">" + (Boss.Language == SystemLanguage.Russian ? "Комбо " : "Combo ") + Math.Round(mod1.ComboInc,2) + "</color> "};
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Уровень " : "Level ") + mod1.Level + "</color> " ,
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Атака " : "Attack ") + mod1.AtackInc + "</color> ",
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Защита " : "Defense ") + mod1.DefInc + "</color> ",
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Здоровье " : "Health ") + mod1.HealthInc  + "</color> ",
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Крит " : "Crit ") + Math.Round(mod1.CritInc , 2)+ "</color> ",
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Уворот " : "Dodge ")+ Math.Round(mod1.DodgeInc , 2) + "</color> ",
+                "<color=\"#000000\">" + (Boss.Language == SystemLanguage.Russian ? "Комбо " : "Combo ") + Math.Round(mod1.ComboInc,2) + "</color> "};
 
         float[] positiveNegative = {
                 mod1.Level - mod2.Level,
@@ -278,7 +280,7 @@ public class ModificatorUI : MonoBehaviour {
         if (mod1.ModsEffect == IteamManager.ModificatorStruct.Effect.Null)
         {
             Stats[7].text = string.Empty;
-            Stats[8].text = Boss.Language == SystemLanguage.Russian ? "Базовая версия атакующей программы." : "The basic version of the attacking program.";
+            Stats[8].text = Boss.Language == SystemLanguage.Russian ? mod1.ModsKind == IteamManager.ModificatorStruct.Kind.Hard ? "Базовая версия атакующей программы." : "Базовая версия защитной программы." : mod1.ModsKind == IteamManager.ModificatorStruct.Kind.Hard ? "The basic version of the attacking program." : "The basic version of the defense program.";
         }
         else {
             Stats[7].text = Boss.StrGridModificators[Boss.Language == SystemLanguage.Russian ? 12 : 13, (int)mod1.ModsEffect];

@@ -151,8 +151,8 @@ public class PathOfSamurai : MonoBehaviour {
             transform.localPosition = Vector3.Lerp(startPosition, HidePosition, (Time.time - TimeBegin) / TimeAnimation);
             yield return 0;
         }
-        transform.localPosition = ShowPosition;
-        POSIsShowed = true;
+        transform.localPosition = HidePosition;
+        POSIsShowed = false;
     }
 
     public void SetAllPOSLevel()

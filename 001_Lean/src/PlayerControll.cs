@@ -1520,7 +1520,7 @@ public class PlayerControll : MonoBehaviour {
 			if(Boss.LocalAchievmentsData.TheWalkingDead < TheBoss.IncrementBoundaryAchievment)
 			{
 				Boss.LocalIncrementAnAchievment("TheWalkingDead", 1);
-				if(Boss.LocalAchievmentsData.ImAZombie > 100)
+				if(Boss.LocalAchievmentsData.TheWalkingDead > 100)
 				{
 					Boss.UnlockAnAchievement("YOUR_ACHIEVEMENT_ID_THE_WALKING_DEAD", "TheWalkingDead", (Boss.LocalAchievmentsData.TheWalkingDead > TheBoss.IncrementBoundaryAchievment), false);
 				}
@@ -1669,7 +1669,7 @@ public class PlayerControll : MonoBehaviour {
 		{
 			if(IncrementMaxHP == 0)
 			{
-				float WithoutIncrementsHP = (float)HealthPoints / MaxHP;
+				float WithoutIncrementsHP = (float)HealthPoints / (MaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc);
 				IncrementMaxHP = Mathf.RoundToInt(MaxHP * 0.5f);
 				HealthPoints = Mathf.RoundToInt((MaxHP + IncrementMaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc) * WithoutIncrementsHP);
 			}
@@ -1736,7 +1736,7 @@ public class PlayerControll : MonoBehaviour {
 		{
 			float WithoutIncrementsHP = (float)HealthPoints / (MaxHP + IncrementMaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc);
 			IncrementMaxHP = 0;
-			HealthPoints = Mathf.RoundToInt(MaxHP * WithoutIncrementsHP);
+			HealthPoints = Mathf.RoundToInt((MaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc) * WithoutIncrementsHP);
 		}
 
 		if(WasInativeCube)

@@ -24,7 +24,7 @@ public class PlayerInfo : MonoBehaviour {
             (Boss.Language == SystemLanguage.Russian ? "Крит " : "Crit ") + (Math.Round(player.Crit + player.Modificators[0].CritInc + player.Modificators[1].CritInc, 2) * 100) + '%' + '\n' +
             (Boss.Language == SystemLanguage.Russian ? "Уворот " : "Dodge ") + (Math.Round(player.Dodge + player.Modificators[0].DodgeInc + player.Modificators[1].DodgeInc, 2) * 100) + '%' + '\n' +
             (Boss.Language == SystemLanguage.Russian ? "Комбо " : "Combo ") + (Math.Round(player.ComboRate + player.Modificators[0].ComboInc + player.Modificators[1].ComboInc, 2) * 100) + '%';
-        string[] colors = {"#00000","#ff03f2","#ff9933" };
+        string[] colors = {"#000000","#ff03f2","#ff9933" };
        Mod1.text = "<color=\""+ colors[(int)player.Modificators[0].LegendaryStat] +"\">" + player.Modificators[0].Name+"</color> ";
         Mod2.text = "<color=\"" + colors[(int)player.Modificators[1].LegendaryStat] + "\">"  + player.Modificators[1].Name + "</color> ";
         Mod1Fun.text = player.Modificators[0].ModsEffect.ToString();

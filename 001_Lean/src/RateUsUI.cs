@@ -23,7 +23,7 @@ public class RateUsUI : MonoBehaviour
             AllreadyRated = true;
             return;
         }
-        if (Math.Abs(DataOnStartApp.DayOfYear - InstallDay) == 1)
+        if (Math.Abs(DataOnStartApp.DayOfYear - InstallDay) == 1 || DataOnStartApp.AddDays(-1).DayOfYear == InstallDay)
         {
             SetRateUsData(DataOnStartApp.DayOfYear, ++DaysOfRegularyPlaying);
             TheBoss.MyInstance.Player.HPImg.DebugTextUI.text += "\nIncrement DaysOfRegularyPlaying" + "("+ DaysOfRegularyPlaying +")"+ "\n";

@@ -42,6 +42,9 @@ public class SelfDestroy : MonoBehaviour
             }
             yield return 0;
         }
+        if (ThisObjectHaveToBeanimatedShader)
+            for (int i = 0; i < rens.Length; i++)
+                DestroyImmediate(rens[i].material);
         DestroyImmediate(gameObject);
     }
 }

@@ -78,7 +78,7 @@ public class SkillsModificate : MonoBehaviour {
         while (RawSlider.value < val)
         {
             yield return 0;
-            RawSlider.value += SliderSpeed * ((val - RawSlider.value)/val);
+            RawSlider.value = Mathf.Clamp(RawSlider.value + SliderSpeed * Mathf.Clamp((val - RawSlider.value)/val, 0.01f, 1), 0, val);
         }
     }
 

@@ -73,6 +73,7 @@ public class TalvoVoProtocol : MonoBehaviour
                 catch (System.Exception e)
                 {
                     Debug.Log(e.Message);
+                    UnsuccessTriger = true;
                 }
                 while (Client.IsLocked)
                 {
@@ -159,6 +160,8 @@ public class TalvoVoProtocol : MonoBehaviour
         UnsuccessTriger = true;
         if (e.Exception != null)
             Msg = "\nTalvoVo.Protocol error " + e.Description + "\n" + e.Exception.Message + "\n";
+        else
+            Msg = "\nTalvoVo.Protocol error " + e.Description + "\n";
         UnityEngine.MonoBehaviour.print(e.Description);
     }
 

@@ -33,7 +33,7 @@ public class UpgradeModUI : MonoBehaviour
         Gold.text = (Boss.Language == SystemLanguage.Russian? "Кредиты ": "Credits ") + player.Gold.ToString();
 
         string[] colorLegend = new string[] {
-             "#00000",
+             "#000000",
              "#ff03f2",
              "#ff9933"
         };
@@ -79,7 +79,8 @@ public class UpgradeModUI : MonoBehaviour
     public bool CanIUpgradeMyMods()
     {
         bool CanIUpgrade = false;
-        if (int.Parse(Boss.StrGrid[8, Boss.Player.Modificators[0].Level + 1]) < Boss.Player.Gold || int.Parse(Boss.StrGrid[8, Boss.Player.Modificators[1].Level + 1]) < Boss.Player.Gold)
+        if ((int.Parse(Boss.StrGrid[8, Boss.Player.Modificators[0].Level + 1]) <= Boss.Player.Gold && Boss.Player.Modificators[0].Upgrade < Boss.AmountOfWeaponsUpgrades[(int)Boss.Player.Modificators[0].LegendaryStat]) ||
+            (int.Parse(Boss.StrGrid[8, Boss.Player.Modificators[1].Level + 1]) <= Boss.Player.Gold && Boss.Player.Modificators[1].Upgrade < Boss.AmountOfWeaponsUpgrades[(int)Boss.Player.Modificators[1].LegendaryStat]))
         {
             CanIUpgrade = true;
         }

@@ -8,10 +8,12 @@ public class WarningAnimationUI : MonoBehaviour
     public Color ColorNow;
     public void StartAnimationWarning()
     {
+        StopAllCoroutines();
         StartCoroutine(FlashText());
     }
     public void StartAnimationWarningImg()
     {
+        StopAllCoroutines();
         StartCoroutine(FlashBar());
     }
 
@@ -40,7 +42,8 @@ public class WarningAnimationUI : MonoBehaviour
         Keep = true;
         float TimeBegin = Time.time;
         Text warningText = GetComponent<Text>();
-        ColorNow = warningText.color;
+        if (ColorNow == Color.clear)
+            ColorNow = warningText.color;
         while (Keep)
         {
             if (ImgWithText!=null)
@@ -51,6 +54,7 @@ public class WarningAnimationUI : MonoBehaviour
             yield return 0;
         }
         warningText.color = ColorNow;
+        ColorNow = Color.clear;
         if (ImgWithText != null)
         {
             ImgWithText.color = Color.white;
@@ -62,7 +66,8 @@ public class WarningAnimationUI : MonoBehaviour
         Keep = true;
         float TimeBegin = Time.time;
         Image warningImage = GetComponent<Image>();
-        ColorNow = warningImage.color;
+        if (ColorNow == Color.clear)
+            ColorNow = warningImage.color;
         while (Keep)
         {
 
@@ -70,6 +75,7 @@ public class WarningAnimationUI : MonoBehaviour
             yield return 0;
         }
        warningImage.color = ColorNow;
+       ColorNow = Color.clear;
     }
 
 }

@@ -35,12 +35,16 @@ namespace UnityEngine
 		internal static int s_Touches;
 		internal static Vector3 s_LastFramePosition;
 		static Vector3 s_Delta;
+		static bool s_LastFrameDown, s_Pressed;
 
 		public static Vector3 mousePosition => s_Position;
 
 		public static int touchCount => s_Touches;
 
 		public static bool GetMouseButton(int button) => button == 0 && s_Down;
+
+		/// <summary>True in the frame the button went down.</summary>
+		public static bool GetMouseButtonDown(int button) => button == 0 && s_Pressed;
 
 		public static float GetAxisRaw(string axisName)
 		{
@@ -58,12 +62,14 @@ namespace UnityEngine
 		{
 			s_Delta = s_Position - s_LastFramePosition;
 			s_LastFramePosition = s_Position;
+			s_Pressed = s_Down && !s_LastFrameDown;
+			s_LastFrameDown = s_Down;
 		}
 
 		internal static void Reset()
 		{
 			s_Position = s_LastFramePosition = s_Delta = Vector3.zero;
-			s_Down = false;
+			s_Down = s_LastFrameDown = s_Pressed = false;
 			s_Touches = 0;
 		}
 	}
