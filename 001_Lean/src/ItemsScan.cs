@@ -31,7 +31,7 @@ public class ItemsScan : MonoBehaviour
 				}
 			} else {
 				lVector3SomeVector = transform.TransformPoint (-(lVector3 [i] - new Vector3 (0, -15, 0)));
-				lVector3SomeVector = Vector3.MoveTowards (lVector3SomeVector, transform.position - lVector3SomeVector, 15);
+				lVector3SomeVector = Vector3.MoveTowards (lVector3SomeVector, transform.position, 15);
 				raycast = new Ray (lVector3SomeVector, transform.position - lVector3SomeVector);
 
 				if (Physics.Raycast (raycast, out lraycastHit, 20)) {

@@ -23,7 +23,13 @@ namespace TalvoVo.Tests
 
             Host again = Start(prefs);
             Assert.Equal(3, again.Scene.Player.PlayersLevel);
-            again.Do("tap Start");
+            // A press held over Start for several frames plays the start's sound once.
+            Vector3 start = Camera.main.WorldToScreenPoint(GameObject.Find("Start").transform.position);
+            EngineHost.SetPointer(new Vector3(start.x, start.y, 0), true);
+            EngineHost.RunFrames(5);
+            EngineHost.SetPointer(new Vector3(start.x, start.y, 0), false);
+            Assert.Single(EngineHost.Played(again.Scene.Boss.SoundSource), c => c == "Play Fly1");
+            again.Do("wait 1");
             Assert.False(again.Scene.Boss.SkinChosePanel.activeSelf);
             Assert.Contains("Level 1", again.Screen());
             Assert.Equal(PlayerControll.SkinType.Jack, again.Scene.Player.PlayerSkin);
@@ -88,6 +94,12 @@ namespace TalvoVo.Tests
             host.Do("press Down");
             Assert.True(mob.Enemy.Health < 1000 || p.HealthPoints < hp);
 
+            // A drop on a tile that still holds a model replaces the model.
+            IteamManager dropped = host.Put("Up", Type.Enemy, Mob(1000));
+            dropped.DropSomeGold(1);
+            Assert.Equal(Type.Gold, dropped.IteamType);
+            Assert.NotNull(dropped.clone);
+
             p.HealthPoints = 5;
             host.Put("Left", Type.HP);
             host.Do("press Left");
@@ -141,6 +153,7 @@ namespace TalvoVo.Tests
             IteamManager.ModificatorStruct found = tile.Modificator;
 
             Assert.Contains("Take", host.Do("press Up"));
+            AssertColourTagsAreRichText(host.Scene.Hud.PanelModificators);
             host.Do("press Take");
             Assert.Equal(found.Name, p.Modificators[(int)found.ModsKind - 1].Name);
 
@@ -166,9 +179,18 @@ namespace TalvoVo.Tests
             int slot = (int)found.ModsKind - 1;
             p.Gold = 1000;
             host.Do("press Upgrade");
+            AssertColourTagsAreRichText(host.Scene.Hud.PanelUpgrade);
             host.Do(slot == 0 ? "press UpgradeAttack" : "press UpgradeDefense");
             Assert.Equal(found.Level + 1, p.Modificators[slot].Level);
             Assert.True(p.Gold < 1000);
+        }
+
+        // Rich text takes a colour of six or eight hex digits; any other tag shows as it is written.
+        static void AssertColourTagsAreRichText(Component panel)
+        {
+            foreach (UnityEngine.UI.Text text in panel.GetComponentsInChildren<UnityEngine.UI.Text>())
+                foreach (System.Text.RegularExpressions.Match tag in System.Text.RegularExpressions.Regex.Matches(text.text ?? "", "<color=[^>]*>"))
+                    Assert.Matches("^<color=\"#([0-9a-f]{6}|[0-9a-f]{8})\">$", tag.Value);
         }
 
         [Fact]
@@ -206,6 +228,13 @@ namespace TalvoVo.Tests
             Host host = InCity();
             Scene s = host.Scene;
             Assert.Contains("POSLevel: Level 1", host.Do("press PathOfSamurai"));
+            // Its map hides and stays hidden, then shows again.
+            s.Pos.StartHidePOS();
+            host.Do("wait 1");
+            Assert.False(s.Pos.POSIsShowed);
+            Assert.Equal(s.Pos.HidePosition, s.Pos.transform.localPosition);
+            s.Pos.StartShowPOS();
+            host.Do("wait 1");
             host.Do("press StartPOS");
             Assert.False(s.PosPanel.activeSelf);
             host.Do("wait 8");

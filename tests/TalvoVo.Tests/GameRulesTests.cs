@@ -76,6 +76,51 @@ namespace TalvoVo.Tests
         }
 
         [Fact]
+        public void TheMaxHealthAbilityCountsTheModulesHealthWhenItBeginsAndEnds()
+        {
+            Host host = InLevel();
+            PlayerControll p = host.Scene.Player;
+            p.Modificators[0].HealthInc = 10;
+            int max = p.MaxHP + 10;
+            p.HealthPoints = max;
+            p.Abilities[0].TypeOfAbilities = IteamManager.TypeOfAbilitiesEnum.IncreaseHP;
+            host.Scene.Hud.Abilities[0].gameObject.SetActive(true);
+            host.Do("press Ability1");
+            int raised = max + Mathf.RoundToInt(p.MaxHP * 0.5f);
+            Assert.Equal(raised, p.HealthPoints);
+
+            // It lasts three moves; then the health keeps its share of the maximum.
+            int health = p.HealthPoints = raised * 4 / 5;
+            foreach (string way in new[] { "Up", "Down", "Up" })
+            {
+                host.Put(way, Type.Energy, t => t.EnergyValue = 1);
+                host.Do("press " + way);
+            }
+            Assert.Equal(Mathf.RoundToInt(max * (float)health / raised), p.HealthPoints);
+        }
+
+        [Fact]
+        public void EveryTransistorPairOfALevelIsPlaced()
+        {
+            Host host = InCity();
+            Scene s = host.Scene;
+            // Level 4's first cube, with a second transistor in place of a credit.
+            int line = s.CityPoints[3].NumberOfLine;
+            string[,] levels = s.Boss.StrGridLevels;
+            levels[TheBoss.LevelsCol.Tranzistors, line] = "8|15|9|20";
+            levels[TheBoss.LevelsCol.AmountOfCoins, line] = (int.Parse(levels[TheBoss.LevelsCol.AmountOfCoins, line]) - 1).ToString();
+            s.Boss.AccessKeys.Add(4);
+            s.Map.RegenereateAllPoints();
+            s.Map.PanelLvlInfo.CurrentLevel = s.CityPoints[3];
+            host.Do("press Play");
+            host.Do("wait 8");
+            Assert.Equal(line, s.Boss.CurrLine);
+            var keys = s.Player.TheCube.GetComponentsInChildren<IteamManager>()
+                .Where(t => t.IteamType == Type.Tranzistor).Select(t => t.Tranzistor.Key).OrderBy(k => k);
+            Assert.Equal(new[] { 8, 9 }, keys);
+        }
+
+        [Fact]
         public void ExperienceOverTheThresholdRaisesTheLevelAndTheChosenStat()
         {
             Host host = InLevel();
