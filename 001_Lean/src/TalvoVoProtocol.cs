@@ -158,10 +158,7 @@ public class TalvoVoProtocol : MonoBehaviour
     {
         UnityEngine.MonoBehaviour.print(e.Description);
         UnsuccessTriger = true;
-        if (e.Exception != null)
-            Msg = "\nTalvoVo.Protocol error " + e.Description + "\n" + e.Exception.Message + "\n";
-        else
-            Msg = "\nTalvoVo.Protocol error " + e.Description + "\n";
+        Msg = "\nTalvoVo.Protocol error " + e.Description + "\n" + (e.Exception != null ? e.Exception.Message + "\n" : string.Empty);
         UnityEngine.MonoBehaviour.print(e.Description);
     }
 

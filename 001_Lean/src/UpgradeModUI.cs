@@ -84,10 +84,6 @@ public class UpgradeModUI : MonoBehaviour
         {
             CanIUpgrade = true;
         }
-        if (Boss.Player.Modificators[0].Upgrade == Boss.AmountOfWeaponsUpgrades[(int)Boss.Player.Modificators[0].LegendaryStat] && Boss.Player.Modificators[1].Upgrade == Boss.AmountOfWeaponsUpgrades[(int)Boss.Player.Modificators[1].LegendaryStat])
-        {
-            CanIUpgrade = false;
-        }
         return CanIUpgrade;
     }
 
