@@ -1,6 +1,6 @@
 // A small replacement for the Boomlagoon JSON library: JSONObject / JSONArray / JSONValue that parse a JSON
 // text and write one back, built from what the game's scripts call (the save-game "ProgressInfo").
-// It uses the project's own JSONValueType (001_Lean/src/Boomlagoon/JSON/JSONValueType.cs).
+// It uses the project's own JSONValueType (Assembly-CSharp/src/Boomlagoon/JSON/JSONValueType.cs).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,5 +1,5 @@
 // A stand-in for the GameAnalytics SDK (GameAnalyticsSDK.GameAnalytics, GA_Progression): it prints each event.
-// The SDK's enums GAPlatform / GAPlatformSignUp stay in 001_Lean/src/GameAnalyticsSDK.
+// The SDK's enums GAPlatform / GAPlatformSignUp stay in Assembly-CSharp/src/GameAnalyticsSDK.
 using UnityEngine;
 
 namespace GameAnalyticsSDK

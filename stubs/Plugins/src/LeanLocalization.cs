@@ -1,6 +1,6 @@
 // A small replacement for the core of Lean Localization (namespace Lean): LeanLocalization holds the phrases and
 // the current language and raises a change; LeanLocalizedBehaviour hands its phrase's translation to the derived
-// component when enabled and whenever the language changes. LeanPhrase / LeanTranslation come from 001_Lean/src/Lean.
+// component when enabled and whenever the language changes. LeanPhrase / LeanTranslation come from Assembly-CSharp/src/Lean.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
