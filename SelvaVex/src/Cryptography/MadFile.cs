@@ -224,7 +224,7 @@ namespace SelvaVex.Cryptography
 
             // Read IV.
             byte[] iv = new byte[IvLength];
-            Buffer.BlockCopy(data, 8, iv, 0, iv.Length);
+            Buffer.BlockCopy(data, TotalHeaderLength - IvLength, iv, 0, iv.Length);
 
             switch (Version)
             {
@@ -367,17 +367,17 @@ namespace SelvaVex.Cryptography
         }
 
         /// <summary>
-        /// Serializes a file and its contents to the file system. Returns whether the operation was successful.
+        /// Serializes a file and its contents to the file system. Returns the error, if any.
         /// </summary>
         /// <param name="content">Contents of the file.</param>
         /// <param name="path">Path to save the file to.</param>
         /// <param name="privateKeyXml">RSA private key to use for encryption.</param>
         /// <param name="fmt">File compatibility format.</param>
-        /// <returns>Whether the operation was successful.</returns>
+        /// <returns>The error; its type is <see cref="MadFileErrorType.Success"/> when the file was stored.</returns>
         public static ErrorInfo<MadFileErrorType> StoreToFile(
             byte[] content, string path, string privateKeyXml, MadFileFormat fmt = MadFileFormat.LightRc4)
         {
-            // RSA virtual box containing required encryption keys.
+            // RSA key pair for the encryption.
             RsaKeys keys;
 
             try
@@ -427,14 +427,14 @@ namespace SelvaVex.Cryptography
         }
 
         /// <summary>
-        /// Serializes a file and its contents to the file system. Returns whether the operation was successful.
+        /// Serializes a file and its contents to the file system. Returns the error, if any.
         /// </summary>
         /// <param name="content">Contents of the file.</param>
         /// <param name="path">Path to save the file to.</param>
         /// <param name="privateKeyXml">RSA private key to use for encryption.</param>
         /// <param name="fmt">File compatibility format.</param>
         /// <param name="encoding">(Optional) Encoding to use when writing the file to a disk. Defaults to UTF-8.</param>
-        /// <returns>Whether the operation was successful.</returns>
+        /// <returns>The error; its type is <see cref="MadFileErrorType.Success"/> when the file was stored.</returns>
         public static ErrorInfo<MadFileErrorType> StoreStringToFile(
             string content, string path, string privateKeyXml, MadFileFormat fmt = MadFileFormat.LightRc4, Encoding encoding = null)
         {
