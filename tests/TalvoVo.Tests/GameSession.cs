@@ -35,7 +35,17 @@ namespace TalvoVo.Tests
                 SaveFile = prefs ?? NewPrefs(),
                 Language = SystemLanguage.English
             };
-            return Host.Start(settings);
+            Host host = Host.Start(settings);
+            // The cloud sync pings and connects in real time, while these frames run as fast as they can: its first
+            // load ends before the test plays, so that no later upload of the game finds it still in flight.
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while ((!host.Scene.Hud.DebugTextUI.text.Contains("Try to load data") || TalvoVoProtocol.Client.IsLocked)
+                && clock.ElapsedMilliseconds < 5000)
+            {
+                System.Threading.Thread.Sleep(5);
+                EngineHost.RunFrames(1);
+            }
+            return host;
         }
 
         /// <summary>Runs a typed line and fails on any script error it caused.</summary>
