@@ -97,11 +97,6 @@ public class MapManager : MonoBehaviour
 
     private void Update()
     {
-        float CoeffsSpeed = Time.time % 120;
-        if (CoeffsSpeed > 60)
-        {
-            CoeffsSpeed = 120 - CoeffsSpeed;
-        }
         if (!Boss.Player.HPImg.PanelUpgrade.gameObject.activeSelf && !Boss.SkinChosePanel.gameObject.activeSelf && !Boss.Player.HPImg.PanelOptions2.activeSelf && Push)
         {
             if (PursueAnimationTarget != null)
@@ -114,10 +109,9 @@ public class MapManager : MonoBehaviour
                 PursueAnimationTarget.StopCoroutine("RotatePoint");
                 PursueAnimationTarget = null;
             }
-            int MagicBoss = 0;
             Vector3 Prev = transform.rotation.eulerAngles;
-            float deltayPos = -Input.GetAxisRaw("Mouse Y") * (SpeedRotateCam + MagicBoss) * Time.deltaTime / Screen.height;
-            float deltaxPos = -Input.GetAxisRaw("Mouse X") * (SpeedRotateCam + MagicBoss) * Time.deltaTime / Screen.width;
+            float deltayPos = -Input.GetAxisRaw("Mouse Y") * SpeedRotateCam * Time.deltaTime / Screen.height;
+            float deltaxPos = -Input.GetAxisRaw("Mouse X") * SpeedRotateCam * Time.deltaTime / Screen.width;
             Prev.z += deltayPos;
             Prev.x += deltaxPos;
             Prev.y = 270;
@@ -182,7 +176,7 @@ public class MapManager : MonoBehaviour
             if (TargetCityPoint != null && TargetCityPoint != PanelLvlInfo.CurrentLevel && TargetCityPoint.LevelIsOpen)
             {
                 PanelLvlInfo.CurrentLevel = TargetCityPoint;
-                PanelLvlInfo.MissionDescription.text = TheBoss.MyInstance.StrGridLevels[TheBoss.MyInstance.Language == SystemLanguage.Russian ? 29 : 30, PanelLvlInfo.CurrentLevel.NumberOfLine];
+                PanelLvlInfo.MissionDescription.text = TheBoss.MyInstance.StrGridLevels[TheBoss.MyInstance.Language == SystemLanguage.Russian ? TheBoss.LevelsCol.MissionRu : TheBoss.LevelsCol.MissionEn, PanelLvlInfo.CurrentLevel.NumberOfLine];
                 PanelLvlInfo.MissionName.text = (TheBoss.MyInstance.Language == SystemLanguage.Russian ? "Уровень " : "Level ") + PanelLvlInfo.CurrentLevel.gameObject.name;
                 if (PanelLvlInfo.CurrentLevel.MissionImage != null)
                 {
@@ -361,10 +355,10 @@ public class MapManager : MonoBehaviour
         Boss.MyUI.gameObject.SetActive(false);
         CityPoint targetPointForPursue = null;
 
-        BackGroundScript.FromColor = ((BackGroudSpace.BackgroundColors)(((Color)BackGroundScript.BackGroundMaterial.material.GetColor("_Base") == Color.black ?
-            (int)BackGroudSpace.BackgroundColors.black : (int)BackGroudSpace.BackgroundColors.blue)));
-        BackGroundScript.ToColor = ((BackGroudSpace.BackgroundColors)(MapPointsStack2.activeInHierarchy ?
-            (int)BackGroudSpace.BackgroundColors.black : (int)BackGroudSpace.BackgroundColors.blue));
+        BackGroundScript.FromColor = BackGroundScript.BackGroundMaterial.material.GetColor("_Base") == Color.black ?
+            BackGroudSpace.BackgroundColors.black : BackGroudSpace.BackgroundColors.blue;
+        BackGroundScript.ToColor = MapPointsStack2.activeInHierarchy ?
+            BackGroudSpace.BackgroundColors.black : BackGroudSpace.BackgroundColors.blue;
         BackGroundScript.StartChangeColor();
 
 
@@ -422,16 +416,16 @@ public class MapManager : MonoBehaviour
         PursueAnimationTarget = point;
         PursueAnimationTarget.GetComponent<MeshRenderer>().material = NodeSelected;
         PursueAnimationTarget.StartRotatePoint();
-        Vector3 lol = TargetObject.transform.position - point.transform.position;
-        Vector2 dist = new Vector2(lol.x, lol.z);
+        Vector3 offset = TargetObject.transform.position - point.transform.position;
+        Vector2 dist = new Vector2(offset.x, offset.z);
         while (dist.magnitude > 1f)
         {
-            lol = TargetObject.transform.position - point.transform.position;
-            dist.x = lol.x;
-            dist.y = lol.z;
+            offset = TargetObject.transform.position - point.transform.position;
+            dist.x = offset.x;
+            dist.y = offset.z;
             yield return 0;
-            transform.RotateAround(Vector3.zero, transform.forward, -lol.z / 200);
-            transform.RotateAround(Vector3.zero, transform.right, -lol.x / 200);
+            transform.RotateAround(Vector3.zero, transform.forward, -offset.z / 200);
+            transform.RotateAround(Vector3.zero, transform.right, -offset.x / 200);
         } 
         LockImage.SetActive(!MySoomlaStore.IsBought(HideByMarket.Purchases.OpenLevels) && PanelLvlInfo.CurrentLevel.NumberOfLVL > 5);
         DontStopPursue = false;
