@@ -48,7 +48,7 @@ public class IteamManager : MonoBehaviour {
 			}
 		}
 		for (int i = 0; i < cash.Length; i++) {
-			if (i != maxindex && ((float)cash[i] / (float)max) > 0.8)  {
+			if (i != maxindex && ((float)cash[i] / max) > 0.8)  {
 				return 0;
 			}
 		}
@@ -62,7 +62,7 @@ public class IteamManager : MonoBehaviour {
         new Vector3(-12, 0, -12)
     };
 	public void SetIteamByIteamType(bool WithWalls) {
-		int CoinIncrement = 15 * Player.Boss.LevelInfo.SkinType;
+		int SkinPoolOffset = 15 * Player.Boss.LevelInfo.SkinType;
         IsInactive = false;
 
 		Sound.pitch = 1;
@@ -85,7 +85,7 @@ public class IteamManager : MonoBehaviour {
 		if (IteamType == TypeOfIteam.Enemy) {
 			int RealLVL; // необходимо округлить до большего к примеру 4 идет как 5
 			RealLVL = Player.Boss.TotalLVL < 12 ? (Player.Boss.TotalLVL + 1) / 2 : 6;
-			float LvLOfMod = (float)(Player.Boss.MaxLvlOnLevel - Player.Boss.MinLvlOnLevel) / (float)RealLVL;
+			float LvLOfMod = (float)(Player.Boss.MaxLvlOnLevel - Player.Boss.MinLvlOnLevel) / RealLVL;
 			int LEVELindex = 0;
 			for (int i = 0; i < RealLVL; i++) {
 				if (Enemy.Level <= Player.Boss.MinLvlOnLevel + (i + 1) * LvLOfMod || Enemy.Level.ToString() == (Player.Boss.MinLvlOnLevel + (i + 1) * LvLOfMod).ToString()) {
@@ -110,7 +110,7 @@ public class IteamManager : MonoBehaviour {
 		}
 		//--Энергия
 		if (IteamType == TypeOfIteam.Energy) {
-			clone = Player.Boss.PoolManagerScript.FakeInstantiate(0 + CoinIncrement);
+			clone = Player.Boss.PoolManagerScript.FakeInstantiate(0 + SkinPoolOffset);
 			clone.transform.position = transform.position;
 			clone.transform.rotation = transform.rotation;
 			CorrectOrentation();
@@ -121,7 +121,7 @@ public class IteamManager : MonoBehaviour {
 		}
 		//--Аптечка
 		if (IteamType == TypeOfIteam.HP) {
-			clone = Player.Boss.PoolManagerScript.FakeInstantiate(2 + CoinIncrement);
+			clone = Player.Boss.PoolManagerScript.FakeInstantiate(2 + SkinPoolOffset);
 			clone.SetActive(true);
 			clone.transform.position = transform.position;
 			clone.transform.rotation = transform.rotation;
@@ -132,7 +132,7 @@ public class IteamManager : MonoBehaviour {
 		}
 		//--Random
 		if (IteamType == TypeOfIteam.Random) {
-			clone = Player.Boss.PoolManagerScript.FakeInstantiate (6 + CoinIncrement);
+			clone = Player.Boss.PoolManagerScript.FakeInstantiate (6 + SkinPoolOffset);
 			clone.SetActive(true);
 			clone.transform.position = transform.position;
 			clone.transform.rotation = transform.rotation;
@@ -143,7 +143,7 @@ public class IteamManager : MonoBehaviour {
 		}
 		//-Монетки
 		if (IteamType == TypeOfIteam.Сoin) {
-			clone = Player.Boss.PoolManagerScript.FakeInstantiate(1 + CoinIncrement);
+			clone = Player.Boss.PoolManagerScript.FakeInstantiate(1 + SkinPoolOffset);
 			clone.SetActive(true);
 			clone.transform.position = transform.position;
 			clone.transform.rotation = transform.rotation;
@@ -154,7 +154,7 @@ public class IteamManager : MonoBehaviour {
 		}
 		//-Портал
 		if (IteamType == TypeOfIteam.Portal) {
-			clone = Player.Boss.PoolManagerScript.FakeInstantiate(5 + CoinIncrement);
+			clone = Player.Boss.PoolManagerScript.FakeInstantiate(5 + SkinPoolOffset);
 			clone.SetActive(true);
 			clone.transform.position = transform.position;
 			clone.transform.rotation = transform.rotation;
@@ -164,7 +164,7 @@ public class IteamManager : MonoBehaviour {
 		}
 		//-Порт
 		if (IteamType == TypeOfIteam.NewPortal) {
-			clone = Player.Boss.PoolManagerScript.FakeInstantiate(5 + CoinIncrement);
+			clone = Player.Boss.PoolManagerScript.FakeInstantiate(5 + SkinPoolOffset);
 			clone.SetActive(true);
 			clone.transform.position = transform.position;
 			clone.transform.rotation = transform.rotation;
@@ -178,7 +178,7 @@ public class IteamManager : MonoBehaviour {
 		}
 		//--Файл
 		if (IteamType == TypeOfIteam.File) {
-			clone = Player.Boss.PoolManagerScript.FakeInstantiate(3 + CoinIncrement);
+			clone = Player.Boss.PoolManagerScript.FakeInstantiate(3 + SkinPoolOffset);
 			clone.SetActive(true);
 			cloneTextFile = GameObject.Instantiate(GONumberOfFile, transform.position, transform.rotation) as GameObject;
 			if (IteamFileStruct.ShowNumber) {
@@ -195,7 +195,7 @@ public class IteamManager : MonoBehaviour {
 		}
 		//-Транзистор
 		if (IteamType == TypeOfIteam.Tranzistor) {
-			clone = Player.Boss.PoolManagerScript.FakeInstantiate(11 + CoinIncrement);
+			clone = Player.Boss.PoolManagerScript.FakeInstantiate(11 + SkinPoolOffset);
 			clone.SetActive(true);
 			clone.transform.position = transform.position;
 			clone.transform.rotation = transform.rotation;
@@ -206,7 +206,7 @@ public class IteamManager : MonoBehaviour {
 		}
 		//-Заблокированный сектор
 		if (IteamType == TypeOfIteam.Blocked) {
-			clone = Player.Boss.PoolManagerScript.FakeInstantiate(12 + CoinIncrement);
+			clone = Player.Boss.PoolManagerScript.FakeInstantiate(12 + SkinPoolOffset);
 			clone.SetActive(true);
 			clone.transform.position = transform.position;
 			clone.transform.rotation = transform.rotation;
@@ -216,7 +216,7 @@ public class IteamManager : MonoBehaviour {
 		}
 		//-Разрядник
 		if (IteamType == TypeOfIteam.Tower) {
-			clone = Player.Boss.PoolManagerScript.FakeInstantiate(13 + CoinIncrement);
+			clone = Player.Boss.PoolManagerScript.FakeInstantiate(13 + SkinPoolOffset);
 			clone.SetActive(true);
 			clone.transform.position = transform.position;
 			clone.transform.rotation = transform.rotation;
@@ -227,7 +227,7 @@ public class IteamManager : MonoBehaviour {
 		}
 		//-Коннектор
 		if (IteamType == TypeOfIteam.Connector) {
-			clone = Player.Boss.PoolManagerScript.FakeInstantiate(14 + CoinIncrement);
+			clone = Player.Boss.PoolManagerScript.FakeInstantiate(14 + SkinPoolOffset);
 			clone.SetActive(true);
 			clone.transform.position = transform.position;
 			clone.transform.rotation = transform.rotation;
@@ -297,7 +297,7 @@ public class IteamManager : MonoBehaviour {
 		}
 		
 		try {
-			Modificator.Name = Player.Boss.StrGridModificators[(int)Modificator.ModsKind, (Mathf.RoundToInt((float)((Enemy.Level / 20 + 1)))) < 18 ? Mathf.RoundToInt((float)((Enemy.Level / 20 + 1))) : UnityEngine.Random.Range(0, 19) ] +
+			Modificator.Name = Player.Boss.StrGridModificators[(int)Modificator.ModsKind, (Enemy.Level / 20 + 1) < 18 ? Enemy.Level / 20 + 1 : UnityEngine.Random.Range(0, 19) ] +
 				" " + Player.Boss.StrGridModificators[3, (int)Modificator.ModsType + 1] ;
 			Modificator.AtackInc = Mathf.RoundToInt((float)(Convert.ToDouble(Player.Boss.StrGridModificators[5, (int)Modificator.ModsType + 1]) *
 				Convert.ToDouble(Player.Boss.StrGrid[5, Enemy.Level + 1])) * Player.Boss.MultiplierOfWeapons[(int)Modificator.LegendaryStat]);
@@ -318,10 +318,10 @@ public class IteamManager : MonoBehaviour {
 	}
 
 	public void DropSomeGold(int MobLevel) {
-		int cash = MobLevel - TheBoss.MyInstance.Player.PlayersLevel + 1000;
+		int LevelDiffIndex = MobLevel - TheBoss.MyInstance.Player.PlayersLevel + 1000;
 		float[] MulOfExp = TheBoss.MyInstance.CreateArrExpMod();
 		IteamType = TypeOfIteam.Gold;
-		Gold = Mathf.RoundToInt(Int32.Parse(Player.Boss.StrGrid[7, Enemy.Level + 1]) * MulOfExp[cash]);
+		Gold = Mathf.RoundToInt(Int32.Parse(Player.Boss.StrGrid[7, Enemy.Level + 1]) * MulOfExp[LevelDiffIndex]);
 		if (Gold == 0) {
 			Gold = 1;
 		}
@@ -374,7 +374,7 @@ public class IteamManager : MonoBehaviour {
 			}
 			Transform[] children = clone.GetComponentsInChildren<Transform>();
 			for (int i = 0;i < children.Length;i++) {
-				if (children[i].gameObject.name.Contains("GaloInfo") == true) {
+				if (children[i].gameObject.name.Contains("GaloInfo")) {
 					GaloInfo a = children[i].gameObject.GetComponent<GaloInfo>();
 					a.gameObject.transform.parent = null;
 					Player.TheCamera.CashInfo = null;
@@ -611,12 +611,12 @@ public class IteamManager : MonoBehaviour {
                 }
                 if (player.Modificators[0].ModsEffect == ModificatorStruct.Effect.Enrage && !WithoutStrikeBack)
                 {
-                    float misto = ((float)player.MaxHP + player.Modificators[0].HealthInc + player.Modificators[1].HealthInc) / (float)player.HealthPoints;
-                    if (misto > 5)
+                    float LowHealthFactor = ((float)player.MaxHP + player.Modificators[0].HealthInc + player.Modificators[1].HealthInc) / player.HealthPoints;
+                    if (LowHealthFactor > 5)
                     {
-                        misto = 5;
+                        LowHealthFactor = 5;
                     }
-                    ResultAtack = Mathf.RoundToInt(ResultAtack * misto);
+                    ResultAtack = Mathf.RoundToInt(ResultAtack * LowHealthFactor);
                 }
                 if (ResultAtack < 0)
                 {
@@ -631,10 +631,10 @@ public class IteamManager : MonoBehaviour {
                         ResultHP += Mathf.RoundToInt(ResultAtack * UnityEngine.Random.Range(0.25f, 0.35f));
                     }
                     player.AddHP(ResultHP, true);
-                    GameObject FXlEECH = GameObject.Instantiate(player.PrefabFXLeech,
+                    GameObject FXLeech = GameObject.Instantiate(player.PrefabFXLeech,
                         player.transform.position, player.transform.rotation) as GameObject;
-                    FXlEECH.transform.Translate(Vector3.up * 3);
-                    FXlEECH.transform.rotation =
+                    FXLeech.transform.Translate(Vector3.up * 3);
+                    FXLeech.transform.rotation =
                         Quaternion.LookRotation(clone.transform.position - player.transform.position, player.transform.up);
                 }
                 else
@@ -643,10 +643,10 @@ public class IteamManager : MonoBehaviour {
                     {
                         int ResultHP = Mathf.RoundToInt(ResultAtack * UnityEngine.Random.Range(0.25f, 0.35f));
                         player.AddHP(ResultHP, true);
-                        GameObject FXlEECH = GameObject.Instantiate(player.PrefabFXLeech,
+                        GameObject FXLeech = GameObject.Instantiate(player.PrefabFXLeech,
                             player.transform.position, player.transform.rotation) as GameObject;
-                        FXlEECH.transform.Translate(Vector3.up * 3);
-                        FXlEECH.transform.rotation =
+                        FXLeech.transform.Translate(Vector3.up * 3);
+                        FXLeech.transform.rotation =
                             Quaternion.LookRotation(clone.transform.position - player.transform.position, player.transform.up);
                     }
                 }
@@ -687,10 +687,10 @@ public class IteamManager : MonoBehaviour {
                             obj.transform.Translate(Vector3.up * 3);
                             obj.transform.rotation =
                                 Quaternion.LookRotation(clone.transform.position - player.transform.position, player.transform.up);
-                            int a = Mathf.RoundToInt((float)System.Math.Round((float)ResultAtack / (float)Enemy.MaxHP, 1) * 10);
+                            int a = Mathf.RoundToInt((float)System.Math.Round((float)ResultAtack / Enemy.MaxHP, 1) * 10);
                             if ((Enemy.Health - ResultAtack) < 0)
                             {
-                                a = Mathf.RoundToInt((float)System.Math.Round((float)Enemy.Health / (float)Enemy.MaxHP, 1) * 10);
+                                a = Mathf.RoundToInt((float)System.Math.Round((float)Enemy.Health / Enemy.MaxHP, 1) * 10);
                             }
                             player.AddEnergy(a);
                         }
@@ -711,10 +711,10 @@ public class IteamManager : MonoBehaviour {
                             obj.transform.Translate(Vector3.up * 3);
                             obj.transform.rotation =
                                 Quaternion.LookRotation(clone.transform.position - player.transform.position, player.transform.up);
-                            int a = Mathf.RoundToInt((float)System.Math.Round((float)ResultAtack / (float)Enemy.MaxHP, 1) * 10);
+                            int a = Mathf.RoundToInt((float)System.Math.Round((float)ResultAtack / Enemy.MaxHP, 1) * 10);
                             if ((Enemy.Health - ResultAtack) < 0)
                             {
-                                a = Mathf.RoundToInt((float)System.Math.Round((float)Enemy.Health / (float)Enemy.MaxHP, 1) * 10);
+                                a = Mathf.RoundToInt((float)System.Math.Round((float)Enemy.Health / Enemy.MaxHP, 1) * 10);
                             }
                             player.AddEnergy(a);
                         }
@@ -732,22 +732,22 @@ public class IteamManager : MonoBehaviour {
                         Sound.Play();
                     }
                     // проверка на жизнь
-                    if ((float)Enemy.Health / (float)Enemy.MaxHP < 0.7f)
+                    if ((float)Enemy.Health / Enemy.MaxHP < 0.7f)
                     {
-                        if ((float)Enemy.Health / (float)Enemy.MaxHP > 0.5f)
+                        if ((float)Enemy.Health / Enemy.MaxHP > 0.5f)
                         {
                             clone.GetComponent<MeshRenderer>().material = Health70;
                         }
                         else
                         {
-                            if ((float)Enemy.Health / (float)Enemy.MaxHP < 0.5f)
+                            if ((float)Enemy.Health / Enemy.MaxHP < 0.5f)
                             {
-                                if ((float)Enemy.Health / (float)Enemy.MaxHP > 0.2f)
+                                if ((float)Enemy.Health / Enemy.MaxHP > 0.2f)
                                 {
                                     clone.GetComponent<MeshRenderer>().material = Health50;
                                 }
                                 else
-                                    if ((float)Enemy.Health / (float)Enemy.MaxHP < 0.2f && (float)Enemy.Health / (float)Enemy.MaxHP > 0f)
+                                    if ((float)Enemy.Health / Enemy.MaxHP < 0.2f && (float)Enemy.Health / Enemy.MaxHP > 0f)
                                     {
                                         clone.GetComponent<MeshRenderer>().material = Health25;
                                     }
@@ -1040,7 +1040,7 @@ public class IteamManager : MonoBehaviour {
                             "Connector activated", false, null);
                         player.Boss.LevelInfo.NecessaryEnergyActivation = 0;
                         // загружаем новые порта
-                        string str = player.Boss.StrGridLevels[22, player.Boss.CurrLine] + "|" + (player.Boss.CurrLine - 1).ToString();
+                        string str = player.Boss.StrGridLevels[TheBoss.LevelsCol.ConnectorPorts, player.Boss.CurrLine] + "|" + (player.Boss.CurrLine - 1).ToString();
                         player.Boss.LevelInfo.NewPortals = str.Split('|');
                         Player.HPImg.FPSText.text = Player.Boss.LevelInfo.Condition[2] + "0/" + Player.Boss.LevelInfo.Condition[1];
                         player.TheCube.SetAllItemsToInative(false);
@@ -1064,13 +1064,13 @@ public class IteamManager : MonoBehaviour {
         }
 	}
 
-	public void StartPortalAnimation(bool NewPortal) {
-		StartCoroutine(AnimationPortal(NewPortal));
+	public void StartPortalAnimation(bool ToNewPortal) {
+		StartCoroutine(AnimationPortal(ToNewPortal));
 	}
 
-	private IEnumerator AnimationPortal(bool NewPortal) {
+	private IEnumerator AnimationPortal(bool ToNewPortal) {
 		yield return 0;
-        if (NewPortal)
+        if (ToNewPortal)
         {
             Player.Boss.StartLevel(Player.Boss.CurrLine, false);
         }
@@ -1095,11 +1095,10 @@ public class IteamManager : MonoBehaviour {
 	}
 
 	public void AOEHit() {
-		Dictionary<string, IteamManager> List = Player.Scan.ScanNearestItems();
-		IEnumerable it = List.Keys;
-		foreach (string i in it) {
-			if (List[i].IteamType == TypeOfIteam.Enemy && List[i] != this) { // Тут только мобов
-                List[i].DoActionWithPlayer(Player, true);
+		Dictionary<string, IteamManager> NearestItems = Player.Scan.ScanNearestItems();
+		foreach (string Key in NearestItems.Keys) {
+			if (NearestItems[Key].IteamType == TypeOfIteam.Enemy && NearestItems[Key] != this) { // Тут только мобов
+                NearestItems[Key].DoActionWithPlayer(Player, true);
             }
         }
 
@@ -1182,7 +1181,7 @@ public class IteamManager : MonoBehaviour {
 			case TypeOfIteam.NewPortal:// Новый Портал
 				if (TheBoss.MyInstance.StartLevelLine < TheBoss.PathOfSamureTotatlLevel ) {
                 if (player.Boss.TotalLVL ==
-						Int32.Parse(player.Boss.StrGridLevels[1, NewPortal.NumberOfCube])) { // если текущий уровень проходится, какой это по счету куб на этом уровне
+						Int32.Parse(player.Boss.StrGridLevels[TheBoss.LevelsCol.Level, NewPortal.NumberOfCube])) { // если текущий уровень проходится, какой это по счету куб на этом уровне
 							int NumberOfCubeOnLVL = 0;
 							int[] NumberOfCubes = player.Boss.GetNumbersOfCubesInLevel(player.Boss.CurrLine);
 							for (int i = 0; i < NumberOfCubes.Length; i++) {
