@@ -626,7 +626,7 @@ public class PlayerControll : MonoBehaviour {
 		int index = lvl - PlayersLevel + 1000;
 
 		float[] ArrMultipliers = Boss.CreateArrDmgMod();
-		int DmgWithAngle = atk + Mathf.RoundToInt( (atk * ArrMultipliers[index]) / 2 );
+		int Damage = atk + Mathf.RoundToInt( (atk * ArrMultipliers[index]) / 2 );
 
 
 		float DefModificatorEffect = 1;
@@ -636,7 +636,7 @@ public class PlayerControll : MonoBehaviour {
 
 		if(Modificators[1].ModsEffect == IteamManager.ModificatorStruct.Effect.Bias)
 		{
-			DefModificatorEffect = (float)MaxHP / (float)HealthPoints;
+			DefModificatorEffect = (float)MaxHP / HealthPoints;
 			if(DefModificatorEffect > 5)
 				DefModificatorEffect = 5;
 		}
@@ -649,7 +649,7 @@ public class PlayerControll : MonoBehaviour {
 
 		if(Modificators[1].ModsEffect == IteamManager.ModificatorStruct.Effect.DoS)
 			if(UnityEngine.Random.Range(0.0f, 1.0f) < 0.5f)
-				DmgWithAngle = 0;
+				Damage = 0;
 
 		if(man.Enemy.Effect == IteamManager.EnemyStruct.EnemyEffect.Piercer)
 		{
@@ -660,11 +660,11 @@ public class PlayerControll : MonoBehaviour {
 			necessaryObj[8].gameObject.SetActive(true);
 		}
 
-		DmgWithAngle = DmgWithAngle - Mathf.RoundToInt( (Def * PiercerDefModificator * DefModificatorEffect + IncrementDef + Modificators[0].DefInc + Modificators[1].DefInc) * 0.25f);
-		DmgWithAngle = Mathf.RoundToInt(DmgWithAngle / 4f);
+		Damage = Damage - Mathf.RoundToInt( (Def * PiercerDefModificator * DefModificatorEffect + IncrementDef + Modificators[0].DefInc + Modificators[1].DefInc) * 0.25f);
+		Damage = Mathf.RoundToInt(Damage / 4f);
 
 		if(WithoutHit)
-			DmgWithAngle = 0;
+			Damage = 0;
 
 		if(LastItem != "Enemy")
 		{
@@ -672,7 +672,7 @@ public class PlayerControll : MonoBehaviour {
 			Combo = 0;
 		}
 
-		if(DmgWithAngle >= 1)
+		if(Damage >= 1)
 		{
 
 			if(UnityEngine.Random.Range(0, 1f) < Dodge + Modificators[0].DodgeInc + Modificators[1].DodgeInc + BonusDodge)
@@ -686,7 +686,7 @@ public class PlayerControll : MonoBehaviour {
 			{
 				if(man.Enemy.Effect == IteamManager.EnemyStruct.EnemyEffect.Leech)
 				{
-					int HPLeach = Mathf.RoundToInt(DmgWithAngle * UnityEngine.Random.Range(0.25f, 0.35f));
+					int HPLeach = Mathf.RoundToInt(Damage * UnityEngine.Random.Range(0.25f, 0.35f));
 					man.Enemy.Health += HPLeach;
 					GameObject VampEffect = Instantiate(PrefabFXLeech, man.clone.transform.position, man.clone.transform.rotation) as GameObject;
 					VampEffect.transform.Translate(Vector3.up * 3);
@@ -696,8 +696,8 @@ public class PlayerControll : MonoBehaviour {
 
 				if(man.Enemy.Effect == IteamManager.EnemyStruct.EnemyEffect.Copy)
 				{
-					int CopyDamage = Mathf.RoundToInt(DmgWithAngle * 0.3f);
-					DmgWithAngle += CopyDamage;
+					int CopyDamage = Mathf.RoundToInt(Damage * 0.3f);
+					Damage += CopyDamage;
 					StartCoroutine(CopyHit(CopyDamage));
 				}
 
@@ -707,9 +707,9 @@ public class PlayerControll : MonoBehaviour {
 					RechargEffect.transform.Translate(Vector3.up * 3);
 
 					RechargEffect.transform.rotation = Quaternion.LookRotation(transform.position - man.clone.transform.position, man.clone.transform.up);
-					int HPinLine = Mathf.RoundToInt((float)Math.Round((float)DmgWithAngle / (MaxHP + IncrementMaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc), 1) * 10);
+					int HPinLine = Mathf.RoundToInt((float)Math.Round((float)Damage / (MaxHP + IncrementMaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc), 1) * 10);
 
-					if(HealthPoints - DmgWithAngle < 0)
+					if(HealthPoints - Damage < 0)
 					{
 						HPinLine = Mathf.RoundToInt((float)Math.Round((float)HealthPoints / (MaxHP + IncrementMaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc), 1) * 10);
 					}
@@ -725,7 +725,7 @@ public class PlayerControll : MonoBehaviour {
 						RageMultiplier = 5;
 					if(RageMultiplier > 0)
 					{
-						DmgWithAngle = Mathf.RoundToInt(DmgWithAngle * RageMultiplier);
+						Damage = Mathf.RoundToInt(Damage * RageMultiplier);
 					}
 				}
 
@@ -746,8 +746,8 @@ public class PlayerControll : MonoBehaviour {
 					Infection = 4;
 				}
 
-				PopUp.PopUpIMG("-" + DmgWithAngle, Color.red, null);
-				HealthPoints -= DmgWithAngle;
+				PopUp.PopUpIMG("-" + Damage, Color.red, null);
+				HealthPoints -= Damage;
 
 			}
 		}
@@ -783,16 +783,16 @@ public class PlayerControll : MonoBehaviour {
 
 			man.DeleteIteam();
 
-			float iaEnemyDrop = UnityEngine.Random.Range(0.0f, 1.0f);
+			float DropRoll = UnityEngine.Random.Range(0.0f, 1.0f);
 
-			if(iaEnemyDrop < Boss.RateGold)
+			if(DropRoll < Boss.RateGold)
 			{
 				man.DropSomeGold(man.Enemy.Level);
 			}
-			else if(iaEnemyDrop < Boss.RateGold + Boss.RateModificator && iaEnemyDrop > Boss.RateGold)
+			else if(DropRoll < Boss.RateGold + Boss.RateModificator && DropRoll > Boss.RateGold)
 				man.DropSomeModificator();
 
-			else if(iaEnemyDrop < Boss.RateGold + Boss.RateModificator + Boss.RateBytes && iaEnemyDrop > Boss.RateGold + Boss.RateModificator)
+			else if(DropRoll < Boss.RateGold + Boss.RateModificator + Boss.RateBytes && DropRoll > Boss.RateGold + Boss.RateModificator)
 				man.DropBytes();
 
 			float[] ArrMultipliersForExp = Boss.CreateArrExpMod();
@@ -1070,7 +1070,7 @@ public class PlayerControll : MonoBehaviour {
 			break;
 
 			case 4:
-			HealthPoints = Mathf.RoundToInt(HealthPoints / 2);
+			HealthPoints = HealthPoints / 2;
 			HPImg.StartAnimationShowShortMsg(Boss.Language == SystemLanguage.Russian ? "Понижение здоровья" : "Half health");
 			UpdateStats();
 			RandomCounter = 0;
@@ -1264,7 +1264,6 @@ public class PlayerControll : MonoBehaviour {
 				HPImg.RebirthButton.SetActive(true);
 				HPImg.RestartButtonWhenPlayerDie.SetActive(false);
 				HPImg.ButtonBackLevel.SetActive(false);
-				Image[] Items = HPImg.RestartButtonWhenPlayerDie.transform.parent.GetComponentsInChildren<Image>(true);
 				HPImg.ButtonsText.text = CostReanimation + (Boss.Language == SystemLanguage.Russian ?" байт" : " bytes");
 			}
 
@@ -1365,8 +1364,8 @@ public class PlayerControll : MonoBehaviour {
 		int[] arr = Boss.CreateArrExpLvl();
 
 		float MinExpForLvl = arr[PlayersLevel - 1] - ((arr[PlayersLevel - 2 < 0 ? PlayersLevel - 1 : PlayersLevel - 2] == arr[PlayersLevel - 1]) ? 0 : (arr[PlayersLevel - 2]));
-		float qw = (Experience - ((arr[PlayersLevel - 2 < 0 ? PlayersLevel - 1 : PlayersLevel - 2] == arr[PlayersLevel - 1]) ? 0 : (arr[PlayersLevel - 2]))) / MinExpForLvl;
-		HPImg.ExpBar.value = qw;
+		float ExpProgress = (Experience - ((arr[PlayersLevel - 2 < 0 ? PlayersLevel - 1 : PlayersLevel - 2] == arr[PlayersLevel - 1]) ? 0 : (arr[PlayersLevel - 2]))) / MinExpForLvl;
+		HPImg.ExpBar.value = ExpProgress;
 		HPImg.Gold.text = Gold.ToString();
 
 		HPImg.InfoPlayer.UpdateInfo(this);
@@ -1669,9 +1668,9 @@ public class PlayerControll : MonoBehaviour {
 		{
 			if(IncrementMaxHP == 0)
 			{
-				float WithoutIncrementsHP = (float)HealthPoints / (MaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc);
+				float HPRatio = (float)HealthPoints / (MaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc);
 				IncrementMaxHP = Mathf.RoundToInt(MaxHP * 0.5f);
-				HealthPoints = Mathf.RoundToInt((MaxHP + IncrementMaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc) * WithoutIncrementsHP);
+				HealthPoints = Mathf.RoundToInt((MaxHP + IncrementMaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc) * HPRatio);
 			}
 			IncreaseMaxHpCount = 3;
 		}
@@ -1718,25 +1717,25 @@ public class PlayerControll : MonoBehaviour {
 		bool WasLightTread = LightTreadCount == 1;
 		bool WasInativeCube = CubeInactiveCount == 1;
 
-		IncreaseAtkCount = IncreaseAtkCount == 0 ? 0 : IncreaseAtkCount -= 1;
-		ComboCount = ComboCount == 0 ? 0 : ComboCount -= 1;
-		VampireCount = VampireCount == 0 ? 0 : VampireCount -= 1;
-		IncreaseMaxHpCount = IncreaseMaxHpCount == 0 ? 0 : IncreaseMaxHpCount -= 1;
-		IncreaseDefCount = IncreaseDefCount == 0 ? 0 : IncreaseDefCount -= 1;
-		CubeInactiveCount = CubeInactiveCount == 0 ? 0 : CubeInactiveCount -= 1;
+		IncreaseAtkCount = IncreaseAtkCount == 0 ? 0 : IncreaseAtkCount - 1;
+		ComboCount = ComboCount == 0 ? 0 : ComboCount - 1;
+		VampireCount = VampireCount == 0 ? 0 : VampireCount - 1;
+		IncreaseMaxHpCount = IncreaseMaxHpCount == 0 ? 0 : IncreaseMaxHpCount - 1;
+		IncreaseDefCount = IncreaseDefCount == 0 ? 0 : IncreaseDefCount - 1;
+		CubeInactiveCount = CubeInactiveCount == 0 ? 0 : CubeInactiveCount - 1;
 
 		IncrementDef = IncreaseDefCount == 0 ? 0 : IncrementDef;
 
 		IncrementAtack = IncreaseAtkCount == 0 ? 0 : IncrementAtack;
 
-		LightTreadCount = LightTreadCount == 0 ? 0 : LightTreadCount -= 1;
+		LightTreadCount = LightTreadCount == 0 ? 0 : LightTreadCount - 1;
 		if(WasLightTread)
 			TheCube.SetAllItemsToInative(false);
 		if(WasIncreaseHP)
 		{
-			float WithoutIncrementsHP = (float)HealthPoints / (MaxHP + IncrementMaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc);
+			float HPRatio = (float)HealthPoints / (MaxHP + IncrementMaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc);
 			IncrementMaxHP = 0;
-			HealthPoints = Mathf.RoundToInt((MaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc) * WithoutIncrementsHP);
+			HealthPoints = Mathf.RoundToInt((MaxHP + Modificators[0].HealthInc + Modificators[1].HealthInc) * HPRatio);
 		}
 
 		if(WasInativeCube)
