@@ -55,11 +55,8 @@ public class CubeInfo : MonoBehaviour
 		this.Player.HPImg.ComboSliderUI.StopAllCoroutines();
 		while ((Time.time - BeginTime) / this.AnimationsTime <= 1f)
 		{
-			Transform transform = base.transform;
-			Vector3 zero = Vector3.zero;
-			Vector3 vector = -this.Player.transform.right;
 			float step = this.Curve.Evaluate((Time.time - BeginTime) / this.AnimationsTime) - this.Curve.Evaluate((Time.time - BeginTime - Time.deltaTime) / this.AnimationsTime);
-			transform.RotateAround(zero, vector, step * (float)delta);
+			base.transform.RotateAround(Vector3.zero, -this.Player.transform.right, step * delta);
 			yield return 0;
 		}
 		this.transform.rotation = Quaternion.Euler(this.GetNearestVector(this.transform.rotation.eulerAngles));
@@ -107,11 +104,8 @@ public class CubeInfo : MonoBehaviour
 		yield return 0;
 		while ((Time.time - BeginTime) / this.AnimationsTime <= 1f)
 		{
-			Transform transform = base.transform;
-			Vector3 zero = Vector3.zero;
-			Vector3 up = Vector3.up;
 			float step = this.Curve.Evaluate((Time.time - BeginTime) / this.AnimationsTime) - this.Curve.Evaluate((Time.time - BeginTime - Time.deltaTime) / this.AnimationsTime);
-			transform.RotateAround(zero, up, step * (float)delta);
+			base.transform.RotateAround(Vector3.zero, Vector3.up, step * delta);
 			yield return 0;
 		}
 		this.transform.rotation = Quaternion.Euler(this.GetNearestVector(this.transform.rotation.eulerAngles));
@@ -263,10 +257,7 @@ public class CubeInfo : MonoBehaviour
 			{
 				num3 = 0;
 			}
-			int num4 = num3;
-			array2[num2].Enemy.Effect = IteamManager.EnemyStruct.EnemyEffect.Null;
-			IteamManager.EnemyStruct.EnemyEffect effect = array2[num2].Enemy.Effect;
-			array2[num2].Enemy.Effect = effect + num4;
+			array2[num2].Enemy.Effect = IteamManager.EnemyStruct.EnemyEffect.Null + num3;
 			array2[num2].Enemy.Atack = array3[0];
 			array2[num2].Enemy.Health = array3[1];
 			array2[num2].Enemy.Def = array3[2];
@@ -282,7 +273,6 @@ public class CubeInfo : MonoBehaviour
 			array4[num5].SetIteamByIteamType(flag);
 			list.Remove(array4[num5]);
 		}
-		int totalEnergy = this.Boss.LevelInfo.TotalEnergy;
 		int num6;
 		if (this.Boss.LevelInfo.AmountOfEnergy != 0)
 		{
@@ -292,7 +282,7 @@ public class CubeInfo : MonoBehaviour
 		{
 			num6 = 1;
 		}
-		int num7 = totalEnergy / num6;
+		int num7 = this.Boss.LevelInfo.TotalEnergy / num6;
 		for (int m = 0; m < this.Boss.LevelInfo.AmountOfEnergy; m++)
 		{
 			IteamManager[] array5 = list.ToArray();
@@ -302,7 +292,6 @@ public class CubeInfo : MonoBehaviour
 			array5[num8].SetIteamByIteamType(flag);
 			list.Remove(array5[num8]);
 		}
-		int totalCoin = this.Boss.LevelInfo.TotalCoin;
 		int num9;
 		if (this.Boss.LevelInfo.AmountOfCoins != 0)
 		{
@@ -312,7 +301,7 @@ public class CubeInfo : MonoBehaviour
 		{
 			num9 = 1;
 		}
-		int num10 = totalCoin / num9;
+		int num10 = this.Boss.LevelInfo.TotalCoin / num9;
 		for (int n = 0; n < this.Boss.LevelInfo.AmountOfCoins; n++)
 		{
 			IteamManager[] array6 = list.ToArray();
@@ -388,9 +377,7 @@ public class CubeInfo : MonoBehaviour
 				IteamManager[] array13 = list.ToArray();
 				int num21 = Random.Range(0, array13.Length);
 				array13[num21].IteamType = IteamManager.TypeOfIteam.Tranzistor;
-				int tranzistor = num20;
-				num20 = tranzistor + 1;
-				array13[num21].Tranzistor.Key = int.Parse(this.Boss.LevelInfo.Tranzistors[tranzistor]);
+				array13[num21].Tranzistor.Key = int.Parse(this.Boss.LevelInfo.Tranzistors[num20++]);
 				array13[num21].Tranzistor.ValueActivation = int.Parse(this.Boss.LevelInfo.Tranzistors[num20]);
 				array13[num21].Tranzistor.Activated = this.Player.Keys.Contains(array13[num21].Tranzistor.Key);
 				array13[num21].SetIteamByIteamType(flag);
@@ -522,7 +509,7 @@ public class CubeInfo : MonoBehaviour
 		gameObject.transform.Translate(Vector3.up * 4f);
 		MovingEnemy component = gameObject.GetComponent<MovingEnemy>();
 		component.Energy = this.Boss.LevelInfo.Hacker;
-		((Renderer)component.Mesh).sharedMaterial.SetColor("_Diffuse", Color.white);
+		component.Mesh.sharedMaterial.SetColor("_Diffuse", Color.white);
 		component.LookToBelow();
 	}
 
@@ -766,7 +753,6 @@ public class CubeInfo : MonoBehaviour
 		{
 			cubeInfo.gameObject.SetActive(false);
 		}
-		IEnumerable keys = RightList.Keys;
 		bool AnimationIsActiv = true;
 		float BeginTime = Time.time;
 		Color colorNow = this.CubeDestruct.GetColor("_Diffuse");
@@ -783,11 +769,10 @@ public class CubeInfo : MonoBehaviour
 			{
 				this.CubeDestruct.SetColor("_Diffuse", Color.Lerp(colorNow, Color.white, Mathf.Abs(Mathf.Sin(Time.time - BeginTime) * 1f)));
 				this.CubeDestruct.SetColor("_RimLight", Color.Lerp(colorNow2, Color.white, Mathf.Abs(Mathf.Sin(Time.time - BeginTime) * 1f)));
-				Transform transform = this.Boss.TheCamera.transform;
-				transform.localPosition = transform.localPosition + new Vector3(Random.Range(-(Time.time - BeginTime), Time.time - BeginTime), Random.Range(-(Time.time - BeginTime), Time.time - BeginTime), 0f);
+				this.Boss.TheCamera.transform.localPosition += new Vector3(Random.Range(-(Time.time - BeginTime), Time.time - BeginTime), Random.Range(-(Time.time - BeginTime), Time.time - BeginTime), 0f);
 			}
 			AnimationIsActiv = false;
-			foreach (GameObject gameObject in keys)
+			foreach (GameObject gameObject in RightList.Keys)
 			{
 				Vector3 localScale = gameObject.transform.localScale;
 				if (localScale.x > 0.01)
