@@ -39,12 +39,12 @@ public class ModificatorUI : MonoBehaviour {
         string[] colors = {"#000000","#ff03f2","#ff9933" };
         if (mod1.LegendaryStat==IteamManager.ModificatorStruct.TypeOfLegendary.Legendary)
         {
-            GameObject TmpParticle1 = Instantiate(PrefabFXRare) as GameObject;
+            GameObject TmpParticle1 = Instantiate(PrefabFXRare);
             TmpParticle1.transform.position = WeaponType.transform.position - Vector3.forward * 10;
         } 
         if (mod1.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.SuperLegendary)
         {
-            GameObject TmpParticle1 = Instantiate(PrefabFXSuperRare) as GameObject;
+            GameObject TmpParticle1 = Instantiate(PrefabFXSuperRare);
             TmpParticle1.transform.position = WeaponType.transform.position - Vector3.forward * 10;
         }
         ModsType.text = legendaryName[mod1.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Base ? mod1.ModsEffect == IteamManager.ModificatorStruct.Effect.Null ? 0:1 : mod1.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Legendary? 2:3];
@@ -76,7 +76,7 @@ public class ModificatorUI : MonoBehaviour {
         TitleGrabMod.gameObject.SetActive(true);
         TitleInfoMod.gameObject.SetActive(false);
 
-        if ((int)mod1.ModsType < 8)
+        if (mod1.ModsType < IteamManager.ModificatorStruct.TypeOfMod.Antivirus)
         {
             TextTypeOfWeapon.text = Boss.Language == SystemLanguage.Russian ? "АТАКУЮЩАЯ ПРОГРАММА" : "ATTACK PROGRAM";
         }
@@ -223,7 +223,7 @@ public class ModificatorUI : MonoBehaviour {
         TitleGrabMod.gameObject.SetActive(false);
         TitleInfoMod.gameObject.SetActive(true);
 
-        if ((int)mod1.ModsType < 8)
+        if (mod1.ModsType < IteamManager.ModificatorStruct.TypeOfMod.Antivirus)
         {
             TextTypeOfWeapon.text = Boss.Language == SystemLanguage.Russian ? "АТАКУЮЩАЯ ПРОГРАММА" : "ATTACK PROGRAM";
         }

@@ -41,8 +41,8 @@ public class UpgradeModUI : MonoBehaviour
         NameMod1.text = string.Format("<color=\"{0}\">{1}</color> ", colorLegend[(int)mod1.LegendaryStat], mod1.Name);
         NameMod2.text = string.Format("<color=\"{0}\">{1}</color> ", colorLegend[(int)mod2.LegendaryStat], mod2.Name);
 
-        ModType1.text = legendaryName[mod1.LegendaryStat == 0? (mod1.ModsEffect == 0?0:1): (mod1.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Legendary?2:3)];
-        ModType2.text = legendaryName[mod2.LegendaryStat == 0 ? (mod2.ModsEffect == 0 ? 0 : 1) : (mod2.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Legendary ? 2 : 3)];
+        ModType1.text = legendaryName[mod1.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Base? (mod1.ModsEffect == IteamManager.ModificatorStruct.Effect.Null?0:1): (mod1.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Legendary?2:3)];
+        ModType2.text = legendaryName[mod2.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Base ? (mod2.ModsEffect == IteamManager.ModificatorStruct.Effect.Null ? 0 : 1) : (mod2.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Legendary ? 2 : 3)];
 
 
         NameEffectMod1.text = Boss.Language == SystemLanguage.Russian ? IteamManager.ModificatorStruct.Loacalizenames[(int)mod1.ModsEffect] : mod1.ModsEffect.ToString();
@@ -63,12 +63,12 @@ public class UpgradeModUI : MonoBehaviour
 
             Boss.Player.Modificators[num].Upgrade++;
             Boss.Player.Modificators[num].Level++;
-            Boss.Player.Modificators[num].AtackInc = Mathf.RoundToInt((float)(System.Convert.ToDouble(Boss.StrGridModificators[5, (int)Boss.Player.Modificators[num].ModsType + 1]) * System.Convert.ToDouble(Boss.StrGrid[5, (int)(Boss.Player.Modificators[num].Level + 1)])) * Boss.MultiplierOfWeapons[(int)Boss.Player.Modificators[num].LegendaryStat]);
-            Boss.Player.Modificators[num].DefInc = Mathf.RoundToInt((float)(System.Convert.ToDouble(Boss.StrGridModificators[6, (int)Boss.Player.Modificators[num].ModsType + 1]) * System.Convert.ToDouble(Boss.StrGrid[5, (int)(Boss.Player.Modificators[num].Level + 1)])) * Boss.MultiplierOfWeapons[(int)Boss.Player.Modificators[num].LegendaryStat]);
-            Boss.Player.Modificators[num].HealthInc = Mathf.RoundToInt((float)(System.Convert.ToDouble(Boss.StrGridModificators[7, (int)Boss.Player.Modificators[num].ModsType + 1]) * System.Convert.ToDouble(Boss.StrGrid[5, (int)(Boss.Player.Modificators[num].Level + 1)])) * Boss.MultiplierOfWeapons[(int)Boss.Player.Modificators[num].LegendaryStat]);
-            Boss.Player.Modificators[num].CritInc = ((float)(System.Convert.ToDouble(Boss.StrGridModificators[8, (int)Boss.Player.Modificators[num].ModsType + 1]) * System.Convert.ToDouble(Boss.StrGrid[6, (int)(Boss.Player.Modificators[num].Level + 1)]))  )* Boss.MultiplierOfWeapons[(int)Boss.Player.Modificators[num].LegendaryStat];
-            Boss.Player.Modificators[num].DodgeInc = ((float)(System.Convert.ToDouble(Boss.StrGridModificators[9, (int)Boss.Player.Modificators[num].ModsType + 1]) * System.Convert.ToDouble(Boss.StrGrid[6, (int)(Boss.Player.Modificators[num].Level + 1)])) )* Boss.MultiplierOfWeapons[(int)Boss.Player.Modificators[num].LegendaryStat];
-            Boss.Player.Modificators[num].ComboInc = ((float)(System.Convert.ToDouble(Boss.StrGridModificators[10, (int)Boss.Player.Modificators[num].ModsType + 1]) * System.Convert.ToDouble(Boss.StrGrid[6, (int)(Boss.Player.Modificators[num].Level + 1)])) )* Boss.MultiplierOfWeapons[(int)Boss.Player.Modificators[num].LegendaryStat];
+            Boss.Player.Modificators[num].AtackInc = Mathf.RoundToInt((float)(System.Convert.ToDouble(Boss.StrGridModificators[5, (int)Boss.Player.Modificators[num].ModsType + 1]) * System.Convert.ToDouble(Boss.StrGrid[5, Boss.Player.Modificators[num].Level + 1])) * Boss.MultiplierOfWeapons[(int)Boss.Player.Modificators[num].LegendaryStat]);
+            Boss.Player.Modificators[num].DefInc = Mathf.RoundToInt((float)(System.Convert.ToDouble(Boss.StrGridModificators[6, (int)Boss.Player.Modificators[num].ModsType + 1]) * System.Convert.ToDouble(Boss.StrGrid[5, Boss.Player.Modificators[num].Level + 1])) * Boss.MultiplierOfWeapons[(int)Boss.Player.Modificators[num].LegendaryStat]);
+            Boss.Player.Modificators[num].HealthInc = Mathf.RoundToInt((float)(System.Convert.ToDouble(Boss.StrGridModificators[7, (int)Boss.Player.Modificators[num].ModsType + 1]) * System.Convert.ToDouble(Boss.StrGrid[5, Boss.Player.Modificators[num].Level + 1])) * Boss.MultiplierOfWeapons[(int)Boss.Player.Modificators[num].LegendaryStat]);
+            Boss.Player.Modificators[num].CritInc = ((float)(System.Convert.ToDouble(Boss.StrGridModificators[8, (int)Boss.Player.Modificators[num].ModsType + 1]) * System.Convert.ToDouble(Boss.StrGrid[6, Boss.Player.Modificators[num].Level + 1]))  )* Boss.MultiplierOfWeapons[(int)Boss.Player.Modificators[num].LegendaryStat];
+            Boss.Player.Modificators[num].DodgeInc = ((float)(System.Convert.ToDouble(Boss.StrGridModificators[9, (int)Boss.Player.Modificators[num].ModsType + 1]) * System.Convert.ToDouble(Boss.StrGrid[6, Boss.Player.Modificators[num].Level + 1])) )* Boss.MultiplierOfWeapons[(int)Boss.Player.Modificators[num].LegendaryStat];
+            Boss.Player.Modificators[num].ComboInc = ((float)(System.Convert.ToDouble(Boss.StrGridModificators[10, (int)Boss.Player.Modificators[num].ModsType + 1]) * System.Convert.ToDouble(Boss.StrGrid[6, Boss.Player.Modificators[num].Level + 1])) )* Boss.MultiplierOfWeapons[(int)Boss.Player.Modificators[num].LegendaryStat];
             OpenUpgradeWindow(Boss.Player.Modificators[0], Boss.Player.Modificators[1], Boss.Player);
             FrameButton.SetActive(CanIUpgradeMyMods());
             Boss.SaveProgress();
