@@ -129,12 +129,11 @@ public class CameraManager : MonoBehaviour
 									CashInfo.StartAnimationHideInfo();
 								}
 								
-								GameObject ojectInfo = Instantiate(GaloInfo);
+								GameObject infoObject = Instantiate(GaloInfo);
 								iteamManagerHIt.ShowInfo = true;
-								CashInfo = ojectInfo.GetComponent<GaloInfo>();
-								GaloInfo gaLLOINfo = ojectInfo.GetComponent<GaloInfo>();
+								CashInfo = infoObject.GetComponent<GaloInfo>();
 								
-								gaLLOINfo.StartAnimationShowInfo(iteamManagerHIt, info);
+								CashInfo.StartAnimationShowInfo(iteamManagerHIt, info);
 							}
 							else
 							{
@@ -193,7 +192,7 @@ public class CameraManager : MonoBehaviour
 		
 		float BeginTime = Time.time;
 		
-		bool DontPush = false;
+		bool StopStarted = false;
 		
 		bool Keep = true;
 		while (Keep)
@@ -215,18 +214,18 @@ public class CameraManager : MonoBehaviour
 			// coroutine finishes stops it, so only a real drag cancels the turn.
 			if (Push)
 			{	
-				if (!DontPush)
+				if (!StopStarted)
 				{
-					DontPush = true;
+					StopStarted = true;
 					StartCoroutine("PursuePlayerStop");		
 				}
 			}
 			else
 			{
-				if (DontPush)
+				if (StopStarted)
 				{	
 					StopCoroutine("PursuePlayerStop");
-					DontPush = false;
+					StopStarted = false;
 				}
 			}
 		}	

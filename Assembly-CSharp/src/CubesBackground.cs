@@ -68,14 +68,12 @@ public class CubesBackground : MonoBehaviour
 		GameObject cube = null;
 		MeshRenderer node = null;
 		Color nodeColor = Color.black;
-		CubeNode nodeScript = null;
 		for (int i = 0; i < cubes.Length; i++) 
 		{
 			if (cubes[i].NumberOfCube == currLine)
 			{
 				cube = cubes[i].gameObject;
 				node = cubes[i].gameObject.GetComponent<MeshRenderer>();
-				nodeScript = cubes[i];
 				nodeColor = node.material.GetColor("_Diffuse");
 			}
 		}
@@ -160,7 +158,7 @@ public class CubesBackground : MonoBehaviour
 	
 	public void CreateLineBetween(GameObject cube1, GameObject cube2)
 	{
-		GameObject line = Instantiate(PrefabOfLine) as GameObject;
+		GameObject line = Instantiate(PrefabOfLine);
 		
 		MeshRenderer rend = line.GetComponentInChildren<MeshRenderer>();
 

@@ -32,13 +32,13 @@ public class LineBetwenCubes : MonoBehaviour
 	{
 		if (currCube == CubeA || currCube == CubeB)
 		{
-			MeshRenderer rendber = this.GetComponentInChildren<ShaderAnimationOffset>().gameObject.GetComponent<MeshRenderer>();
-			rendber.material.shader = back.NearLine;
+			MeshRenderer rend = this.GetComponentInChildren<ShaderAnimationOffset>().gameObject.GetComponent<MeshRenderer>();
+			rend.material.shader = back.NearLine;
 		}
 		else
 		{
-			MeshRenderer rendber = this.GetComponentInChildren<ShaderAnimationOffset>().gameObject.GetComponent<MeshRenderer>();
-			rendber.material.shader = back.FarLine;
+			MeshRenderer rend = this.GetComponentInChildren<ShaderAnimationOffset>().gameObject.GetComponent<MeshRenderer>();
+			rend.material.shader = back.FarLine;
 		}
 	}
 	

@@ -39,13 +39,13 @@ public class MovingEnemy : MonoBehaviour {
 		 IteamManager[] iteamManagers = TheCube.GetComponentsInChildren<IteamManager>();
 			if(!player) {
 				
-				List<IteamManager> ItemsCubeIsEnergy = new List<IteamManager>();
+				List<IteamManager> ItemsOfType = new List<IteamManager>();
 				
 				for(int it = 0; it<iteamManagers.Length ; it++ )
 				{
 					if(iteamManagers[it].IteamType == ItemManagerType)
 					{
-						ItemsCubeIsEnergy.Add(iteamManagers[it]);
+						ItemsOfType.Add(iteamManagers[it]);
 					}
 				}
 				
@@ -53,7 +53,7 @@ public class MovingEnemy : MonoBehaviour {
 				float minDist = 99999;
 				IteamManager NearestIteam = null;
 				
-				foreach(IteamManager iteam in ItemsCubeIsEnergy)
+				foreach(IteamManager iteam in ItemsOfType)
 				{
 					if(minDist > Vector3.Distance(this.transform.position , iteam.transform.position))
 					{
@@ -112,15 +112,15 @@ public class MovingEnemy : MonoBehaviour {
 
 			// InverseTransformPoint moves the target into the enemy's local space, so x and z
 			// become offsets along its own right and forward axes.
-			Vector3 dotTarget = transform.InverseTransformPoint(target.transform.position);
+			Vector3 localTarget = transform.InverseTransformPoint(target.transform.position);
 
 			// Only one axis is used, and x is checked first. With Boundary 0.5 and an offset of
 			// (2, 0, -3), contact becomes Left even though z is larger. If both offsets are within
 			// ±Boundary, contact stays empty and the enemy does not move.
-			if(dotTarget.x > Boundary) contact = "Left";
-			else if(dotTarget.x < -Boundary) contact = "Right";
-			else if(dotTarget.z > Boundary) contact = "Down";
-			else if(dotTarget.z < -Boundary) contact = "Up";
+			if(localTarget.x > Boundary) contact = "Left";
+			else if(localTarget.x < -Boundary) contact = "Right";
+			else if(localTarget.z > Boundary) contact = "Down";
+			else if(localTarget.z < -Boundary) contact = "Up";
 					
 			// The move happens only when Scan has a neighbour under that key. The enemy copies
 			// that tile's position and rotation, then rises by TranslateToUp along its new up

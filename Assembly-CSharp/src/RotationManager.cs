@@ -88,10 +88,6 @@ public class RotationManager : MonoBehaviour
 			foreach(var obj in Cubes.Keys)
 			{
 				Cubes[obj].transform.localPosition = GetNearestValue(Cubes[obj].transform.localPosition,Vectors);
-				Vector3 cashv = Cubes[obj].transform.rotation.eulerAngles;
-				cashv.x = Mathf.Round(cashv.x);
-				cashv.y = Mathf.Round(cashv.y);
-				cashv.z = Mathf.Round(cashv.z);
 				Cubes[obj].transform.rotation = Quaternion.Euler(GetNearestVector(Cubes[obj].transform.rotation.eulerAngles));
 				Cubes[obj].transform.localScale = Vector3.one;
 			}	
@@ -156,8 +152,7 @@ public class RotationManager : MonoBehaviour
 			}
 			foreach(var obj in Cubes.Keys)
 			{
-				Vector3 CashVector = GetNearestValue(Cubes[obj].transform.localPosition,Vectors);
-				Cubes[obj].transform.localPosition = CashVector;
+				Cubes[obj].transform.localPosition = GetNearestValue(Cubes[obj].transform.localPosition,Vectors);
 				Cubes[obj].transform.rotation = Quaternion.Euler(GetNearestVector(Cubes[obj].transform.rotation.eulerAngles));
 				Cubes[obj].transform.localScale = Vector3.one;
 			}
