@@ -3,10 +3,6 @@ using System.Collections.Generic;
 
 public class ItemsScan : MonoBehaviour
 {
-	public ItemsScan()
-	{
-	}
-
 	public Dictionary<string, IteamManager> ScanNearestItems ()
 	{
 		Dictionary<string, IteamManager> lDictOfPath = new Dictionary<string, IteamManager> ();
@@ -21,18 +17,18 @@ public class ItemsScan : MonoBehaviour
 		string[] lNames = new string[]{ "Left", "Right", "Up", "Down" };
 
 		for (int i = 0; i < lVector3.Length; i++) {
-			Vector3 lVector3SomeVector = transform.TransformPoint (-lVector3 [i]);
+			Vector3 lRayOrigin = transform.TransformPoint (-lVector3 [i]);
 			RaycastHit lraycastHit;
-			Ray raycast = new Ray (lVector3SomeVector, -transform.up);
+			Ray raycast = new Ray (lRayOrigin, -transform.up);
 
 			if (Physics.Raycast (raycast, out lraycastHit, 5)) {
 				if (lraycastHit.collider.name == "plane") {
 					lDictOfPath.Add (lNames [i], lraycastHit.collider.gameObject.GetComponent<IteamManager> ());
 				}
 			} else {
-				lVector3SomeVector = transform.TransformPoint (-(lVector3 [i] - new Vector3 (0, -15, 0)));
-				lVector3SomeVector = Vector3.MoveTowards (lVector3SomeVector, transform.position, 15);
-				raycast = new Ray (lVector3SomeVector, transform.position - lVector3SomeVector);
+				lRayOrigin = transform.TransformPoint (-(lVector3 [i] - new Vector3 (0, -15, 0)));
+				lRayOrigin = Vector3.MoveTowards (lRayOrigin, transform.position, 15);
+				raycast = new Ray (lRayOrigin, transform.position - lRayOrigin);
 
 				if (Physics.Raycast (raycast, out lraycastHit, 20)) {
 					if (lraycastHit.collider.name == "plane") {
@@ -58,18 +54,18 @@ public class ItemsScan : MonoBehaviour
 		string[] lNames = new string[]{ "Left", "Right", "Up", "Down" };
 
 		for (int i = 0; i < lVector3.Length; i++) {
-			Vector3 lVector3SomeVector = obj.TransformPoint (-lVector3 [i]);
+			Vector3 lRayOrigin = obj.TransformPoint (-lVector3 [i]);
 			RaycastHit lraycastHit;
-			Ray raycast = new Ray (lVector3SomeVector, -obj.up);
+			Ray raycast = new Ray (lRayOrigin, -obj.up);
 
 			if (Physics.Raycast (raycast, out lraycastHit, 5)) {
 				if (lraycastHit.collider.name == "plane") {
 					lDictOfPath.Add (lNames [i], lraycastHit.collider.gameObject.GetComponent<IteamManager> ());
 				}
 			} else {
-				lVector3SomeVector = obj.TransformPoint (-(lVector3 [i] - new Vector3 (0, -15, 0)));
-				lVector3SomeVector = Vector3.MoveTowards (lVector3SomeVector, obj.position - lVector3SomeVector, 15);
-				raycast = new Ray (lVector3SomeVector, obj.position - lVector3SomeVector);
+				lRayOrigin = obj.TransformPoint (-(lVector3 [i] - new Vector3 (0, -15, 0)));
+				lRayOrigin = Vector3.MoveTowards (lRayOrigin, obj.position - lRayOrigin, 15);
+				raycast = new Ray (lRayOrigin, obj.position - lRayOrigin);
 
 				if (Physics.Raycast (raycast, out lraycastHit, 20)) {
 					if (lraycastHit.collider.name == "plane") {
@@ -90,20 +86,20 @@ public class ItemsScan : MonoBehaviour
 
 		PlayerControll lPlayerControll = gameObject.GetComponent<PlayerControll> ();
 
-		foreach (string lNames in itemsAround.Keys) {
+		foreach (string lName in itemsAround.Keys) {
 
-			if (itemsAround [lNames].IteamType == IteamManager.TypeOfIteam.Blocked) {
+			if (itemsAround [lName].IteamType == IteamManager.TypeOfIteam.Blocked) {
 				blocksAround++;
 			} else {
-				if (lPlayerControll.PosiblePath ().Contains (lNames)) {
+				if (lPlayerControll.PosiblePath ().Contains (lName)) {
 					blocksAround++;
 				}
 			}
-			if (itemsAround [lNames].IteamType == IteamManager.TypeOfIteam.Tower) {
-				itemsAround [lNames].DoActionWithPlayer (lPlayerControll, false, 0, string.Empty, false);
+			if (itemsAround [lName].IteamType == IteamManager.TypeOfIteam.Tower) {
+				itemsAround [lName].DoActionWithPlayer (lPlayerControll, false, 0, string.Empty, false);
 			}
 
-			if (itemsAround [lNames].IteamType == IteamManager.TypeOfIteam.Nothing) {
+			if (itemsAround [lName].IteamType == IteamManager.TypeOfIteam.Nothing) {
 				freeSpaceAround++;
 			}
 		}

@@ -16,10 +16,6 @@ public class LiveManager : MonoBehaviour
 
 	public Button RegenerateButton;
 
-	public LiveManager ()
-	{
-	}
-
 	void OnEnable ()
 	{
 		SortLives ();
