@@ -41,7 +41,7 @@ public class LiveState : MonoBehaviour
 
 		StateValue = LiveStatesEnum.Regeneration;
 		GetComponent<Image> ().enabled = false;
-		TimeRegeneration = DateTime.Now.AddMinutes ((double)DeltaTimeRegeneration);
+		TimeRegeneration = DateTime.Now.AddMinutes (DeltaTimeRegeneration);
 		UpdateDateTimeInProgress ();
 		TheBoss.MyInstance.SaveProgress ();
 	}

@@ -71,7 +71,7 @@ public class MainMenu : MonoBehaviour {
 			Boss.Player.PlayerSkin += PlayerSkin;
 			Boss.Player.GetComponent<MeshFilter>().mesh = Boss.PlayersSkins[PlayerSkin - 1];
 			Boss.Player.HPImg.Avatar.sprite = Boss.Player.HPImg.InfoPlayer.AvatarsSprites[PlayerSkin - 1];
-			Boss.Player.HPImg.InfoPlayer.Avatar.sprite = Boss.Player.HPImg.InfoPlayer.AvatarsSprites[PlayerSkin - 1 + 2];
+			Boss.Player.HPImg.InfoPlayer.Avatar.sprite = Boss.Player.HPImg.InfoPlayer.AvatarsSprites[PlayerSkin + 1];
 			Boss.Player.HPImg.MainCityPanel.gameObject.SetActive(true);
 		}
 		else

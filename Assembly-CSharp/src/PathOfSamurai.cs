@@ -77,7 +77,7 @@ public class PathOfSamurai : MonoBehaviour {
                     if (Slider.POSSlider.value * Slider.Divider - TotalAngleRotation > 0)
                     {
                         DeltaAngle = -Slider.POSMapStepRotation * 
-                            ((float)Math.Abs(Slider.POSSlider.value * Slider.Divider - TotalAngleRotation) / (float)Slider.BoundaryAcceleration);
+                            ((float)Math.Abs(Slider.POSSlider.value * Slider.Divider - TotalAngleRotation) / Slider.BoundaryAcceleration);
                     }
                     else
                     {

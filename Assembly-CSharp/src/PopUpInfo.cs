@@ -50,7 +50,7 @@ public class PopUpInfo : MonoBehaviour {
 			tra = transform;
 		}
 
-		GameObject img = Instantiate (PrefabIMG) as GameObject;
+		GameObject img = Instantiate (PrefabIMG);
 
 
 		Destroy(img,Delay);
@@ -91,7 +91,6 @@ public class PopUpInfo : MonoBehaviour {
 			else
 				break;
 		}
-		yield break;
 	}
 
 	void OnDisable()

@@ -39,16 +39,16 @@ public class SkillsModificate : MonoBehaviour {
         return result;
     }
 
-    public void SetToggleTable(bool[] Crit,bool[] Dodge,bool[] Combo)
+    public void SetToggleTable(bool[] crit,bool[] dodge,bool[] combo)
     {
         Toggle[] Tcrit = CritButtonsGroup.GetComponentsInChildren<Toggle>(true);
         Toggle[] Tdodge = DodgeButtonsGroup.GetComponentsInChildren<Toggle>(true);
         Toggle[] Tcombo = ComboButtonsGroup.GetComponentsInChildren<Toggle>(true);
-        for (int i=0;i<Crit.Length;i++)
+        for (int i=0;i<crit.Length;i++)
         {
-            Tcrit[i].isOn = Crit[i];
-            Tdodge[i].isOn = Dodge[i];
-            Tcombo[i].isOn = Combo[i];
+            Tcrit[i].isOn = crit[i];
+            Tdodge[i].isOn = dodge[i];
+            Tcombo[i].isOn = combo[i];
         }
     }
 

@@ -231,7 +231,7 @@ public class TalvoVoProtocol : MonoBehaviour
 
     public static void PlayerHasBetterSaveData()
     {
-        MobileNativeDialog dialog = new MobileNativeDialog(((TheBoss.MyInstance.Language == SystemLanguage.Russian) ? "Сохранение в облаке" : "Cloud storage"), ((TheBoss.MyInstance.Language == SystemLanguage.Russian) ? "У вас есть сохраненная игра. Загрузить?" : "You have saved game. Load?")) { };
+        MobileNativeDialog dialog = new MobileNativeDialog(((TheBoss.MyInstance.Language == SystemLanguage.Russian) ? "Сохранение в облаке" : "Cloud storage"), ((TheBoss.MyInstance.Language == SystemLanguage.Russian) ? "У вас есть сохраненная игра. Загрузить?" : "You have saved game. Load?"));
         // subscribe for yes/no button click events
         dialog.OnComplete += OnDialogClose;
     }
