@@ -16,10 +16,6 @@ public partial class TheBoss : MonoBehaviour
 {
 	public static TheBoss MyInstance;
 
-	// Lines of StrGridLevels where the Path of Samurai and the dungeon begin: the campaign's cubes lie below.
-	public const int PathOfSamureTotatlLevel = LinePathOfSamurai;
-	public const int DangeTotalLevel = LineDange;
-
 	// A counter achievement is counted while below this, and set above it once unlocked.
 	public static int IncrementBoundaryAchievment = 100000;
 

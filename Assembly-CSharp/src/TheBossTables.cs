@@ -48,9 +48,9 @@ public partial class TheBoss
 		public const int MsgEventEn = 35;
 	}
 
-	// Special lines of StrGridLevels: the Path-of-Samurai and dungeon templates, after the campaign's last cube.
-	public const int LinePathOfSamurai = 15;
-	public const int LineDange = 17;
+	// Lines of StrGridLevels where the Path of Samurai and the dungeon begin: the campaign's cubes lie below.
+	public const int PathOfSamureTotatlLevel = 15;
+	public const int DangeTotalLevel = 17;
 
 	// The highest player level: CreateArrExpLvl ends with a threshold nobody reaches.
 	public const int MaxPlayerLevel = 1000;
