@@ -1270,7 +1270,7 @@ public class IteamManager : MonoBehaviour {
 		public Effect ModsEffect;
 		public TypeOfLegendary LegendaryStat;
 		public int Upgrade;
-		public static string[] Loacalizenames = new string[17] {"Null", "Вампиризм", "Копия атаки", "Пробой защиты",  "Многозадачность",  "Цепная реакция", 
+		public static string[] LocalizedNames = new string[17] {"Null", "Вампиризм", "Копия атаки", "Пробой защиты",  "Многозадачность",  "Цепная реакция", 
 			"Резидент", "Зарядка",  "Перенос питания", "Бэкап", "Конденсатор", "Смещение",  "Кумулятивность", "Проводимость",  "Облако", "Резерв", "DoS" }; // для последующей локализации
 		public static ModificatorStruct operator-- (ModificatorStruct obj1){
 			obj1.Level = 0;

@@ -45,8 +45,8 @@ public class UpgradeModUI : MonoBehaviour
         ModType2.text = legendaryName[mod2.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Base ? (mod2.ModsEffect == IteamManager.ModificatorStruct.Effect.Null ? 0 : 1) : (mod2.LegendaryStat == IteamManager.ModificatorStruct.TypeOfLegendary.Legendary ? 2 : 3)];
 
 
-        NameEffectMod1.text = Boss.Language == SystemLanguage.Russian ? IteamManager.ModificatorStruct.Loacalizenames[(int)mod1.ModsEffect] : mod1.ModsEffect.ToString();
-        NameEffectMod2.text = Boss.Language == SystemLanguage.Russian ? IteamManager.ModificatorStruct.Loacalizenames[(int)mod2.ModsEffect] : mod2.ModsEffect.ToString();
+        NameEffectMod1.text = Boss.Language == SystemLanguage.Russian ? IteamManager.ModificatorStruct.LocalizedNames[(int)mod1.ModsEffect] : mod1.ModsEffect.ToString();
+        NameEffectMod2.text = Boss.Language == SystemLanguage.Russian ? IteamManager.ModificatorStruct.LocalizedNames[(int)mod2.ModsEffect] : mod2.ModsEffect.ToString();
 
         LevelMod1.text = mod1.Level.ToString() + "/" + (Boss.AmountOfWeaponsUpgrades[(int)mod1.LegendaryStat] + mod1.Level - mod1.Upgrade);
         LevelMod2.text = mod2.Level.ToString() + "/" + (Boss.AmountOfWeaponsUpgrades[(int)mod2.LegendaryStat] + mod2.Level - mod2.Upgrade);

@@ -285,7 +285,7 @@ namespace TalvoVo.Protocol.Models
             /// <summary>
             /// Array with localized names of all modificators.
             /// </summary>
-            public static string[] Loacalizenames = { "Null", "Вампиризм", "Копия атаки", "Пробой защиты", 
+            public static string[] LocalizedNames = { "Null", "Вампиризм", "Копия атаки", "Пробой защиты", 
                 "Многозадачность", "Цепная реакция", "Резидент", "Зарядка", "Перенос питания", "Бэкап", "Конденсатор",
                 "Смещение", "Кумулятивность", "Проводимость", "Облако", "Резерв", "DoS" };
 
