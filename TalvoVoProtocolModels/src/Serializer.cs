@@ -32,8 +32,7 @@ namespace TalvoVo.Protocol.Models
         private static void Write(SelvaVex.NetworkClient.Dto.MessageBase obj, ProtoBuf.ProtoWriter writer)
         {
             SelvaVex.NetworkClient.Dto.RequestBase request = obj as SelvaVex.NetworkClient.Dto.RequestBase;
-            if (((obj as SelvaVex.NetworkClient.Dto.RequestBase) 
-                        != null))
+            if ((request != null))
             {
                 // StartSubItem with a null instance opens a length-delimited nested message, and
                 // EndSubItem must receive the same token after the nested writer returns so the
@@ -47,8 +46,7 @@ namespace TalvoVo.Protocol.Models
             else
             {
                 SelvaVex.NetworkClient.Dto.ResponseBase response = obj as SelvaVex.NetworkClient.Dto.ResponseBase;
-                if (((obj as SelvaVex.NetworkClient.Dto.ResponseBase) 
-                            != null))
+                if ((response != null))
                 {
                     // Responses use field 100 rather than 10, so Read(MessageBase) can tell the
                     // two families apart from the field number alone, before it parses any
@@ -201,8 +199,7 @@ namespace TalvoVo.Protocol.Models
         private static void Write(SelvaVex.NetworkClient.Dto.RequestBase obj, ProtoBuf.ProtoWriter writer)
         {
             AuthenticationRequest authentication = obj as AuthenticationRequest;
-            if (((obj as AuthenticationRequest) 
-                        != null))
+            if ((authentication != null))
             {
                 // Each branch opens its own sub-item, so the subtype's fields stay
                 // length-delimited. They cannot be confused with ClientId written afterwards at
@@ -215,8 +212,7 @@ namespace TalvoVo.Protocol.Models
             else
             {
                 StoreClientDataRequest storeClientData = obj as StoreClientDataRequest;
-                if (((obj as StoreClientDataRequest) 
-                            != null))
+                if ((storeClientData != null))
                 {
                     // Field numbers are scoped to the enclosing message. Here 10 means a
                     // store-client-data request and does not clash with field 10 of MessageBase,
@@ -229,8 +225,7 @@ namespace TalvoVo.Protocol.Models
                 else
                 {
                     LoadClientDataRequest loadClientData = obj as LoadClientDataRequest;
-                    if (((obj as LoadClientDataRequest) 
-                                != null))
+                    if ((loadClientData != null))
                     {
                         ProtoBuf.ProtoWriter.WriteFieldHeader(15, ProtoBuf.WireType.String, writer);
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
@@ -240,8 +235,7 @@ namespace TalvoVo.Protocol.Models
                     else
                     {
                         LoadPlayerShortStateRequest loadShortState = obj as LoadPlayerShortStateRequest;
-                        if (((obj as LoadPlayerShortStateRequest) 
-                                    != null))
+                        if ((loadShortState != null))
                         {
                             // LoadPlayerShortStateRequest has no fields of its own, so this branch
                             // writes a zero-length sub-message whose presence alone carries the
@@ -254,8 +248,7 @@ namespace TalvoVo.Protocol.Models
                         else
                         {
                             StorePlayerStateRequest storeState = obj as StorePlayerStateRequest;
-                            if (((obj as StorePlayerStateRequest) 
-                                        != null))
+                            if ((storeState != null))
                             {
                                 // The full state nests two levels down: RequestBase field 25, then
                                 // StorePlayerStateRequest field 1, then the PlayerStateData
@@ -268,8 +261,7 @@ namespace TalvoVo.Protocol.Models
                             else
                             {
                                 LoadPlayerStateRequest loadState = obj as LoadPlayerStateRequest;
-                                if (((obj as LoadPlayerStateRequest) 
-                                            != null))
+                                if ((loadState != null))
                                 {
                                     // Field 30 is again an empty sub-message, distinguished from
                                     // field 20 only by its number.
@@ -497,8 +489,7 @@ namespace TalvoVo.Protocol.Models
         private static void Write(SelvaVex.NetworkClient.Dto.ResponseBase obj, ProtoBuf.ProtoWriter writer)
         {
             SelvaVex.NetworkClient.Dto.ErrorResponse error = obj as SelvaVex.NetworkClient.Dto.ErrorResponse;
-            if (((obj as SelvaVex.NetworkClient.Dto.ErrorResponse) 
-                        != null))
+            if ((error != null))
             {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.String, writer);
                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
@@ -508,8 +499,7 @@ namespace TalvoVo.Protocol.Models
             else
             {
                 AuthenticationResponse authentication = obj as AuthenticationResponse;
-                if (((obj as AuthenticationResponse) 
-                            != null))
+                if ((authentication != null))
                 {
                     ProtoBuf.ProtoWriter.WriteFieldHeader(15, ProtoBuf.WireType.String, writer);
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
@@ -519,8 +509,7 @@ namespace TalvoVo.Protocol.Models
                 else
                 {
                     LoadClientDataResponse loadClientData = obj as LoadClientDataResponse;
-                    if (((obj as LoadClientDataResponse) 
-                                != null))
+                    if ((loadClientData != null))
                     {
                         ProtoBuf.ProtoWriter.WriteFieldHeader(20, ProtoBuf.WireType.String, writer);
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
@@ -530,8 +519,7 @@ namespace TalvoVo.Protocol.Models
                     else
                     {
                         LoadPlayerShortStateResponse loadShortState = obj as LoadPlayerShortStateResponse;
-                        if (((obj as LoadPlayerShortStateResponse) 
-                                    != null))
+                        if ((loadShortState != null))
                         {
                             ProtoBuf.ProtoWriter.WriteFieldHeader(25, ProtoBuf.WireType.String, writer);
                             ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
@@ -541,8 +529,7 @@ namespace TalvoVo.Protocol.Models
                         else
                         {
                             LoadPlayerStateResponse loadState = obj as LoadPlayerStateResponse;
-                            if (((obj as LoadPlayerStateResponse) 
-                                        != null))
+                            if ((loadState != null))
                             {
                                 ProtoBuf.ProtoWriter.WriteFieldHeader(30, ProtoBuf.WireType.String, writer);
                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
