@@ -115,11 +115,9 @@ namespace TalvoVo.Protocol.Models
                             if (((obj != null) 
                                         && (obj as SelvaVex.NetworkClient.Dto.ResponseBase) == null))
                             {
-                                ProtoBuf.ProtoReader mergeReader = reader;
-                                SelvaVex.NetworkClient.Dto.MessageBase source = obj;
                                 SelvaVex.NetworkClient.Dto.ResponseBase target = new SelvaVex.NetworkClient.Dto.ResponseBase();
                                 ProtoBuf.ProtoReader.NoteObject(target, reader);
-                                obj = ((SelvaVex.NetworkClient.Dto.MessageBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                                obj = ((SelvaVex.NetworkClient.Dto.MessageBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                             }
                             // When obj is still null, the cast yields null and Read(ResponseBase)
                             // creates the instance itself. When obj already is a ResponseBase or
@@ -145,11 +143,9 @@ namespace TalvoVo.Protocol.Models
                         if (((obj != null) 
                                     && (obj as SelvaVex.NetworkClient.Dto.RequestBase) == null))
                         {
-                            ProtoBuf.ProtoReader mergeReader = reader;
-                            SelvaVex.NetworkClient.Dto.MessageBase source = obj;
                             SelvaVex.NetworkClient.Dto.RequestBase target = new SelvaVex.NetworkClient.Dto.RequestBase();
                             ProtoBuf.ProtoReader.NoteObject(target, reader);
-                            obj = ((SelvaVex.NetworkClient.Dto.MessageBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                            obj = ((SelvaVex.NetworkClient.Dto.MessageBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                         }
                         SelvaVex.NetworkClient.Dto.RequestBase request = ((SelvaVex.NetworkClient.Dto.RequestBase)(obj));
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
@@ -336,11 +332,9 @@ namespace TalvoVo.Protocol.Models
                                             if (((obj != null) 
                                                         && (obj as LoadPlayerStateRequest) == null))
                                             {
-                                                ProtoBuf.ProtoReader mergeReader = reader;
-                                                SelvaVex.NetworkClient.Dto.RequestBase source = obj;
                                                 LoadPlayerStateRequest target = new LoadPlayerStateRequest();
                                                 ProtoBuf.ProtoReader.NoteObject(target, reader);
-                                                obj = ((SelvaVex.NetworkClient.Dto.RequestBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                                                obj = ((SelvaVex.NetworkClient.Dto.RequestBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                                             }
                                             LoadPlayerStateRequest request = ((LoadPlayerStateRequest)(obj));
                                             ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
@@ -360,11 +354,9 @@ namespace TalvoVo.Protocol.Models
                                         if (((obj != null) 
                                                     && (obj as StorePlayerStateRequest) == null))
                                         {
-                                            ProtoBuf.ProtoReader mergeReader = reader;
-                                            SelvaVex.NetworkClient.Dto.RequestBase source = obj;
                                             StorePlayerStateRequest target = new StorePlayerStateRequest();
                                             ProtoBuf.ProtoReader.NoteObject(target, reader);
-                                            obj = ((SelvaVex.NetworkClient.Dto.RequestBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                                            obj = ((SelvaVex.NetworkClient.Dto.RequestBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                                         }
                                         StorePlayerStateRequest request = ((StorePlayerStateRequest)(obj));
                                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
@@ -381,11 +373,9 @@ namespace TalvoVo.Protocol.Models
                                     if (((obj != null) 
                                                 && (obj as LoadPlayerShortStateRequest) == null))
                                     {
-                                        ProtoBuf.ProtoReader mergeReader = reader;
-                                        SelvaVex.NetworkClient.Dto.RequestBase source = obj;
                                         LoadPlayerShortStateRequest target = new LoadPlayerShortStateRequest();
                                         ProtoBuf.ProtoReader.NoteObject(target, reader);
-                                        obj = ((SelvaVex.NetworkClient.Dto.RequestBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                                        obj = ((SelvaVex.NetworkClient.Dto.RequestBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                                     }
                                     LoadPlayerShortStateRequest request = ((LoadPlayerShortStateRequest)(obj));
                                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
@@ -401,11 +391,9 @@ namespace TalvoVo.Protocol.Models
                                 if (((obj != null) 
                                             && (obj as LoadClientDataRequest) == null))
                                 {
-                                    ProtoBuf.ProtoReader mergeReader = reader;
-                                    SelvaVex.NetworkClient.Dto.RequestBase source = obj;
                                     LoadClientDataRequest target = new LoadClientDataRequest();
                                     ProtoBuf.ProtoReader.NoteObject(target, reader);
-                                    obj = ((SelvaVex.NetworkClient.Dto.RequestBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                                    obj = ((SelvaVex.NetworkClient.Dto.RequestBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                                 }
                                 LoadClientDataRequest request = ((LoadClientDataRequest)(obj));
                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
@@ -422,11 +410,9 @@ namespace TalvoVo.Protocol.Models
                             if (((obj != null) 
                                         && (obj as StoreClientDataRequest) == null))
                             {
-                                ProtoBuf.ProtoReader mergeReader = reader;
-                                SelvaVex.NetworkClient.Dto.RequestBase source = obj;
                                 StoreClientDataRequest target = new StoreClientDataRequest();
                                 ProtoBuf.ProtoReader.NoteObject(target, reader);
-                                obj = ((SelvaVex.NetworkClient.Dto.RequestBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                                obj = ((SelvaVex.NetworkClient.Dto.RequestBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                             }
                             StoreClientDataRequest request = ((StoreClientDataRequest)(obj));
                             ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
@@ -442,11 +428,9 @@ namespace TalvoVo.Protocol.Models
                         if (((obj != null) 
                                     && (obj as AuthenticationRequest) == null))
                         {
-                            ProtoBuf.ProtoReader mergeReader = reader;
-                            SelvaVex.NetworkClient.Dto.RequestBase source = obj;
                             AuthenticationRequest target = new AuthenticationRequest();
                             ProtoBuf.ProtoReader.NoteObject(target, reader);
-                            obj = ((SelvaVex.NetworkClient.Dto.RequestBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                            obj = ((SelvaVex.NetworkClient.Dto.RequestBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                         }
                         AuthenticationRequest request = ((AuthenticationRequest)(obj));
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
@@ -614,11 +598,9 @@ namespace TalvoVo.Protocol.Models
                                         if (((obj != null) 
                                                     && (obj as LoadPlayerStateResponse) == null))
                                         {
-                                            ProtoBuf.ProtoReader mergeReader = reader;
-                                            SelvaVex.NetworkClient.Dto.ResponseBase source = obj;
                                             LoadPlayerStateResponse target = new LoadPlayerStateResponse();
                                             ProtoBuf.ProtoReader.NoteObject(target, reader);
-                                            obj = ((SelvaVex.NetworkClient.Dto.ResponseBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                                            obj = ((SelvaVex.NetworkClient.Dto.ResponseBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                                         }
                                         LoadPlayerStateResponse response = ((LoadPlayerStateResponse)(obj));
                                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
@@ -634,11 +616,9 @@ namespace TalvoVo.Protocol.Models
                                     if (((obj != null) 
                                                 && (obj as LoadPlayerShortStateResponse) == null))
                                     {
-                                        ProtoBuf.ProtoReader mergeReader = reader;
-                                        SelvaVex.NetworkClient.Dto.ResponseBase source = obj;
                                         LoadPlayerShortStateResponse target = new LoadPlayerShortStateResponse();
                                         ProtoBuf.ProtoReader.NoteObject(target, reader);
-                                        obj = ((SelvaVex.NetworkClient.Dto.ResponseBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                                        obj = ((SelvaVex.NetworkClient.Dto.ResponseBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                                     }
                                     LoadPlayerShortStateResponse response = ((LoadPlayerShortStateResponse)(obj));
                                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
@@ -654,11 +634,9 @@ namespace TalvoVo.Protocol.Models
                                 if (((obj != null) 
                                             && (obj as LoadClientDataResponse) == null))
                                 {
-                                    ProtoBuf.ProtoReader mergeReader = reader;
-                                    SelvaVex.NetworkClient.Dto.ResponseBase source = obj;
                                     LoadClientDataResponse target = new LoadClientDataResponse();
                                     ProtoBuf.ProtoReader.NoteObject(target, reader);
-                                    obj = ((SelvaVex.NetworkClient.Dto.ResponseBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                                    obj = ((SelvaVex.NetworkClient.Dto.ResponseBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                                 }
                                 LoadClientDataResponse response = ((LoadClientDataResponse)(obj));
                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
@@ -674,11 +652,9 @@ namespace TalvoVo.Protocol.Models
                             if (((obj != null) 
                                         && (obj as AuthenticationResponse) == null))
                             {
-                                ProtoBuf.ProtoReader mergeReader = reader;
-                                SelvaVex.NetworkClient.Dto.ResponseBase source = obj;
                                 AuthenticationResponse target = new AuthenticationResponse();
                                 ProtoBuf.ProtoReader.NoteObject(target, reader);
-                                obj = ((SelvaVex.NetworkClient.Dto.ResponseBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                                obj = ((SelvaVex.NetworkClient.Dto.ResponseBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                             }
                             AuthenticationResponse response = ((AuthenticationResponse)(obj));
                             ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
@@ -695,11 +671,9 @@ namespace TalvoVo.Protocol.Models
                         if (((obj != null) 
                                     && (obj as SelvaVex.NetworkClient.Dto.ErrorResponse) == null))
                         {
-                            ProtoBuf.ProtoReader mergeReader = reader;
-                            SelvaVex.NetworkClient.Dto.ResponseBase source = obj;
                             SelvaVex.NetworkClient.Dto.ErrorResponse target = new SelvaVex.NetworkClient.Dto.ErrorResponse();
                             ProtoBuf.ProtoReader.NoteObject(target, reader);
-                            obj = ((SelvaVex.NetworkClient.Dto.ResponseBase)(ProtoBuf.ProtoReader.Merge(mergeReader, source, target)));
+                            obj = ((SelvaVex.NetworkClient.Dto.ResponseBase)(ProtoBuf.ProtoReader.Merge(reader, obj, target)));
                         }
                         SelvaVex.NetworkClient.Dto.ErrorResponse response = ((SelvaVex.NetworkClient.Dto.ErrorResponse)(obj));
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
