@@ -1871,8 +1871,7 @@ namespace TalvoVo.Protocol.Models
                                                                                                                     else
                                                                                                                     {
                                                                                                                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                                                                                                        while ((ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader) 
-                                                                                                                                    == true))
+                                                                                                                        while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
                                                                                                                         {
                                                                                                                             items.Add(reader.ReadInt32());
                                                                                                                         }
@@ -2003,8 +2002,7 @@ namespace TalvoVo.Protocol.Models
                                                                                                 ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                                                                                 ((System.Collections.Generic.ICollection<System.Collections.Generic.KeyValuePair<int, int>>)(collection)).Add(readPair);
                                                                                             }
-                                                                                            while ((reader.TryReadFieldHeader(fieldNumber) 
-                                                                                                        == true));
+                                                                                            while (reader.TryReadFieldHeader(fieldNumber));
                                                                                             // original becomes null when the pairs went into the
                                                                                             // existing dictionary, and the new dictionary
                                                                                             // otherwise, so the setter runs only in the newly
@@ -2076,8 +2074,7 @@ namespace TalvoVo.Protocol.Models
                                                                             else
                                                                             {
                                                                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                                                                while ((ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader) 
-                                                                                            == true))
+                                                                                while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
                                                                                 {
                                                                                     items.Add(reader.ReadInt32());
                                                                                 }
@@ -2135,8 +2132,7 @@ namespace TalvoVo.Protocol.Models
                                                                             ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                                                             list.Add(readItem);
                                                                         }
-                                                                        while ((reader.TryReadFieldHeader(fieldNumber) 
-                                                                                    == true));
+                                                                        while (reader.TryReadFieldHeader(fieldNumber));
                                                                         PlayerStateData.Modificator[] previous = existing;
                                                                         int length;
                                                                         if ((existing == null))
@@ -2184,8 +2180,7 @@ namespace TalvoVo.Protocol.Models
                                                                     else
                                                                     {
                                                                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                                                        while ((ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader) 
-                                                                                    == true))
+                                                                        while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
                                                                         {
                                                                             items.Add(reader.ReadBoolean());
                                                                         }
@@ -2237,8 +2232,7 @@ namespace TalvoVo.Protocol.Models
                                                                 else
                                                                 {
                                                                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                                                    while ((ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader) 
-                                                                                == true))
+                                                                    while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
                                                                     {
                                                                         items.Add(reader.ReadBoolean());
                                                                     }
@@ -2291,8 +2285,7 @@ namespace TalvoVo.Protocol.Models
                                                             else
                                                             {
                                                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                                                while ((ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader) 
-                                                                            == true))
+                                                                while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
                                                                 {
                                                                     items.Add(reader.ReadBoolean());
                                                                 }
