@@ -531,9 +531,8 @@ namespace TalvoVo.Protocol.Models
             // Only the four named members are accepted. A value outside them, such as an arbitrary
             // int cast to ResponseStatus, makes ThrowEnumException raise, and the wrapper written
             // before it is already in the stream at that point.
-            SelvaVex.NetworkClient.Dto.ResponseStatus status = obj.Status;
+            SelvaVex.NetworkClient.Dto.ResponseStatus statusValue = obj.Status;
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-            SelvaVex.NetworkClient.Dto.ResponseStatus statusValue = status;
             if ((statusValue == SelvaVex.NetworkClient.Dto.ResponseStatus.Pending))
             {
                 // The member's own numeric value goes on the wire, while the readers map wire
@@ -735,9 +734,8 @@ namespace TalvoVo.Protocol.Models
             {
                 ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SelvaVex.NetworkClient.Dto.ErrorResponse), obj.GetType());
             }
-            SelvaVex.NetworkClient.NetworkErrorType errorType = obj.ErrorType;
+            SelvaVex.NetworkClient.NetworkErrorType errorValue = obj.ErrorType;
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-            SelvaVex.NetworkClient.NetworkErrorType errorValue = errorType;
             // Thirteen named members are accepted and anything else throws. The readers map wire 0
             // through 12 in the order tested here, from ServerError to ProtocolVersionMismatch, so
             // a new member has to be added to both tables in the same position.
@@ -2811,9 +2809,8 @@ namespace TalvoVo.Protocol.Models
             float dodgeInc = obj.DodgeInc;
             ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Fixed32, writer);
             ProtoBuf.ProtoWriter.WriteSingle(dodgeInc, writer);
-            PlayerStateData.Modificator.Kind modsKind = obj.ModsKind;
+            PlayerStateData.Modificator.Kind kind = obj.ModsKind;
             ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, writer);
-            PlayerStateData.Modificator.Kind kind = modsKind;
             // Kind accepts three members, and the readers map them back from wire 0 to 2.
             if ((kind == PlayerStateData.Modificator.Kind.NaN))
             {
@@ -2831,9 +2828,8 @@ namespace TalvoVo.Protocol.Models
             {
                 ProtoBuf.ProtoWriter.ThrowEnumException(writer, kind);
             }
-            PlayerStateData.Modificator.TypeOfMod modsType = obj.ModsType;
+            PlayerStateData.Modificator.TypeOfMod typeOfMod = obj.ModsType;
             ProtoBuf.ProtoWriter.WriteFieldHeader(10, ProtoBuf.WireType.Variant, writer);
-            PlayerStateData.Modificator.TypeOfMod typeOfMod = modsType;
             // TypeOfMod has sixteen accepted members, read back from wire 0 to 15 in this order.
             if ((typeOfMod == PlayerStateData.Modificator.TypeOfMod.LogicBomb))
             {
@@ -2903,9 +2899,8 @@ namespace TalvoVo.Protocol.Models
             {
                 ProtoBuf.ProtoWriter.ThrowEnumException(writer, typeOfMod);
             }
-            PlayerStateData.Modificator.Effect modsEffect = obj.ModsEffect;
+            PlayerStateData.Modificator.Effect effect = obj.ModsEffect;
             ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.Variant, writer);
-            PlayerStateData.Modificator.Effect effect = modsEffect;
             // Effect has seventeen accepted members, read back from wire 0 to 16 in this order.
             if ((effect == PlayerStateData.Modificator.Effect.Null))
             {
@@ -2979,9 +2974,8 @@ namespace TalvoVo.Protocol.Models
             {
                 ProtoBuf.ProtoWriter.ThrowEnumException(writer, effect);
             }
-            PlayerStateData.Modificator.TypeOfLegendary legendaryStat = obj.LegendaryStat;
+            PlayerStateData.Modificator.TypeOfLegendary legendary = obj.LegendaryStat;
             ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.Variant, writer);
-            PlayerStateData.Modificator.TypeOfLegendary legendary = legendaryStat;
             // TypeOfLegendary accepts three members, read back from wire 0 to 2.
             if ((legendary == PlayerStateData.Modificator.TypeOfLegendary.Base))
             {
