@@ -1215,10 +1215,9 @@ namespace TalvoVo.Protocol.Models
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
                     PlayerStateData readState = Read(playerState, reader);
                     ProtoBuf.ProtoReader.EndSubItem(token, reader);
-                    PlayerStateData newState = readState;
-                    if ((newState != null))
+                    if ((readState != null))
                     {
-                        obj.PlayerState = newState;
+                        obj.PlayerState = readState;
                     }
                 }
             }
@@ -1463,10 +1462,9 @@ namespace TalvoVo.Protocol.Models
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
                     PlayerStateShortData readData = Read(shortData, reader);
                     ProtoBuf.ProtoReader.EndSubItem(token, reader);
-                    PlayerStateShortData newData = readData;
-                    if ((newData != null))
+                    if ((readData != null))
                     {
-                        obj.ShortData = newData;
+                        obj.ShortData = readData;
                     }
                 }
             }
@@ -1522,10 +1520,9 @@ namespace TalvoVo.Protocol.Models
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
                     PlayerStateData readState = Read(playerState, reader);
                     ProtoBuf.ProtoReader.EndSubItem(token, reader);
-                    PlayerStateData newState = readState;
-                    if ((newState != null))
+                    if ((readState != null))
                     {
-                        obj.PlayerState = newState;
+                        obj.PlayerState = readState;
                     }
                 }
             }
@@ -1727,10 +1724,9 @@ namespace TalvoVo.Protocol.Models
             System.Collections.Generic.Dictionary<int, int> minMovements = obj.MinMovements;
             if ((minMovements != null))
             {
-                System.Collections.Generic.Dictionary<int, int> movements = minMovements;
                 // The struct enumerator is disposed by the using block, as a foreach loop would
                 // do.
-                using (System.Collections.Generic.Dictionary<int, int>.Enumerator enumerator = movements.GetEnumerator())
+                using (System.Collections.Generic.Dictionary<int, int>.Enumerator enumerator = minMovements.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
@@ -1984,12 +1980,10 @@ namespace TalvoVo.Protocol.Models
                                                                                             int fieldNumber = reader.FieldNumber;
                                                                                             do
                                                                                             {
-                                                                                                object collection = movements;
                                                                                                 // Each entry starts from default(KeyValuePair<int,
                                                                                                 // int>), so a pair missing field 1 or 2 gets key 0
                                                                                                 // or value 0.
-                                                                                                System.Collections.Generic.KeyValuePair<int, int> empty = default(System.Collections.Generic.KeyValuePair<int, int>);
-                                                                                                System.Collections.Generic.KeyValuePair<int, int> pair = empty;
+                                                                                                System.Collections.Generic.KeyValuePair<int, int> pair = default(System.Collections.Generic.KeyValuePair<int, int>);
                                                                                                 // Adding through ICollection<KeyValuePair> calls the
                                                                                                 // dictionary's Add, which throws ArgumentException
                                                                                                 // when the key already exists. A duplicate key in
@@ -1998,7 +1992,7 @@ namespace TalvoVo.Protocol.Models
                                                                                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
                                                                                                 System.Collections.Generic.KeyValuePair<int, int> readPair = Read(pair, reader);
                                                                                                 ProtoBuf.ProtoReader.EndSubItem(token, reader);
-                                                                                                ((System.Collections.Generic.ICollection<System.Collections.Generic.KeyValuePair<int, int>>)(collection)).Add(readPair);
+                                                                                                ((System.Collections.Generic.ICollection<System.Collections.Generic.KeyValuePair<int, int>>)(movements)).Add(readPair);
                                                                                             }
                                                                                             while (reader.TryReadFieldHeader(fieldNumber));
                                                                                             // original becomes null when the pairs went into the
@@ -2078,15 +2072,14 @@ namespace TalvoVo.Protocol.Models
                                                                                 }
                                                                                 ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                                                             }
-                                                                            int[] previous = existing;
                                                                             int length;
-                                                                            if ((previous == null))
+                                                                            if ((existing == null))
                                                                             {
                                                                                 length = 0;
                                                                             }
                                                                             else
                                                                             {
-                                                                                length = previous.Length;
+                                                                                length = existing.Length;
                                                                             }
                                                                             int count = length;
                                                                             int[] merged = new int[(count + items.Count)];
@@ -2118,20 +2111,17 @@ namespace TalvoVo.Protocol.Models
                                                                         int fieldNumber = reader.FieldNumber;
                                                                         do
                                                                         {
-                                                                            System.Collections.Generic.List<PlayerStateData.Modificator> list = items;
                                                                             // Each element starts from default(Modificator) and
                                                                             // is handed to Read(Modificator), which sets the
                                                                             // fields found in its sub-message and returns the
                                                                             // element.
-                                                                            PlayerStateData.Modificator empty = default(PlayerStateData.Modificator);
-                                                                            PlayerStateData.Modificator item = empty;
+                                                                            PlayerStateData.Modificator item = default(PlayerStateData.Modificator);
                                                                             ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
                                                                             PlayerStateData.Modificator readItem = Read(item, reader);
                                                                             ProtoBuf.ProtoReader.EndSubItem(token, reader);
-                                                                            list.Add(readItem);
+                                                                            items.Add(readItem);
                                                                         }
                                                                         while (reader.TryReadFieldHeader(fieldNumber));
-                                                                        PlayerStateData.Modificator[] previous = existing;
                                                                         int length;
                                                                         if ((existing == null))
                                                                         {
@@ -2139,7 +2129,7 @@ namespace TalvoVo.Protocol.Models
                                                                         }
                                                                         else
                                                                         {
-                                                                            length = previous.Length;
+                                                                            length = existing.Length;
                                                                         }
                                                                         int count = length;
                                                                         PlayerStateData.Modificator[] merged = new PlayerStateData.Modificator[(count + items.Count)];
@@ -2184,7 +2174,6 @@ namespace TalvoVo.Protocol.Models
                                                                         }
                                                                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                                                     }
-                                                                    bool[] previous = existing;
                                                                     int length;
                                                                     if ((existing == null))
                                                                     {
@@ -2192,7 +2181,7 @@ namespace TalvoVo.Protocol.Models
                                                                     }
                                                                     else
                                                                     {
-                                                                        length = previous.Length;
+                                                                        length = existing.Length;
                                                                     }
                                                                     int count = length;
                                                                     bool[] merged = new bool[(count + items.Count)];
@@ -2236,7 +2225,6 @@ namespace TalvoVo.Protocol.Models
                                                                     }
                                                                     ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                                                 }
-                                                                bool[] previous = existing;
                                                                 int length;
                                                                 if ((existing == null))
                                                                 {
@@ -2244,7 +2232,7 @@ namespace TalvoVo.Protocol.Models
                                                                 }
                                                                 else
                                                                 {
-                                                                    length = previous.Length;
+                                                                    length = existing.Length;
                                                                 }
                                                                 int count = length;
                                                                 bool[] merged = new bool[(count + items.Count)];
@@ -2289,7 +2277,6 @@ namespace TalvoVo.Protocol.Models
                                                                 }
                                                                 ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                                             }
-                                                            bool[] previous = existing;
                                                             int length;
                                                             if ((existing == null))
                                                             {
@@ -2297,7 +2284,7 @@ namespace TalvoVo.Protocol.Models
                                                             }
                                                             else
                                                             {
-                                                                length = previous.Length;
+                                                                length = existing.Length;
                                                             }
                                                             int count = length;
                                                             bool[] merged = new bool[(count + items.Count)];
@@ -3339,14 +3326,12 @@ namespace TalvoVo.Protocol.Models
                     }
                     else
                     {
-                        int readValue = reader.ReadInt32();
-                        value = readValue;
+                        value = reader.ReadInt32();
                     }
                 }
                 else
                 {
-                    int readKey = reader.ReadInt32();
-                    key = readKey;
+                    key = reader.ReadInt32();
                 }
             }
             return new System.Collections.Generic.KeyValuePair<int, int>(key, value);
