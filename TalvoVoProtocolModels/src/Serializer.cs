@@ -1279,7 +1279,7 @@ namespace TalvoVo.Protocol.Models
                 ProtoBuf.BclHelpers.WriteGuid(sessionId, writer);
             }
             uint connectionTimeout = obj.ConnectionTimeout;
-            if ((connectionTimeout != ((uint)(0))))
+            if ((connectionTimeout != 0))
             {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteUInt32(connectionTimeout, writer);
