@@ -2992,10 +2992,10 @@ namespace TalvoVo.Protocol.Models
         /// </summary>
         private static PlayerStateData.Modificator Read(PlayerStateData.Modificator obj, ProtoBuf.ProtoReader reader)
         {
-            PlayerStateData.Modificator.Kind result = default(PlayerStateData.Modificator.Kind);
-            PlayerStateData.Modificator.TypeOfMod result1 = default(PlayerStateData.Modificator.TypeOfMod);
-            PlayerStateData.Modificator.Effect result2 = default(PlayerStateData.Modificator.Effect);
-            PlayerStateData.Modificator.TypeOfLegendary result3 = default(PlayerStateData.Modificator.TypeOfLegendary);
+            PlayerStateData.Modificator.Kind kind = default(PlayerStateData.Modificator.Kind);
+            PlayerStateData.Modificator.TypeOfMod typeOfMod = default(PlayerStateData.Modificator.TypeOfMod);
+            PlayerStateData.Modificator.Effect effect = default(PlayerStateData.Modificator.Effect);
+            PlayerStateData.Modificator.TypeOfLegendary legendary = default(PlayerStateData.Modificator.TypeOfLegendary);
             int num;
             while (((num = reader.ReadFieldHeader()) > 0))
             {
@@ -3040,21 +3040,21 @@ namespace TalvoVo.Protocol.Models
                                                                 int value = reader.ReadInt32();
                                                                 if ((value == 0))
                                                                 {
-                                                                    result3 = PlayerStateData.Modificator.TypeOfLegendary.Base;
+                                                                    legendary = PlayerStateData.Modificator.TypeOfLegendary.Base;
                                                                 }
                                                                 else if ((value == 1))
                                                                 {
-                                                                    result3 = PlayerStateData.Modificator.TypeOfLegendary.Legendary;
+                                                                    legendary = PlayerStateData.Modificator.TypeOfLegendary.Legendary;
                                                                 }
                                                                 else if ((value == 2))
                                                                 {
-                                                                    result3 = PlayerStateData.Modificator.TypeOfLegendary.SuperLegendary;
+                                                                    legendary = PlayerStateData.Modificator.TypeOfLegendary.SuperLegendary;
                                                                 }
                                                                 else
                                                                 {
                                                                     reader.ThrowEnumException(typeof(PlayerStateData.Modificator.TypeOfLegendary), value);
                                                                 }
-                                                                obj.LegendaryStat = result3;
+                                                                obj.LegendaryStat = legendary;
                                                             }
                                                         }
                                                         else
@@ -3064,77 +3064,77 @@ namespace TalvoVo.Protocol.Models
                                                             int value = reader.ReadInt32();
                                                             if ((value == 0))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Null;
+                                                                effect = PlayerStateData.Modificator.Effect.Null;
                                                             }
                                                             else if ((value == 1))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Leech;
+                                                                effect = PlayerStateData.Modificator.Effect.Leech;
                                                             }
                                                             else if ((value == 2))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Copy;
+                                                                effect = PlayerStateData.Modificator.Effect.Copy;
                                                             }
                                                             else if ((value == 3))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Piercer;
+                                                                effect = PlayerStateData.Modificator.Effect.Piercer;
                                                             }
                                                             else if ((value == 4))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Hypertread;
+                                                                effect = PlayerStateData.Modificator.Effect.Hypertread;
                                                             }
                                                             else if ((value == 5))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Chain;
+                                                                effect = PlayerStateData.Modificator.Effect.Chain;
                                                             }
                                                             else if ((value == 6))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.TSR;
+                                                                effect = PlayerStateData.Modificator.Effect.TSR;
                                                             }
                                                             else if ((value == 7))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Recharge;
+                                                                effect = PlayerStateData.Modificator.Effect.Recharge;
                                                             }
                                                             else if ((value == 8))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Enrage;
+                                                                effect = PlayerStateData.Modificator.Effect.Enrage;
                                                             }
                                                             else if ((value == 9))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Backup;
+                                                                effect = PlayerStateData.Modificator.Effect.Backup;
                                                             }
                                                             else if ((value == 10))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Capacitor;
+                                                                effect = PlayerStateData.Modificator.Effect.Capacitor;
                                                             }
                                                             else if ((value == 11))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Bias;
+                                                                effect = PlayerStateData.Modificator.Effect.Bias;
                                                             }
                                                             else if ((value == 12))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Cumulative;
+                                                                effect = PlayerStateData.Modificator.Effect.Cumulative;
                                                             }
                                                             else if ((value == 13))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Conduction;
+                                                                effect = PlayerStateData.Modificator.Effect.Conduction;
                                                             }
                                                             else if ((value == 14))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Cloud;
+                                                                effect = PlayerStateData.Modificator.Effect.Cloud;
                                                             }
                                                             else if ((value == 15))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.Reserve;
+                                                                effect = PlayerStateData.Modificator.Effect.Reserve;
                                                             }
                                                             else if ((value == 16))
                                                             {
-                                                                result2 = PlayerStateData.Modificator.Effect.DoS;
+                                                                effect = PlayerStateData.Modificator.Effect.DoS;
                                                             }
                                                             else
                                                             {
                                                                 reader.ThrowEnumException(typeof(PlayerStateData.Modificator.Effect), value);
                                                             }
-                                                            obj.ModsEffect = result2;
+                                                            obj.ModsEffect = effect;
                                                         }
                                                     }
                                                     else
@@ -3144,73 +3144,73 @@ namespace TalvoVo.Protocol.Models
                                                         int value = reader.ReadInt32();
                                                         if ((value == 0))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.LogicBomb;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.LogicBomb;
                                                         }
                                                         else if ((value == 1))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Virus;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.Virus;
                                                         }
                                                         else if ((value == 2))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.RootKit;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.RootKit;
                                                         }
                                                         else if ((value == 3))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Exploit;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.Exploit;
                                                         }
                                                         else if ((value == 4))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Trojan;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.Trojan;
                                                         }
                                                         else if ((value == 5))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Networm;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.Networm;
                                                         }
                                                         else if ((value == 6))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.BackDoor;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.BackDoor;
                                                         }
                                                         else if ((value == 7))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Dropper;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.Dropper;
                                                         }
                                                         else if ((value == 8))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Antivirus;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.Antivirus;
                                                         }
                                                         else if ((value == 9))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.FireWall;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.FireWall;
                                                         }
                                                         else if ((value == 10))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Heuristic;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.Heuristic;
                                                         }
                                                         else if ((value == 11))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.SandBox;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.SandBox;
                                                         }
                                                         else if ((value == 12))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Emulated;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.Emulated;
                                                         }
                                                         else if ((value == 13))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Signature;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.Signature;
                                                         }
                                                         else if ((value == 14))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Proactive;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.Proactive;
                                                         }
                                                         else if ((value == 15))
                                                         {
-                                                            result1 = PlayerStateData.Modificator.TypeOfMod.Virtual;
+                                                            typeOfMod = PlayerStateData.Modificator.TypeOfMod.Virtual;
                                                         }
                                                         else
                                                         {
                                                             reader.ThrowEnumException(typeof(PlayerStateData.Modificator.TypeOfMod), value);
                                                         }
-                                                        obj.ModsType = result1;
+                                                        obj.ModsType = typeOfMod;
                                                     }
                                                 }
                                                 else
@@ -3220,21 +3220,21 @@ namespace TalvoVo.Protocol.Models
                                                     int value = reader.ReadInt32();
                                                     if ((value == 0))
                                                     {
-                                                        result = PlayerStateData.Modificator.Kind.NaN;
+                                                        kind = PlayerStateData.Modificator.Kind.NaN;
                                                     }
                                                     else if ((value == 1))
                                                     {
-                                                        result = PlayerStateData.Modificator.Kind.Hard;
+                                                        kind = PlayerStateData.Modificator.Kind.Hard;
                                                     }
                                                     else if ((value == 2))
                                                     {
-                                                        result = PlayerStateData.Modificator.Kind.Soft;
+                                                        kind = PlayerStateData.Modificator.Kind.Soft;
                                                     }
                                                     else
                                                     {
                                                         reader.ThrowEnumException(typeof(PlayerStateData.Modificator.Kind), value);
                                                     }
-                                                    obj.ModsKind = result;
+                                                    obj.ModsKind = kind;
                                                 }
                                             }
                                             else
