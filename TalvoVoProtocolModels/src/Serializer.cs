@@ -3763,10 +3763,10 @@ namespace TalvoVo.Protocol.Models
         /// </summary>
         protected override int GetKeyImpl(System.Type type)
         {
-            int num;
-            if (knownTypes.TryGetValue(type, out num))
+            int key;
+            if (knownTypes.TryGetValue(type, out key))
             {
-                return num;
+                return key;
             }
             return -1;
         }
