@@ -3862,9 +3862,10 @@ namespace TalvoVo.Protocol.Models
         
         /// <summary>
         /// value is the existing instance to merge into, or null for a fresh read. Class types are
-        /// cast directly, while keys 14 and 16 to 24 go through Read helpers that substitute a
-        /// default when value is null, because unboxing null to a value type such as an enum or
-        /// KeyValuePair throws NullReferenceException. Unknown keys return null.
+        /// cast directly (keys 0 to 13, 15 and 18), while the value types (keys 14, 16, 17 and 19
+        /// to 24) go through Read helpers that substitute a default when value is null, because
+        /// unboxing null to a value type such as an enum or KeyValuePair throws
+        /// NullReferenceException. Unknown keys return null.
         /// </summary>
         protected override object Deserialize(int key, object value, ProtoBuf.ProtoReader source)
         {
